@@ -1,0 +1,26 @@
+using BaseLib;
+using ModelLayer;
+using Resources;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+
+namespace BaseLib.FindFilters
+{
+    /// <summary>
+    /// Declares no searchable or sortable columns; the base filter runs without extra conditions.
+    /// </summary>
+    public class FilterCertificateLink : FilterBase
+    {
+        public FilterCertificateLink()
+        {
+        }
+
+        protected override FindOrderField[] Initialize()
+        {
+            FindOrderField[] fields =
+            {
+            };
+            return fields;
+        }
+    }
+}

@@ -1,0 +1,181 @@
+using BaseLib;
+using ModelLayer;
+using Resources;
+using System;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+
+namespace BaseLib.FindFilters
+{
+    /// <summary>
+    /// Search and sort filter over KeysDeviceView, including a three-state owner checkbox and a
+    /// holder id search.
+    /// </summary>
+    public class FilterKeysDevice : FilterBase
+    {
+        public FilterKeysDevice()
+        {
+        }
+
+        protected override FindOrderField[] Initialize()
+        {
+            // This is a template of initialisation of FindOrderField
+            FindOrderField[] fields =
+            {
+                FindOrderField.New<KeysDeviceView, string>(this, x => x.KeysDeviceTypeName),
+                FindOrderField.New<KeysDeviceView, string>(this, x => x.KeysDeviceModelName),
+                FindOrderField.New<KeysDeviceView, string>(this, x => x.ProductRegNumber, "ProductRegNumberFormatted"),
+                FindOrderField.New<KeysDeviceView, System.DateTime?>(this, x => x.Issued, FieldOpMode.Order),
+                FindOrderField.New<KeysDeviceView, string>(this, x => x.PhysicFullName, CmpMode.SMART_FULL_NAME, FieldOpMode.SearchAndOrder),
+                FindOrderField.New<KeysDeviceView, bool>(this, x => x.OwnKeysDevice),
+                FindOrderField.New<KeysDeviceView, string>(this, x => x.KeysDeviceStateName),
+                FindOrderField.New<KeysDeviceView, string>(this, x=> x.PassportSN, FieldOpMode.Order),
+                FindOrderField.New<KeysDeviceView, int?>(this, x=> x.RAIdNumber, FieldOpMode.Order),
+                FindOrderField.New<KeysDeviceView, System.DateTime>(this, x=> x.Updated, FieldOpMode.Order),
+                FindOrderField.New<KeysDeviceView, System.DateTime>(this, x=> x.Created, FieldOpMode.Order),
+                FindOrderField.New<KeysDeviceView, long>(this, x=> x.Id),
+                FindOrderField.New<KeysDeviceView, long?>(this, x=> x.PhysicHolderId, FieldOpMode.Search),
+            };
+            return fields;
+        }
+
+        /// <summary>
+        /// Parses the Id search text to Int64; failed parsing turns the Id search off.
+        /// </summary>
+        public string IdSearchString
+        {
+            get
+            {
+                return FilterBase.HelperGetStringByInt(SearchById, IsSearchById);
+            }
+            set
+            {
+                bool selected;
+                SearchById = FilterBase.HelperGetInt64ByString(value, out selected);
+                IsSearchById = selected;
+            }
+        }
+
+        // This field will be shown in state of fiter string.
+        // By default, if you don't later ovveride the method GetStateOfFilterString()
+        // this property will be readed (through reflection) on the moment of form closing
+        // and showed in tooltip
+        [XmlIgnore]
+        public string RegistryNumSearchString { get; set; }
+
+        /// <summary>
+        /// Maps the two bool properties to a checkbox: Indeterminate means no OwnKeysDevice
+        /// condition, Checked or Unchecked means search for true or false.
+        /// </summary>
+        public CheckState SearchByOwnKeysDeviceThreeState
+        {
+            get
+            {
+                if (IsSearchByOwnKeysDevice)
+                {
+                    return SearchByOwnKeysDevice ? CheckState.Checked : CheckState.Unchecked;
+                }
+                else
+                {
+                    return CheckState.Indeterminate;
+                }
+            }
+            set
+            {
+                if (value == CheckState.Unchecked)
+                {
+                    IsSearchByOwnKeysDevice = true;
+                    SearchByOwnKeysDevice = false;
+                }
+                else if (value == CheckState.Checked)
+                {
+                    IsSearchByOwnKeysDevice = true;
+                    SearchByOwnKeysDevice = true;
+                }
+                else
+                {
+                    // Indeterminate and any other value switch the search off and reset the stored
+                    // value to false, so a later read returns Indeterminate.
+                    IsSearchByOwnKeysDevice = false;
+                    SearchByOwnKeysDevice = false;
+                }
+            }
+        }
+
+        // Additional ui for filter - one thirdstate checkbox
+
+        // ---------------------------------------------------------------------
+        // Following fields are created automatically. 
+        // DO NOT MODIFY OR DELETE THIS!
+        // If want to change something - add new fields or modify source template
+        // Data fields can be any type except DateTime<?>
+        // Otherwise renaming or deleting of any field will cause errors in saving/loading
+        // of filter settings
+        // ---------------------------------------------------------------------
+
+        [AutogeneratedSearchField]
+        public SortOrder OrderByKeysDeviceTypeName { get; set; }
+        [AutogeneratedSearchField]
+        public string SearchByKeysDeviceTypeName { get; set; }
+
+
+        [AutogeneratedSearchField]
+        public SortOrder OrderByKeysDeviceModelName { get; set; }
+        [AutogeneratedSearchField]
+        public string SearchByKeysDeviceModelName { get; set; }
+
+        [AutogeneratedSearchField]
+        public SortOrder OrderByProductRegNumber { get; set; }
+        [AutogeneratedSearchField]
+        public string SearchByProductRegNumber { get; set; }
+
+        [AutogeneratedSearchField]
+        public SortOrder OrderByIssued { get; set; }
+
+        [AutogeneratedSearchField]
+        public SortOrder OrderByOwnKeysDevice { get; set; }
+        [AutogeneratedSearchField]
+        public bool SearchByOwnKeysDevice { get; set; }
+        [AutogeneratedSearchField]
+        public bool IsSearchByOwnKeysDevice { get; set; }
+
+        [AutogeneratedSearchField]
+        public SortOrder OrderByKeysDeviceStateName { get; set; }
+        [AutogeneratedSearchField]
+        public string SearchByKeysDeviceStateName { get; set; }
+
+        [AutogeneratedSearchField]
+        public SortOrder OrderByPhysicFullName { get; set; }
+        [AutogeneratedSearchField]
+        public string SearchByPhysicFullName { get; set; }
+
+        [AutogeneratedSearchField]
+        public SortOrder OrderByUpdated { get; set; }
+
+        [AutogeneratedSearchField]
+        public SortOrder OrderById { get; set; }
+        [AutogeneratedSearchField]
+        public long SearchById { get; set; }
+        [AutogeneratedSearchField]
+        public bool IsSearchById { get; set; }
+
+        [AutogeneratedSearchField]
+        public SortOrder OrderByCreated { get; set; }
+
+        /// <summary>
+        /// Nullable search value; pairs with IsSearchByPhysicHolderId, which decides whether the
+        /// condition is applied.
+        /// </summary>
+        [AutogeneratedSearchField]
+        public long? SearchByPhysicHolderId { get; set; }
+        [AutogeneratedSearchField]
+        public bool IsSearchByPhysicHolderId { get; set; }
+
+        [AutogeneratedSearchField]
+        public SortOrder OrderByPassportSN { get; set; }
+
+        [AutogeneratedSearchField]
+        public SortOrder OrderByRAIdNumber { get; set; }
+
+    } // end of class FilterKeysDevice
+} // end of namespace BaseLib.FindFilters
