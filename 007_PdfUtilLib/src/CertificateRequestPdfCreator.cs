@@ -35,6 +35,8 @@ public static class CertificateRequestPdfCreator
     static CertificateRequestPdfCreator()
     {
         PdfSharp.Fonts.GlobalFontSettings.UseWindowsFontsUnderWindows = true;
+        if (Environment.OSVersion.Platform == PlatformID.Unix)
+            PdfSharp.Fonts.GlobalFontSettings.FontResolver ??= new UnixFontResolver();
     }
 
     public static void GenerateCertificateRequestPdf(CertificateRequestPdfParams requestParams, string adminPIB, string outFile)
