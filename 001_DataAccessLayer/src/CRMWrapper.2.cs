@@ -5,8 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.Data.SqlClient;
 using ModelLayer;
-using ModelLayer.BLL;
-using SqlConvertor;
 
 namespace DataAccessLayer
 {
@@ -334,13 +332,6 @@ namespace DataAccessLayer
         public async Task<OfficialRole[]> GetOfficialRoleList()
         {
             return await ModelController.GetEntityList<OfficialRole>();
-        }
-        /// <summary>
-        ///Реализация метода GetOfficialRoleByOrganizationId
-        ///</summary>
-        public async Task<OfficialRole[]> GetOfficialRoleByOrganizationId(string SessionId, long OrganizationId, AuditEntityFilter auditEntityFilter, AuditEntityViewFilter auditEntityViewFilter)
-        {
-            return (await ModelController.GetEntityListByParent<OfficialRole, Organization>(SessionId, OrganizationId, auditEntityFilter, auditEntityViewFilter)).ToArray();
         }
 
         /// <summary>

@@ -7,7 +7,6 @@ using ModelLayer;
 using System.Linq.Expressions;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using SqlConvertor;
 using ModelSignProvider;
 
 

@@ -3,7 +3,6 @@ using ModelSignProvider;
 using Microsoft.Data.SqlClient;
 using System.Data;
 using System.Reflection;
-using System.Reflection.Metadata;
 
 namespace DataAccessLayer;
 

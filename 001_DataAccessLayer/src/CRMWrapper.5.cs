@@ -246,19 +246,6 @@ namespace DataAccessLayer
 
         #region OrgUnit
 
-        /// <summary>
-        /// Loads every OrgUnit visible to the session and filters in memory. Cost grows with the
-        /// total number of units, not with the organisation's own.
-        /// </summary>
-        public async Task<OrgUnit[]> GetAllOrgUnitsOfOrganization(string SessionId, long? OrganizationId, AuditEntityFilter auditEntityFilter, AuditEntityViewFilter auditEntityViewFilter)
-        {
-            // Comparison with a null OrganizationId uses lifted equality. A null argument matches
-            // only units whose OrganizationId is also null.
-            return (await GetEntityList<OrgUnit>(SessionId, auditEntityFilter, auditEntityViewFilter).ConfigureAwait(false))
-                .Where(x => x.OrganizationId == OrganizationId)
-                .ToArray();
-        }
-
         public Task<PagedResult<OrgUnit>> GetOrgUnitPaged(string SessionId, Filter Filter, Paged Paged, AuditEntityViewFilter auditEntityViewFilter)
         {
             const string m_Class = "CRMWrapper";

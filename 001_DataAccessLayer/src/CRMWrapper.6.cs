@@ -198,68 +198,6 @@ namespace DataAccessLayer
 			return ModelController.GetDeferredStaffJobViewPaged(SessionId, Filter, Paged, auditEntityViewFilter);
 		}
 
-		/// <summary>
-		/// With Signed == null the full signature info is returned as loaded. Otherwise the
-		/// SignaturesXml is cut down to the one Sign element whose Timestamp equals Signed. If no
-		/// element matches, null is returned, even though signature info was found.
-		/// </summary>
-		public async Task<ModelLayer.EntitySignView> GetSignatureInfo(string SessionId, ModelLayer.EnityType EnityType, long EntityId, DateTime? Signed)
-		{
-			ModelLayer.EntitySignView entitySignInfo = await GetSignatureInfoById(SessionId, EnityType, EntityId).ConfigureAwait(false);
-
-			if (Signed == null)
-			{
-				return entitySignInfo;
-			}
-
-			XDocument SignaturesXml = entitySignInfo?.SignaturesXml;
-
-			if (SignaturesXml == null)
-			{
-				return entitySignInfo;
-			}
-
-			// Every Sign element under any Signatures element is checked in document order, and
-			// the first timestamp match wins.
-			IEnumerable<XElement> signElements = SignaturesXml.XPathSelectElements("//Signatures/Sign");
-
-			ModelLayer.EntitySignView entitySignInfoEx = null;
-			foreach (XElement se in signElements)
-			{
-				// Throws if a Sign element has no Timestamp attribute or the value does not parse.
-				// The comparison is exact DateTime equality, so any difference, down to the tick,
-				// skips the element.
-				DateTime Timestamp = DateTime.Parse(se.Attribute("Timestamp").Value);
-
-				if (Timestamp == Signed)
-				{
-					entitySignInfoEx = entitySignInfo;
-
-					XDocument xDoc = new XDocument();
-
-					// These attributes are written onto the element inside the loaded document
-					// before it is copied. The copy therefore carries IsValid and
-					// WasHashCompromised taken from TargetIsValid and HashWasCompromised.
-					se.SetAttributeValue("IsValid", se.Attribute("TargetIsValid").Value);
-					se.SetAttributeValue("WasHashCompromised", se.Attribute("HashWasCompromised").Value);
-
-					// The single kept signature is numbered 1, as if it were the first entry of a
-					// list.
-					se.Add(new XAttribute("Index", "1"));
-					// se still belongs to SignaturesXml, so LINQ to XML adds a copy of it, and it
-					// becomes the root of the new document.
-					xDoc.Add(se);
-
-					// This replaces the XML on the same object that GetSignatureInfoById returned.
-					// The caller receives only the reduced document.
-					entitySignInfoEx.SignaturesXml = xDoc;
-
-					break;
-				}
-			}
-			return entitySignInfoEx;
-		}
-
 		public Task<PagedResult<ModelLayer.JuridicalPersonView>> GetJuridicalPersonViewPaged(string SessionId, ModelLayer.Filter Filter, ModelLayer.Paged Paged, AuditEntityViewFilter auditEntityViewFilter)
 		{
 			return ModelController.GetEntityViewPaged<ModelLayer.JuridicalPersonView>(SessionId, Filter, Paged, auditEntityViewFilter);

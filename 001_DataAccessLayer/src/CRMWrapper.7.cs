@@ -144,37 +144,6 @@ namespace DataAccessLayer
 		#endregion
 
 		#region КПФ 2.3.KeysPass
-		/// <summary>
-		/// Получение Id комплекта СКПЭП по серийным номерам чипов
-		/// </summary>
-		/// <param name="SessionId">Токен сессии пользователя</param>
-
-		public async Task<(long?, bool, bool)> GetKeysDeviceIdBySerials(string SessionId, int KeysDeviceModelId, string ProductRegNumber, byte[] MemoryChipSerial, byte[] SmartChipSerial, byte[] ContactlessChipSerial, string SystemDevIdStr)
-		{
-			SqlParameter[] SqlParameters = new SqlParameter[]
-			{
-				new SqlParameter("SessionToken", SqlDbType.NVarChar) { Value = SessionId},
-				new SqlParameter("@KeysDeviceModelId", SqlDbType.Int) { Value = KeysDeviceModelId},
-				new SqlParameter("@ProductRegNumber", SqlDbType.NVarChar) { Value = ProductRegNumber},
-				new SqlParameter("@MemoryChipSerial", SqlDbType.VarBinary) { Value = MemoryChipSerial},
-				new SqlParameter("@SmartChipSerial", SqlDbType.VarBinary) { Value = SmartChipSerial},
-				new SqlParameter("@ContactlessChipSerial", SqlDbType.VarBinary) { Value = ContactlessChipSerial},
-				new SqlParameter("@KeysDeviceId", SqlDbType.BigInt) { Direction = ParameterDirection.Output},
-				new SqlParameter("@SystemDevIdStr", SqlDbType.NVarChar) { Value = SystemDevIdStr},
-				new SqlParameter("@SNsAreNotSet", SqlDbType.Bit) { Direction = ParameterDirection.Output},
-				new SqlParameter("@OldRegNum20ch", SqlDbType.Bit) { Direction = ParameterDirection.Output},
-			};
-			// Only the output parameters carry the answer, and the returned DataSet is not used.
-			await SQLHelper.ExecuteDataSetAsync(_connectionString, "sp_GetKeysDeviceIdBySerials", SqlParameters).ConfigureAwait(false);
-			// The outputs are read by their position in the array (6 = KeysDeviceId, 8 =
-			// SNsAreNotSet, 9 = OldRegNum20ch), so reordering the parameters above breaks these
-			// reads. A DBNull KeysDeviceId becomes null, but the two flags are cast directly and
-			// throw if the procedure leaves them unset.
-			long? id = ((SqlParameter)SqlParameters[6]).Value == DBNull.Value ? null : (long)(SqlParameters[6]).Value;
-			bool SNsAreNotSet = (bool)((SqlParameter)SqlParameters[8]).Value;
-			bool OldRegNum20ch = (bool)(SqlParameters[9]).Value;
-			return (id, SNsAreNotSet, OldRegNum20ch);
-		}
 		#endregion
 
 		#region КПФ 2.4.Statepad

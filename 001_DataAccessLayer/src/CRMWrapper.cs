@@ -436,10 +436,6 @@ namespace DataAccessLayer
         {
             return await ModelController.GetEntityViewPaged<T>(SessionId, Filter, Paged, auditEntityViewFilter).ConfigureAwait(false);
         }
-        public async Task<SystemParams> ObtainRecordIdsForSign(string SessionId, EnityType EnityType, long? ExArg, SystemParams systemParams)
-        {
-            return systemParams;
-        }
         public XMLQuery GetXMLQuery(int AgreementId, string ColumnList)
         {
             DataSet ds = SQLHelper.ExecuteDataSet(_connectionString, "sp_GetXMLQuery", AgreementId, ColumnList);

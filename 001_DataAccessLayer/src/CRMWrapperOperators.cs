@@ -234,38 +234,4 @@ public partial class CRMWrapper
 		PwdResetByName = pwdResetBy.Value as string;
 		IsPwdActivated = (bool)isPwdActivature.Value;
 	}
-	/// <summary>
-	/// Метод проверки, активен ли логин оператора
-	/// </summary>
-	/// <param name="SessionId">Идентификатор сесси вызова, если структура локальная, то может быть null</param>
-	/// <param name="OperatorId">Идентификатор оператора, если не указан, то используется идентификатор из сессии</param>
-	/// <returns>
-	/// IsActive - логин разрешен (не заблокирован в таблице 'Операторы' и не содержит даты окончания действия логина)
-	/// PwdExpired - true - если у пароля истекает срок действия пароля
-	/// PreviousLogin - null - если логина в таблице 'Login_log' еще не было.
-	/// </returns>
-	async public Task<(bool IsActive, bool PwdExpired, DateTime? PreviousLogin, byte AuthFails, string PwdResetBy)> IsOperatorLoginActive(string SessionId, long OperatorId)
-	{
-		SqlParameter sessionIdParam = new SqlParameter("SessionToken", SqlDbType.NVarChar) { Value = SessionId };
-		SqlParameter operatorId = new SqlParameter("@OperatorId", SqlDbType.BigInt) { Value = OperatorId };
-		SqlParameter active = new SqlParameter("@Active", SqlDbType.Bit) { Direction = ParameterDirection.Output };
-		SqlParameter pwdExpired = new SqlParameter("@PwdExpired", SqlDbType.Bit) { Direction = ParameterDirection.Output };
-		SqlParameter beforeLogin = new SqlParameter("@LastLogin", SqlDbType.DateTime) { Direction = ParameterDirection.Output };
-		SqlParameter authFails = new SqlParameter("@AuthFails", SqlDbType.TinyInt) { Direction = ParameterDirection.Output };
-		SqlParameter pwdResetBy = new SqlParameter("@PwdResetByName", SqlDbType.NVarChar, 128) { Direction = ParameterDirection.Output };
-		SqlParameter pwdChangeOnly = new SqlParameter("@PwdChangeOnly", SqlDbType.Bit) { Direction = ParameterDirection.Output };
-
-		await SQLHelper.ExecuteDataSetAsync(_connectionString, "sp_OperatorLoginActive", 
-			sessionIdParam, operatorId, active, pwdExpired, 
-			beforeLogin, authFails, pwdResetBy, pwdChangeOnly).ConfigureAwait(false);
-		// PwdExpired also reports true when only a password change is allowed, so callers send
-		// both cases to the change flow.
-		return (
-			(bool)active.Value, 
-			((bool)pwdExpired.Value || (bool)pwdChangeOnly.Value), 
-			(beforeLogin.Value as DateTime?), 
-			((byte?)authFails.Value) ?? 0,
-			pwdResetBy.Value as string 
-		);
-	}
 }

@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 
 namespace DataAccessLayer
 {
-    public sealed class ModelController 
+    public sealed partial class ModelController 
     {
         public string ConnectionString { get; set; } = null!;
         public IModelSignProvider SignProvider { get; internal set; } = null!;

@@ -10,7 +10,7 @@ namespace DataAccessLayer;
 /// performance, scalable best practices for common uses
 /// of SqlClient.
 /// </summary>
-public sealed class SQLHelper
+public sealed partial class SQLHelper
 {
   /// <summary>
   /// Total attempts per call, including the first. At 1 a failure is rethrown at once and nothing
@@ -47,7 +47,7 @@ public sealed class SQLHelper
               && Parameters[0] is SqlParameter)
             {
               result = SqlHelper.ExecuteDataset(ConnectionString, 
-                CommandType.StoredProcedure,StoreProcedureName,Parameters as SqlParameter[]);
+                CommandType.StoredProcedure,StoreProcedureName,Parameters?.Cast<SqlParameter>().ToArray());
             }
             else
             {
@@ -60,10 +60,9 @@ public sealed class SQLHelper
               StoreProcedureName,Parameters);
             break;
           case ResultType.NONQUERY:
-            // The 'as' cast yields null when the caller passed an object[], so values must arrive
-            // as a SqlParameter[] for this path.
+            // Values must arrive as SqlParameters for this path, in an array of either type.
             result = SqlHelper.ExecuteNonQuery(ConnectionString, 
-              CommandType.StoredProcedure, StoreProcedureName, Parameters as SqlParameter[]);
+              CommandType.StoredProcedure, StoreProcedureName, Parameters?.Cast<SqlParameter>().ToArray());
             break;
           case ResultType.SCALAR:
             result = SqlHelper.ExecuteScalar(ConnectionString,
@@ -111,7 +110,7 @@ public sealed class SQLHelper
               && Parameters[0] is SqlParameter)
             {
               result = await SqlHelper.ExecuteDatasetAsync(ConnectionString, CommandType.StoredProcedure,
-                StoreProcedureName,Parameters as SqlParameter[]).ConfigureAwait(false);
+                StoreProcedureName,Parameters?.Cast<SqlParameter>().ToArray()).ConfigureAwait(false);
             }
             else
             {
@@ -125,7 +124,7 @@ public sealed class SQLHelper
             break;
           case ResultType.NONQUERY:
             var affected = await SqlHelper.ExecuteNonQueryAsync(ConnectionString, CommandType.StoredProcedure,
-              StoreProcedureName, Parameters as SqlParameter[]).ConfigureAwait(false);
+              StoreProcedureName, Parameters?.Cast<SqlParameter>().ToArray()).ConfigureAwait(false);
             result = affected;
             break;
           case ResultType.SCALAR:

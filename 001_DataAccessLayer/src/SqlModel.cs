@@ -6,7 +6,7 @@ using Microsoft.Data.SqlClient;
 
 namespace DataAccessLayer
 {
-    public static class SqlModel
+    public static partial class SqlModel
     {
         private static T GetAttribute<T>(this PropertyInfo propertyInfo)
             where T : System.Attribute
