@@ -65,10 +65,10 @@ namespace ProxyService
       CertificateData = null;
       CertificateValid = false;
       httpClient = new HttpClient(
-        new HttpClientHandler
+        new Grpc.Net.Client.Web.GrpcWebHandler(Grpc.Net.Client.Web.GrpcWebMode.GrpcWeb, new HttpClientHandler
         {
           ServerCertificateCustomValidationCallback = ServerCertificateCustomValidationCallback
-        })
+        }) { HttpVersion = new Version(1, 1) })
       {
         BaseAddress = address
       };

@@ -5,6 +5,11 @@ namespace ProxyService.EditContext
     /// </summary>
     public enum ContextMode
     {
+        // Other names the callers use for the same modes: View is the read-only mode
+        // (IsEditable), Create a record not saved yet (Created unset), Modify a saved one.
+        View = Read,
+        Create = New,
+        Modify = Write,
         Read = 0,
         Write = 1,
         New = 2

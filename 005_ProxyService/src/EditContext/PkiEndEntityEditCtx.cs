@@ -23,7 +23,7 @@ namespace ProxyService.EditContext
             {
                 // GetBytes gives 8 bytes in machine order, and reversing them gives big-endian on
                 // little-endian hosts. For example, 1 becomes 00 00 00 00 00 00 00 01.
-                Entity.RegistryNum = BitConverter.GetBytes(lockContext.ExId.Value).Reverse().ToArray();
+                Entity.RegistryNum = BitConverter.GetBytes(lockContext.ExId.Value).AsEnumerable().Reverse().ToArray();
             }
             return ValueTask.CompletedTask;
         }
