@@ -1,7 +1,21 @@
 #!/usr/bin/env bash
-# Starts the program: builds it when needed and opens the client (under Xvfb when there is no display).
+# Starts the program: MariaDB when it is not running, the server stand-in (stubs/CrmServer) on
+# http://127.0.0.1:5080 in the background unless it already runs (log: $TMPDIR/crmserver.log),
+# then the client (under Xvfb when there is no display). Builds what is missing.
 set -euo pipefail
 cd "$(dirname "$0")"
+bash stubs/CrmServer/start-mariadb.sh
+server_up() { (exec 3<>/dev/tcp/127.0.0.1/5080) 2>/dev/null; }
+if ! server_up; then
+  [ -f stubs/CrmServer/bin/Debug/net10.0/CrmServer.dll ] || dotnet build stubs/CrmServer/CrmServer.csproj
+  log="${TMPDIR:-/tmp}/crmserver.log"
+  nohup dotnet stubs/CrmServer/bin/Debug/net10.0/CrmServer.dll >"$log" 2>&1 &
+  for _ in $(seq 60); do
+    server_up && break
+    sleep 1
+  done
+  server_up || { echo "The server stand-in did not start; see $log" >&2; exit 1; }
+fi
 [ -f Client/bin/Debug/net48/Client.exe ] || dotnet build Client/Client.csproj
 if [ -n "${DISPLAY:-}" ]; then
   exec mono Client/bin/Debug/net48/Client.exe "$@"

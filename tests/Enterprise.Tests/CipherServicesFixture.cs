@@ -1,8 +1,3 @@
-using System.Diagnostics;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
-using System.Text;
 using CipherRestClient;
 using Org.BouncyCastle.Asn1.Pkcs;
 using Org.BouncyCastle.Asn1.X509;
@@ -17,9 +12,8 @@ using Org.BouncyCastle.X509;
 namespace Enterprise.Tests;
 
 /// <summary>
-/// Starts the REST stand-in (stubs/CipherServices, built through the test project's reference) as
-/// `dotnet CipherServices.dll --urls http://127.0.0.1:{free port}`, waits until it answers, and
-/// kills it when the test class is done. Also makes a PKCS#12 key store to sign with.
+/// Starts the REST stand-in (stubs/CipherServices) through StandInProcess, waits until its crypto
+/// service answers, and kills it when the test class is done. Also makes a PKCS#12 key store to sign with.
 /// </summary>
 public sealed class CipherServicesFixture : IDisposable
 {
@@ -27,53 +21,18 @@ public sealed class CipherServicesFixture : IDisposable
     public const string AdminToken = "stand-in-admin-token";
     public const string KeyStorePassword = "key-store-pass";
 
-    private readonly Process process;
-    private readonly StringBuilder output = new();
+    private readonly StandInProcess process;
 
-    public string BaseUrl { get; }
+    public string BaseUrl => process.BaseUrl;
     public byte[] KeyStore { get; } = MakeKeyStore("CN=Test Signer, O=Test Registration Authority", KeyStorePassword);
 
     public CipherServicesFixture()
     {
-        var dll = Path.GetFullPath(typeof(CipherServicesFixture).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>()
-            .Single(a => a.Key == "CipherServicesDll").Value!);
-        BaseUrl = $"http://127.0.0.1:{FreePort()}";
-        process = new Process
+        process = new StandInProcess("CipherServicesDll", url =>
         {
-            StartInfo = new ProcessStartInfo("dotnet", $"\"{dll}\" --urls {BaseUrl}")
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true,
-                WorkingDirectory = Path.GetDirectoryName(dll),
-            },
-        };
-        process.OutputDataReceived += (_, e) => { lock (output) output.AppendLine(e.Data); };
-        process.ErrorDataReceived += (_, e) => { lock (output) output.AppendLine(e.Data); };
-        process.Start();
-        process.BeginOutputReadLine();
-        process.BeginErrorReadLine();
-
-        using var crypto = new CipherCryptoServiceClient(BaseUrl + "/crypto");
-        var deadline = DateTime.UtcNow.AddSeconds(60);
-        while (!crypto.GetServiceStatus().GetAwaiter().GetResult().IsRunning)
-        {
-            if (process.HasExited || DateTime.UtcNow > deadline)
-            {
-                Dispose();
-                lock (output) throw new InvalidOperationException($"The stand-in at {dll} did not start:\n{output}");
-            }
-            Thread.Sleep(200);
-        }
-    }
-
-    private static int FreePort()
-    {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        return port;
+            using var crypto = new CipherCryptoServiceClient(url + "/crypto");
+            return crypto.GetServiceStatus().GetAwaiter().GetResult().IsRunning;
+        });
     }
 
     /// <summary>A self-signed signing certificate and its RSA key in a password-protected PKCS#12.</summary>
@@ -104,17 +63,5 @@ public sealed class CipherServicesFixture : IDisposable
         return ms.ToArray();
     }
 
-    public void Dispose()
-    {
-        try
-        {
-            if (!process.HasExited)
-                process.Kill();
-            process.WaitForExit(5000);
-        }
-        catch (InvalidOperationException)
-        {
-        }
-        process.Dispose();
-    }
+    public void Dispose() => process.Dispose();
 }

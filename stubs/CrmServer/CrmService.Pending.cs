@@ -1,0 +1,116 @@
+// Stand-in for the product's server: the methods of IFlexiCRMService not done yet. Each answers
+// Unimplemented (one place: Pending); the issues of the tabs and special jobs move them into
+// CrmService.cs as they implement them.
+using System.Collections.Generic;
+using DataAccessLayer;
+using FlexiCRMService;
+using Grpc.Core;
+using ModelLayer;
+using static FlexiCRMService.IFlexiCRMService;
+
+namespace CrmServer;
+
+public sealed partial class CrmService
+{
+    private static RpcException Pending([System.Runtime.CompilerServices.CallerMemberName] string method = "") =>
+        new(new Status(StatusCode.Unimplemented, $"{method} is not implemented by the server stand-in yet"));
+
+    public ValueTask<AuthStep1Result> AuthServerStep1(AuthStepRequest request) => throw Pending();
+    public ValueTask<AuthStep2Result> AuthServerStep2(AuthStepRequest request) => throw Pending();
+    public ValueTask<ConfigOptions> SetConfigOptions(ConfigOptions configOptions) => throw Pending();
+    public ValueTask<MyNewPasswordUID> GenMyNewPasswordUID() => throw Pending();
+    public ValueTask ChangeUserPasswordEx(ChangeUserPasswordExRequest request) => throw Pending();
+    public ValueTask<OperNewPasswordUID> GenOperNewPasswordUID(EntityId operatorId) => throw Pending();
+    public ValueTask ResetOperatorPasswordEx(ResetOperatorPasswordExRequest request) => throw Pending();
+    public ValueTask<OperatorLoginState> IsOperatorLoginActive(EntityId operatorId) => throw Pending();
+    public ValueTask<PagedResult<CAActionsHistoryView>> GetCAActionsHistoryViewPaged(FilterPaged filterPaged) => throw Pending();
+    public ValueTask<Ref<CAActionsHistory>> GetCAActionsHistoryById(EntityId id) => throw Pending();
+    public ValueTask<CAActionsHistory> UpdateCAActionsHistory(UpdateCAActionsHistoryRequest request) => throw Pending();
+    public ValueTask<PagedResult<CertLink>> GetCertLinkPaged(FilterPaged filterPaged) => throw Pending();
+    public ValueTask<Ref<CertLink>> GetCertLinkById(EntityId id) => throw Pending();
+    public ValueTask<CertLink> UpdateCertLink(UpdateCertLinkRequest request) => throw Pending();
+    public ValueTask<PagedResult<DeferredStaffJobView>> GetDeferredStaffJobViewPaged(FilterPaged filterPaged) => throw Pending();
+    public ValueTask<DeferredStaffJob> GetDeferredStaffJobById(EntityId id) => throw Pending();
+    public ValueTask<DeferredStaffJob> UpdateDeferredStaffJob(UpdateDeferredStaffJobRequest request) => throw Pending();
+    public ValueTask<DeferredStaffJob> AddDeferredStaffJob(AddDeferredStaffJobRequest request) => throw Pending();
+    public ValueTask<DeferredStaffJobStatus> GetDeferredStaffJobStatus(EntityId appointmentJobId) => throw Pending();
+    public ValueTask<DeferredStaffJobStatus> CancelDeferredStaffJob(EntityId appointmentJobId) => throw Pending();
+    public ValueTask<PagedResult<KeysDeviceView>> GetKeysDeviceViewPaged(FilterPaged filterPaged) => throw Pending();
+    public ValueTask<Ref<KeysDevice>> GetKeysDeviceById(EntityId id) => throw Pending();
+    public ValueTask<KeysDevice> UpdateKeysDevice(UpdateKeysDeviceRequest request) => throw Pending();
+    public ValueTask DeleteKeysDevice(EntityId id) => throw Pending();
+    public ValueTask<LocalityCatalogView> GetLocalityCatalogViewById(EntityId localityCatalogId) => throw Pending();
+    public ValueTask<LocalityCatalogView[]> GetLocalityCatalogPath(EntityId localityCatalogId) => throw Pending();
+    public ValueTask<LocalityCatalogView> GetLocalityCatalogByCode(AlphaNumCode code) => throw Pending();
+    public ValueTask<PagedResult<OfficialPersonView>> GetOfficialPersonViewPaged(FilterPaged filterPaged) => throw Pending();
+    public ValueTask<Ref<OfficialPerson>> GetOfficialPersonById(EntityId id) => throw Pending();
+    public ValueTask<OfficialPerson> UpdateOfficialPerson(UpdateOfficialPersonRequest request) => throw Pending();
+    public ValueTask<Credential[]> GetCredentialsByOfficialPersonId(EntityId officialPersonId) => throw Pending();
+    public ValueTask<OfficialRole[]> GetOfficialRoleByOrganizationId(EntityId organizationId) => throw Pending();
+    public ValueTask<int[]> GetOfficialRoleCredentials(EntityId officialRoleId) => throw Pending();
+    public ValueTask EnableCredential(CredentialRequest request) => throw Pending();
+    public ValueTask DisableCredential(CredentialRequest request) => throw Pending();
+    public ValueTask<PagedResult<OperatorView>> GetOperatorViewPaged(FilterPaged filterPaged) => throw Pending();
+    public ValueTask<Operator> UpdateOperator(UpdateOperatorRequest request) => throw Pending();
+    public ValueTask DeleteOperator(EntityId id) => throw Pending();
+    public ValueTask SwitchToNextCert(EntitySign entitySign) => throw Pending();
+    public ValueTask<PagedResult<OrgDecreeView>> GetOrgDecreeViewPaged(FilterPaged filterPaged) => throw Pending();
+    public ValueTask<Ref<OrgDecree>> GetOrgDecreeById(EntityId id) => throw Pending();
+    public ValueTask<OrgDecree> UpdateOrgDecree(UpdateOrgDecreeRequest request) => throw Pending();
+    public ValueTask<PagedResult<OrgPositionView>> GetOrgPositionViewPaged(FilterPaged filterPaged) => throw Pending();
+    public ValueTask<Ref<OrgPosition>> GetOrgPositionById(EntityId id) => throw Pending();
+    public ValueTask<OrgPosition> UpdateOrgPosition(UpdateOrgPositionRequest request) => throw Pending();
+    public ValueTask DeleteOrgPosition(EntityId id) => throw Pending();
+    public ValueTask<PagedResult<OrgRoleFilterView>> GetOrgRoleFilterViewPaged(FilterPaged filterPaged) => throw Pending();
+    public ValueTask<Ref<OrgRoleFilter>> GetOrgRoleFilterById(EntityId id) => throw Pending();
+    public ValueTask<OrgRoleFilter> UpdateOrgRoleFilter(UpdateOrgRoleFilterRequest request) => throw Pending();
+    public ValueTask DeleteOrgRoleFilter(EntityId id) => throw Pending();
+    public ValueTask<PagedResult<OrgUnitView>> GetOrgUnitViewPaged(FilterPaged filterPaged) => throw Pending();
+    public ValueTask<Ref<OrgUnit>> GetOrgUnitById(EntityId id) => throw Pending();
+    public ValueTask<OrgUnit> UpdateOrgUnit(UpdateOrgUnitRequest request) => throw Pending();
+    public ValueTask DeleteOrgUnit(EntityId id) => throw Pending();
+    public ValueTask<Ref<OrgUnit>> GetEffectiveEDRPOUCodeOrgUnit(EntityId orgUnitId) => throw Pending();
+    public ValueTask<Ref<byte?>> GetOULevel(EntityId orgUnitId) => throw Pending();
+    public ValueTask<Ref<byte?>> GetChildOULevel(EntityId orgUnitId) => throw Pending();
+    public ValueTask<Ref<byte?>> GetOULevelIfNoLoop(ParentChildOrgUnitRequest request) => throw Pending();
+    public ValueTask OUStaffTransfer(OrgUnitTransferRequest request) => throw Pending();
+    public ValueTask<LocalityCatalogView[]> GetLocalityCatalogByOrgUnitId(EntityId orgUnitId) => throw Pending();
+    public ValueTask AddOrgUnitTerritory(OrgUnitTerritoryRequest request) => throw Pending();
+    public ValueTask DeleteOrgUnitTerritory(OrgUnitTerritoryRequest request) => throw Pending();
+    public ValueTask<RAOffice[]> GetRAOfficeListByOrgUnitId(EntityId orgUnitId) => throw Pending();
+    public ValueTask AddOrgUnitRAOffice(OrgUnitRAOfficeRequest request) => throw Pending();
+    public ValueTask DeleteOrgUnitRAOffice(OrgUnitRAOfficeRequest request) => throw Pending();
+    public ValueTask<OrgUnit[]> GetAllOrgUnitsOfOrganization(EntityId organizationId) => throw Pending();
+    public ValueTask<Ref<byte?>> GetActualOrgMaxOULevel(EntityId organizationId) => throw Pending();
+    public ValueTask<PagedResult<PhysicalPersonView>> GetPhysicalPersonViewPaged(FilterPaged filterPaged) => throw Pending();
+    public ValueTask<Ref<PhysicalPerson>> GetPhysicalPersonById(EntityId id) => throw Pending();
+    public ValueTask<PhysicalPerson> UpdatePhysicalPerson(UpdatePhysicalPersonRequest request) => throw Pending();
+    public ValueTask DeletePhysicalPerson(EntityId id) => throw Pending();
+    public ValueTask<PagedResult<PkiEndEntityView>> GetPkiEndEntityViewPaged(FilterPaged filterPaged) => throw Pending();
+    public ValueTask<Ref<PkiEndEntity>> GetPkiEndEntityById(EntityId id) => throw Pending();
+    public ValueTask<Ref<PkiEndEntity>> GetPkiEndEntityByOfficialPersonId(EntityId officialPersonId) => throw Pending();
+    public ValueTask<PkiEndEntity> UpdatePkiEndEntity(UpdatePkiEndEntityRequest request) => throw Pending();
+    public ValueTask DeletePkiEndEntity(EntityId id) => throw Pending();
+    public ValueTask<StateOfClient> GetStateOfClient(EntityId pkiEndEntityId) => throw Pending();
+    public ValueTask<StateOfClient> UpdateStateOfClient(UpdateStateOfClientRequest request) => throw Pending();
+    public ValueTask<VirTokenOwner> GetVirTokenOwner(EntityId pkiEndEntityId) => throw Pending();
+    public ValueTask<CreateVirTokenOwnerResult> CreateVirTokenOwner(EntityId pkiEndEntityId) => throw Pending();
+    public ValueTask ChangeVirTokenOwnerPassword(ChangeVirTokenOwnerPasswordRequest request) => throw Pending();
+    public ValueTask BlockVirTokenOwner(EntityId pkiEndEntityId) => throw Pending();
+    public ValueTask UnblockVirTokenOwner(EntityId pkiEndEntityId) => throw Pending();
+    public ValueTask<VirTokenOwner> UpdateVirTokenOwnerData(EntityId pkiEndEntityId) => throw Pending();
+    public ValueTask<VirToken> CreateVirToken(EntityId pkiEndEntityId) => throw Pending();
+    public ValueTask DeleteVirToken(Ref<string> virTokenUri) => throw Pending();
+    public ValueTask<VirToken> ResetVirToken(Ref<string> virTokenUri) => throw Pending();
+    public ValueTask<PagedResult<RAOfficeView>> GetRAOfficeViewPaged(FilterPaged filterPaged) => throw Pending();
+    public ValueTask<Ref<RAOffice>> GetRAOfficeById(EntityId id) => throw Pending();
+    public ValueTask<RAOffice> UpdateRAOffice(UpdateRAOfficeRequest request) => throw Pending();
+    public ValueTask DeleteRAOffice(EntityId id) => throw Pending();
+    public ValueTask<MaintenanceJobInfo[]> srvGetMaintenanceJobInfo(JobId jobId) => throw Pending();
+    public ValueTask<MaintenanceJobSchedule[]> srvGetMaintenanceJobSchedule(JobId jobId) => throw Pending();
+    public ValueTask<MaintenanceJobLog[]> srvGetMaintenanceJobLog(JobId jobId) => throw Pending();
+    public ValueTask srvEnableMaintenanceJob(srvEnableMaintenanceJobRequest request) => throw Pending();
+    public ValueTask srvStartMaintenanceJob(JobId jobId) => throw Pending();
+    public ValueTask<CommonMaintenanceLog[]> srvGetCommonMaintenanceLog() => throw Pending();
+    public ValueTask<IndexesFragmentation[]> srvGetIndexesFragmentation() => throw Pending();
+}

@@ -1,0 +1,44 @@
+// Stand-in for the product's server: hosts the code-first gRPC service IFlexiCRMService with
+// gRPC-Web (the client's channel speaks it, as Mono's HttpClient has no HTTP/2) over the MariaDB
+// database dbo, which it creates from schema.sql when that is empty. The address comes from "Urls"
+// in appsettings.json or --urls, the database from ConnectionStrings:Crm.
+using System.Runtime.CompilerServices;
+using CrmServer;
+using FlexiCRMService;
+using Grpc.AspNetCore.Web;
+using ProtoBuf.Grpc.Server;
+using ProtoBuf.Meta;
+
+var builder = WebApplication.CreateBuilder(new WebApplicationOptions
+{
+    Args = args,
+    // appsettings.json and schema.sql are found beside the dll wherever the process is started from.
+    ContentRootPath = AppContext.BaseDirectory,
+});
+
+// The client's wire format (DataSetPager.ConfigureProxy): tags inferred from member names, objects
+// made without running a constructor (the message records have no parameterless one). Set before
+// any service is bound.
+RuntimeTypeModel.Default.InferTagFromNameDefault = true;
+RuntimeTypeModel.Default.SetDefaultFactory(typeof(WireModel).GetMethod(nameof(WireModel.ObjectMaker))!);
+
+builder.Services.AddSingleton(new Db(builder.Configuration.GetConnectionString("Crm")!));
+builder.Services.AddHttpContextAccessor();
+builder.Services.AddScoped<Records>();
+builder.Services.AddCodeFirstGrpc(options =>
+{
+    options.MaxReceiveMessageSize = FlexiCRMServiceLimits.MaxMessageSize;
+    options.MaxSendMessageSize = FlexiCRMServiceLimits.MaxMessageSize;
+    options.Interceptors.Add<SessionInterceptor>();
+});
+
+var app = builder.Build();
+await app.Services.GetRequiredService<Db>().EnsureSchema(Path.Combine(AppContext.BaseDirectory, app.Configuration["SchemaFile"] ?? "schema.sql"));
+app.UseGrpcWeb(new GrpcWebOptions { DefaultEnabled = true });
+app.MapGrpcService<CrmService>();
+app.Run();
+
+static class WireModel
+{
+    public static object ObjectMaker(Type type) => RuntimeHelpers.GetUninitializedObject(type);
+}

@@ -1,0 +1,245 @@
+// Stand-in for the product's server: the record machinery every tab uses (the stored procedures
+// sp_GetEntityLatestViewPaged, sp_GetEntityLatestById / ActualOnById, sp_ObtainRecordIdsForSign,
+// sp_Update<X>, sp_Delete<X>, sp_GetSignatureInfo of the real database), written once over the
+// model classes: an entity's table, history table and list view are named after it and their
+// columns after its [Bind] properties (see schema.sql).
+using System.Reflection;
+using DataAccessLayer;
+using FlexiCRMService;
+using ModelLayer;
+using MySqlConnector;
+
+namespace CrmServer;
+
+/// <summary>Where an entity class lives in the database.</summary>
+public sealed class EntityMeta
+{
+    private static readonly Dictionary<EnityType, EntityMeta> _byType = typeof(ModelEntity).Assembly.GetTypes()
+        .Where(t => t.IsSubclassOf(typeof(ModelEntity)) && !t.IsAbstract && t.GetCustomAttribute<EntityTypeAttribute>(false) != null)
+        .Select(t => new EntityMeta(t))
+        .ToDictionary(m => m.EntityType);
+
+    private EntityMeta(Type type)
+    {
+        Type = type;
+        EntityType = ModelEntity.GetEntityType(type);
+        Columns = Mapper.Bound(type).ToArray();
+        Key = Columns.Single(c => BindAttribute.GetBindAttribute(c.Property).IsPrimaryKey);
+        Table = "dbo." + type.Name;
+        History = Table + "_History";
+        SignSkipped = type.GetCustomAttribute<EntityTypeAttribute>(false)!.IsSignSkipped;
+    }
+
+    public static EntityMeta Of(EnityType type) =>
+        _byType.TryGetValue(type, out var meta) ? meta : throw new ArgumentException($"No entity class for {type}");
+
+    public static EntityMeta Of(Type type) => Of(ModelEntity.GetEntityType(type));
+
+    public Type Type { get; }
+    public EnityType EntityType { get; }
+    public (string Column, PropertyInfo Property)[] Columns { get; }
+    public (string Column, PropertyInfo Property) Key { get; }
+    public string Table { get; }
+    public string History { get; }
+    public bool SignSkipped { get; }
+
+    /// <summary>The stored columns: the bound ones and the signature of the version.</summary>
+    public string ColumnList => string.Join(", ", Columns.Select(c => c.Column).Append("EntitySignId"));
+
+    public long? Id(ModelEntity entity) => entity.EntityId;
+}
+
+public sealed class Records(Db db, IHttpContextAccessor http)
+{
+    public Session Session => SessionInterceptor.Current(http.HttpContext!)
+        ?? throw new CrmError(ErrorCode.SESSION_EXPIRED, "No session", Grpc.Core.StatusCode.Unauthenticated);
+
+    /// <summary>
+    /// A page of the entity's list view: the client's WHERE and ORDER BY clauses run as written
+    /// against dbo.vw_&lt;Entity&gt; aliased vw; deleted records are left out. The page asked for is
+    /// kept inside the pages there are; the reply's Paged carries it with TotalRow.
+    /// </summary>
+    public async Task<PagedResult<TView>> Paged<TView>(FilterPaged request) where TView : ModelViewBase
+    {
+        var view = "dbo.vw_" + ModelEntity.GetEntityType(typeof(TView));
+        var where = "vw.Deleted IS NULL" + (string.IsNullOrWhiteSpace(request.Filter?.WhereClause) ? "" : $" AND ({request.Filter.WhereClause})");
+        var order = string.IsNullOrWhiteSpace(request.Filter?.OrderByClause) ? "vw.Id" : request.Filter.OrderByClause;
+        await using var connection = await db.Open();
+        var total = Convert.ToInt32(await Db.Scalar(connection, null, $"SELECT COUNT(*) FROM {view} vw WHERE {where}"));
+        var size = request.Paged?.PageSize > 0 ? request.Paged.PageSize : Math.Max(total, 1);
+        var lastPage = Math.Max((total + size - 1) / size - 1, 0);
+        var page = Math.Clamp(request.Paged?.CurentPage ?? 0, 0, lastPage);
+        var rows = await Db.Query<TView>(connection, null,
+            $"SELECT * FROM {view} vw WHERE {where} ORDER BY {order} LIMIT @size OFFSET @offset",
+            ("size", size), ("offset", page * size));
+        for (int i = 0; i < rows.Count; i++)
+            rows[i].NavigatorIndex = page * size + i + 1;
+        return new PagedResult<TView>(rows.ToArray(), new Paged { CurentPage = page, PageSize = size, TotalRow = total });
+    }
+
+    public async Task<T?> ById<T>(long id) where T : ModelEntity => (T?)await ById(EntityMeta.Of(typeof(T)), id, Session.AuditOutdated);
+
+    /// <summary>
+    /// The record as of the time the session reads at (SetAuditEntityFilter: the version that
+    /// was current just before it), or the current one; null when there is none.
+    /// </summary>
+    public async Task<ModelEntity?> ById(EntityMeta meta, long id, DateTime? at)
+    {
+        await using var connection = await db.Open();
+        var key = meta.Key.Column;
+        var sql = at == null
+            ? $"SELECT * FROM {meta.Table} WHERE {key} = @id"
+            : $"SELECT {meta.ColumnList} FROM {meta.Table} WHERE {key} = @id AND Updated < @at " +
+              $"UNION ALL SELECT {meta.ColumnList} FROM {meta.History} WHERE {key} = @id AND Updated < @at AND Outdated >= @at";
+        return (ModelEntity?)(await Db.Query(meta.Type, connection, null, sql, ("id", id), ("at", at))).FirstOrDefault();
+    }
+
+    /// <summary>The record and its versions: the current one (Outdated null) first, then older ones.</summary>
+    public async Task<IFlexiCRMService.EntityAndHistory> WithHistory(EnityType type, long id)
+    {
+        var meta = EntityMeta.Of(type);
+        var entity = await ById(meta, id, null);
+        await using var connection = await db.Open();
+        var key = meta.Key.Column;
+        var entries = await Db.Query<HistoryEntry>(connection, null,
+            $"SELECT NULL AS Outdated, s.Signed FROM {meta.Table} t LEFT JOIN dbo.EntitySign s ON s.Id = t.EntitySignId WHERE t.{key} = @id " +
+            $"UNION ALL SELECT h.Outdated, s.Signed FROM {meta.History} h LEFT JOIN dbo.EntitySign s ON s.Id = h.EntitySignId WHERE h.{key} = @id " +
+            "ORDER BY Outdated IS NULL DESC, Outdated DESC", ("id", id));
+        return new IFlexiCRMService.EntityAndHistory(entity!, entries.ToArray());
+    }
+
+    /// <summary>
+    /// Reserves a signed update: the record id (a new one when none is sent), a signature row that
+    /// holds the lock (entity, operator, time) and the lock time.
+    /// </summary>
+    public async Task<SystemParams> ObtainIdsForSign(EnityType type, SystemParams request)
+    {
+        var meta = EntityMeta.Of(type);
+        var now = Clock.Now;
+        await using var connection = await db.Open();
+        var id = request?.RecordId;
+        if (id == null)
+        {
+            await Db.Exec(connection, null,
+                "INSERT INTO dbo.IdSequence (EntityTypeId, LastId) VALUES (@type, LAST_INSERT_ID(1)) " +
+                "ON DUPLICATE KEY UPDATE LastId = LAST_INSERT_ID(LastId + 1)", ("type", (byte)meta.EntityType));
+            id = Convert.ToInt64(await Db.Scalar(connection, null, "SELECT LAST_INSERT_ID()"));
+        }
+        await Db.Exec(connection, null,
+            "INSERT INTO dbo.EntitySign (EntityTypeId, EntityId, OperatorId, LockTime) VALUES (@type, @id, @op, @now)",
+            ("type", (byte)meta.EntityType), ("id", id), ("op", Session.OperatorId), ("now", now));
+        var signId = Convert.ToInt64(await Db.Scalar(connection, null, "SELECT LAST_INSERT_ID()"));
+        return new SystemParams { RecordId = id, EntitySignId = signId, LockTime = now };
+    }
+
+    /// <summary>Stores a signed version in one transaction; <paramref name="more"/> adds to it.</summary>
+    public async Task<T> Update<T>(EntitySign sign, T entity, Func<MySqlConnection, MySqlTransaction, Task>? more = null) where T : ModelEntity
+    {
+        await using var connection = await db.Open();
+        await using (var tx = await connection.BeginTransactionAsync())
+        {
+            await Save(connection, tx, sign, entity);
+            if (more != null)
+                await more(connection, tx);
+            await tx.CommitAsync();
+        }
+        return (T)(await ById(EntityMeta.Of(typeof(T)), EntityMeta.Of(typeof(T)).Id(entity)!.Value, null))!;
+    }
+
+    /// <summary>
+    /// Checks the lock the signature was made under (unused, of this record, of this operator, not
+    /// older than TwoStepTransactTimeout seconds) and that the editor saw the current version
+    /// (SelectedStateId), moves the current version to the history and stores the new one with
+    /// its signature. The stand-in cannot check the vendor's signature itself: it requires one.
+    /// </summary>
+    public async Task Save(MySqlConnection connection, MySqlTransaction tx, EntitySign sign, ModelEntity entity)
+    {
+        var meta = EntityMeta.Of(entity.GetType());
+        var key = meta.Key.Column;
+        if (meta.Id(entity) == null)
+            meta.Key.Property.SetValue(entity, Mapper.To(sign.EntityId, meta.Key.Property.PropertyType));
+        var id = meta.Id(entity)!.Value;
+        var now = Clock.Now;
+        var timeout = Convert.ToInt32(await Db.Scalar(connection, tx, "SELECT TwoStepTransactTimeout FROM dbo.ConfigOptions"));
+        var lockRow = await Db.Row(connection, tx, "SELECT * FROM dbo.EntitySign WHERE Id = @id FOR UPDATE", ("id", sign.EntitySignId));
+        if (lockRow == null || Convert.ToByte(lockRow["EntityTypeId"]) != (byte)meta.EntityType || Convert.ToInt64(lockRow["EntityId"]) != id
+            || sign.EntityId != id || Convert.ToInt64(lockRow["OperatorId"]) != Session.OperatorId || lockRow["Signed"] != null
+            || (DateTime)lockRow["LockTime"]! < now.AddSeconds(-timeout))
+            throw new CrmError(ErrorCode.TRANSACTION_TIMEOUT, "The record lock has expired, was used or belongs to another record; save again");
+        if (!meta.SignSkipped && (sign.Signature == null || sign.Signature.Length == 0))
+            throw new CrmError(ErrorCode.INVALID_SIGNATURE, "The record is not signed");
+
+        var lockTime = (DateTime)lockRow["LockTime"]!;
+        if (entity.Updated == default)
+            entity.Updated = lockTime;
+        var current = await Db.Row(connection, tx, $"SELECT EntitySignId, Deleted FROM {meta.Table} WHERE {key} = @id FOR UPDATE", ("id", id));
+        var values = meta.Columns.Select(c => (Column: c.Column, Value: c.Property.GetValue(entity)))
+            .Append((Column: "EntitySignId", Value: (object?)sign.EntitySignId)).ToArray();
+        if (current != null)
+        {
+            if (current["Deleted"] != null)
+                throw new CrmError(ErrorCode.CANT_UPDATE_DELETED_RECORD, "The record has been deleted");
+            if ((current["EntitySignId"] as long? ?? 0) != (sign.SelectedStateId ?? 0))
+                throw new CrmError(ErrorCode.RECORD_UPDATED_BY_ANOTHER_OPERATOR, "The record has been changed since it was opened");
+            await Db.Exec(connection, tx,
+                $"INSERT INTO {meta.History} ({meta.ColumnList}, Outdated) SELECT {meta.ColumnList}, @outdated FROM {meta.Table} WHERE {key} = @id",
+                ("outdated", entity.Updated), ("id", id));
+            var set = values.Where(v => v.Column != key && v.Column != "Created" && v.Column != "Deleted");
+            await Db.Exec(connection, tx,
+                $"UPDATE {meta.Table} SET {string.Join(", ", set.Select(v => $"{v.Column} = @{v.Column}"))} WHERE {key} = @{key}",
+                values);
+        }
+        else
+        {
+            if (entity.Created == default)
+                entity.Created = entity.Updated;
+            var insert = values.Where(v => v.Column != "Deleted").ToArray();
+            await Db.Exec(connection, tx,
+                $"INSERT INTO {meta.Table} ({string.Join(", ", insert.Select(v => v.Column))}) VALUES ({string.Join(", ", insert.Select(v => "@" + v.Column))})",
+                insert);
+        }
+        await Db.Exec(connection, tx,
+            "UPDATE dbo.EntitySign SET Signature = @signature, CertLinkId = @cert, SelectedStateId = @state, Signed = @signed WHERE Id = @id",
+            ("signature", sign.Signature), ("cert", sign.CertLinkId), ("state", sign.SelectedStateId), ("signed", entity.Updated), ("id", sign.EntitySignId));
+    }
+
+    /// <summary>Marks the record deleted; <paramref name="check"/> may refuse or delete dependants first.</summary>
+    public async Task Delete<T>(long id, Func<MySqlConnection, MySqlTransaction, DateTime, Task>? check = null) where T : ModelEntity
+    {
+        var meta = EntityMeta.Of(typeof(T));
+        var now = Clock.Now;
+        await using var connection = await db.Open();
+        await using var tx = await connection.BeginTransactionAsync();
+        if (check != null)
+            await check(connection, tx, now);
+        var count = await Db.Exec(connection, tx,
+            $"UPDATE {meta.Table} SET Deleted = @now WHERE {meta.Key.Column} = @id AND Deleted IS NULL", ("now", now), ("id", id));
+        if (count == 0)
+            throw new CrmError(ErrorCode.CAN_NOT_DELETE_RECORD, "The record does not exist or has been deleted");
+        await tx.CommitAsync();
+    }
+
+    /// <summary>
+    /// The signature of the record's current version, or of the version signed at
+    /// <paramref name="signed"/>; an empty one (no Signature) when there is none.
+    /// </summary>
+    public async Task<EntitySignView> SignatureInfo(EnityType type, long id, DateTime? signed)
+    {
+        var meta = EntityMeta.Of(type);
+        await using var connection = await db.Open();
+        var rows = signed == null
+            ? await Db.Query<EntitySignView>(connection, null,
+                $"SELECT v.* FROM dbo.vw_EntitySign v JOIN {meta.Table} t ON v.Id = t.EntitySignId WHERE t.{meta.Key.Column} = @id", ("id", id))
+            : await Db.Query<EntitySignView>(connection, null,
+                "SELECT * FROM dbo.vw_EntitySign WHERE EntityTypeId = @type AND EntityId = @id AND Updated = @signed",
+                ("type", (byte)type), ("id", id), ("signed", signed));
+        return rows.FirstOrDefault() ?? new EntitySignView();
+    }
+
+    /// <summary>A lookup list: every row of the table named after the class.</summary>
+    public async Task<T[]> List<T>() where T : Model
+    {
+        await using var connection = await db.Open();
+        return (await Db.Query<T>(connection, null, $"SELECT * FROM dbo.{typeof(T).Name} ORDER BY 1")).ToArray();
+    }
+}

@@ -1,0 +1,122 @@
+using System.Security.Cryptography;
+using System.Text;
+using FlexiCRMService;
+using Grpc.Core;
+using ModelLayer;
+using ModelSignProvider;
+using ProxyService;
+using ProxyService.EditContext;
+using Xunit;
+using static ProxyService.DataSetPager;
+
+namespace Enterprise.Tests;
+
+/// <summary>Starts the server stand-in (stubs/CrmServer, over the machine's MariaDB) once for the collection.</summary>
+public sealed class CrmServerFixture : IDisposable
+{
+    /// <summary>The first operator of schema.sql.</summary>
+    public const string Login = "admin", Password = "admin-pass";
+
+    private readonly StandInProcess process = new("CrmServerDll", StandInProcess.Listening);
+
+    public Uri Address => new(process.BaseUrl);
+
+    public void Dispose() => process.Dispose();
+}
+
+/// <summary>DataSetPager is process-wide, so these tests run alone.</summary>
+[CollectionDefinition(Name, DisableParallelization = true)]
+public sealed class CrmServerCollection : ICollectionFixture<CrmServerFixture>
+{
+    public const string Name = "CrmServer";
+}
+
+/// <summary>The client's own code (005) against the server stand-in.</summary>
+[Collection(CrmServerCollection.Name)]
+public class CrmServerTests(CrmServerFixture server)
+{
+    /// <summary>A test signer: SHA-256 over the extra data and the model's property values.</summary>
+    private sealed class TestSigner : IModelSignProvider
+    {
+        public long? CertLinkId => null;
+
+        public Task<byte[]> SignModel(Model model, byte[] extraData, long? entityId) => Task.FromResult(Digest(model, extraData));
+
+        public Task<SignVerifyResult> CheckSignature(Model model, byte[] extraData, byte[] signature, long? entityId) =>
+            Task.FromResult(new SignVerifyResult(
+                Digest(model, extraData).SequenceEqual(signature) ? SignVerifyResultCode.Valid : SignVerifyResultCode.BadSign, null, null));
+
+        private static byte[] Digest(Model model, byte[] extraData)
+        {
+            var text = string.Join("|", model.GetType().GetProperties().OrderBy(p => p.Name).Select(p => $"{p.Name}={p.GetValue(model)}"));
+            using var sha = SHA256.Create();
+            return sha.ComputeHash(extraData.Concat(Encoding.UTF8.GetBytes(text)).ToArray());
+        }
+    }
+
+    /// <summary>The password login as LoginControllerPKI.ExecuteLoginByOTT makes it, on a new channel.</summary>
+    private async Task<IFlexiCRMService.OTTLoginResult> LogIn(string password)
+    {
+        ConfigureProxy(server.Address);
+        var (userId, salt, oneTimeKey) = await Service.RequestOTTChallenge(CrmServerFixture.Login);
+        using var sha1 = SHA1.Create();
+        var key = sha1.ComputeHash(Encoding.Unicode.GetBytes(password).Concat(salt).ToArray());
+        var random = new byte[20];
+        using (var rng = RandomNumberGenerator.Create())
+            rng.GetBytes(random);
+        using var hmac = new HMACSHA1(key);
+        var digest = hmac.ComputeHash(new byte[] { 1, 1 }.Concat(oneTimeKey).Concat(random).ToArray());
+        return await Service.LoginByOneTimeToken(new IFlexiCRMService.OTTLoginRequest(userId!.Value, random, digest));
+    }
+
+    [Fact]
+    public async Task PasswordLoginOpensSession()
+    {
+        var result = await LogIn(CrmServerFixture.Password);
+
+        Assert.False(result.PwdChangeOnly);
+        var current = await Service.GetCurrentOperatorId();
+        var op = (Operator)await Service.GetOperatorById(current.Id!.Value);
+        Assert.Equal(CrmServerFixture.Login, op.Login);
+        Assert.True(op.Supervisor);
+    }
+
+    [Fact]
+    public async Task WrongPasswordIsRefused()
+    {
+        var wrong = await Assert.ThrowsAsync<RpcException>(() => LogIn("not-the-password"));
+        Assert.Equal(WSErrorCode.WRONG_LOGIN_OR_PASSWORD, WSErrorDecoder.ExtractCode(wrong));
+
+        var noSession = await Assert.ThrowsAsync<RpcException>(() => Service.GetCurrentOperatorId().AsTask());
+        Assert.Equal(WSErrorCode.SESSION_EXPIRED, WSErrorDecoder.ExtractCode(noSession));
+    }
+
+    [Fact]
+    public async Task OrganizationIsSignedFoundEditedAndDeleted()
+    {
+        await LogIn(CrmServerFixture.Password);
+        var signer = new TestSigner();
+        var name = "Test organization " + Guid.NewGuid().ToString("N").Substring(0, 8);
+        var created = new OrganizationEditCtx(
+            new Organization { ShortName = name, FullName = name, OrgNum = 1, MaxOULevel = 3, CountryId = 804, Locality = "Київ" },
+            ContextMode.New, signer);
+        await created.UpdateDataBase();
+        var id = created.Entity.OrganizationId!.Value;
+
+        var byName = new FilterPaged(new Filter { WhereClause = $" vw.ShortName LIKE '{name}%'", OrderByClause = " vw.Id DESC" }, new Paged { PageSize = 10 });
+        var (rows, paged) = await Service.GetOrganizationViewPaged(byName);
+        var row = Assert.Single(rows);
+        Assert.Equal((id, 1, 1), (row.Id, row.OrgUnitChildCount, paged.TotalRow));
+
+        var edited = new OrganizationEditCtx((Organization)await Service.GetOrganizationById(id), ContextMode.Write, signer);
+        Assert.True(edited.IsSignValid);
+        edited.Entity.FullName = name + ", renamed";
+        await edited.UpdateDataBase();
+        var history = await Service.GetEntityAndHistory(new IFlexiCRMService.GetEntityHistoryRequest(EnityType.Organization, id));
+        Assert.Equal(name + ", renamed", ((Organization)history.ModelEntity).FullName);
+        Assert.Equal(2, history.HistoryEntries.Length);
+
+        await Service.DeleteOrganization(id);
+        Assert.Empty((await Service.GetOrganizationViewPaged(byName)).Result);
+    }
+}
