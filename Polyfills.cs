@@ -32,4 +32,8 @@ internal static class Polyfills
             return parts;
         }
     }
+
+    public static TValue GetValueOrDefault<TKey, TValue>(this System.Collections.Generic.IReadOnlyDictionary<TKey, TValue> dictionary,
+        TKey key, TValue defaultValue) =>
+        dictionary.TryGetValue(key, out var value) ? value : defaultValue;
 }

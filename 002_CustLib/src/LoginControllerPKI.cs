@@ -411,6 +411,7 @@ namespace CustLib
 
                             SimpleAsync.Execute(async () =>
                             {
+                                ProxyService.DataSetPager.ConfigureProxy(new Uri(_settings.DataBaseServiceUrl));
                                 await loginContext.CheckServerVersion();
                                 string strServerTime = await Service.GetDbServerTime();
                                 serverTime = DateTimeOffset.Parse(strServerTime, null, DateTimeStyles.RoundtripKind);

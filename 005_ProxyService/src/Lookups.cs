@@ -80,6 +80,73 @@ namespace ProxyService
         VIR_TOKEN_OWNER_EXISTS = 603001,
         VIR_TOKEN_UNSUPPORTED_PKI_END_ENTITY = 603002,
         VIR_TOKEN_OWNER_DOES_NOT_EXIST = 603003,
+
+        /// <summary>
+        /// The names the login (CustLib.LoginControllerPKI) decodes. Each is a case of its own
+        /// there, so each has a value of its own; the certificate login's failures and the lock
+        /// after too many failed logins take the free 602xxx numbers.
+        /// </summary>
+        OTTLoginFailed = WRONG_LOGIN_OR_PASSWORD,
+        OTTUserNotFound = USER_DOES_NOT_EXIST,
+        UserBlocked = USER_HAS_BEEN_BLOCKED,
+        AccessDenied = PERMISSION_DENIED,
+        AccountLocked = AUTH_ATTEMPTS_EXCEEDED,
+        OTTChallengeNotFulfilled = TRANSACTION_TIMEOUT,
+        OTTNotSupported = AUTH_SIMPLE_PASSWORD_NOT_ALLOWED,
+        FailedChallengeResponseAuth = 602006,
+        ReachMaxInvalidChallengeResponseAuth = 602007,
+        OperatorClosed = 602008,
+        PasswordExpired = 602009,
+        OTTLoginCooldown = 602010,
+
+        // The names BaseLib decodes: the server codes they mean, and for the ones no code above means
+        // (messages of the client that the server stand-in may send) the free 5013xx numbers.
+        SessionExpired = SESSION_EXPIRED,
+        SessionNotFound = SESSION_EXPIRED,
+        UserNotFound = USER_DOES_NOT_EXIST,
+        OperatorIDNotAllowed = USER_HAS_BEEN_BLOCKED,
+        SuperNotAuthorized = PERMISSION_DENIED,
+        OptimisticLockingConflict = RECORD_UPDATED_BY_ANOTHER_OPERATOR,
+        DuplicateEntry = DUPLICATE_KEY,
+        DuplicatedUserName = USER_WITH_LOGIN_EXIST,
+        PasswordVerificationFails = WRONG_PASSWORD,
+        SignInFailed = WRONG_PASSWORD, // the old password is wrong
+        OperatorCertExpired = AUTH_OPERATOR_CERT_EXPIRED,
+        CustomerHasDependencies = CAN_NOT_DELETE_RECORD,
+        CircularEntityParentship = CHILD_RECORD_CANNOT_BE_AS_PARENT_FOR_EDITING_RECORD,
+        KeysDeviceDuplicatedRegNumberAndModel = KEYS_DEVICE_EXISTS,
+        SignInFailedAttemptLeft = 501300,
+        UserHasDependencies = 501301,
+        GroupContainsUsers = 501302,
+        CustomerGroupSumMoreThanHundred = 501303,
+        CustomerLastNameCyrillicConstraint = 501304,
+        CustomerFirstNameCyrillicConstraint = 501305,
+        CustomerLastNameLatinConstraint = 501306,
+        CustomerFirstNameLatinConstraint = 501307,
+        DomainFormatNotCorrect = 501308,
+        CreationDateConstraint = 501309,
+        CantRemoveTechnicalRoot = 501310,
+        OUHasStaffList = 501311,
+        NegativeParamValue = 501312,
+        OrgHasNotChildPositions = 501313,
+        PhysicalPersonHasDocuments = 501314,
+        PhysicalPersonRecNotUnique = 501315,
+        DeferredStaffJobAlreadyProcessed = 501316,
+        DeferredStaffJobInFavorOfOtherPhyPerson = 501317,
+        DeferredStaffJobNotAllInfor = 501318,
+        OperatorRASubNotActive = 501319,
+        OperatorEmailNotDefined = 501320,
+        InvalidRegNumber = 501321,
+        KeysDevicInvalidCetSerialNumber = 501322,
+        CONTRACT_JOB_IS_PAST = 501323,
+        DEF_STAFF_JOB_WITH_OPERATION = 501324,
+        STAFF_CONTRACT_NOT_FOUND = 501325,
+        PkiEndEntityAddTransactionFailed = 501326,
+        PkiCertificateAddTransactionFailed = 501327,
+        RAOfficeAddTransactionFailed = 501328,
+        PkiEndEntityWithNoIssuer = 501329,
+        CodeObjectDoesNotExist = 501330,
+        CodeActiveCAConfigurationNotFound = 501331,
     }
 }
 
@@ -93,7 +160,14 @@ namespace ProxyService.CRMWebService
         Operator = 1,
         OfficialPerson = 2,
         PhysicalPerson = 3,
-        FOP = 4
+        FOP = 4,
+
+        Official = OfficialPerson,
+        Physical = PhysicalPerson,
+
+        // The names BaseLib uses.
+        Unknown = 0, // not chosen yet
+        AuthorizationCenter = Operator,
     }
 
     /// <summary>
@@ -114,6 +188,16 @@ namespace ProxyService.CRMWebService
         Blocked = 10,
         Resuming = 11,
         Revoking = 12,
+
+        // The names BaseLib uses (CertInfoControl's reading of the PKI status).
+        ClientStateUninitiatedCert = StartBlocked, // a start certificate, locked as it should be
+        ClientStateUninitCertError = StartCert, // a start certificate that is not locked
+        ClientStateRevoking = Revoking,
+        ClientStateBlocked = Blocking,
+        ClientStateBlockedResumed = Resuming,
+        ClientStateCertRevoked = Blocked, // locked with nothing pending
+        ClientStateCertValid = Active,
+        ClientStateError = NoCert, // no certificate although nothing is pending
     }
 
     /// <summary>
@@ -126,7 +210,10 @@ namespace ProxyService.CRMWebService
         Blocked = 2,
         Lost = 3,
         Destroyed = 4,
-        Service = 5
+        Service = 5,
+
+        // The name BaseLib uses for a device registered with a new end entity.
+        NonFunctional = Stored, // registered, not in use yet
     }
 
     /// <summary>
@@ -146,7 +233,48 @@ namespace ProxyService.CRMWebService
         VILLAGE = 9,
         CITY_DISTRICT = 10,
         CITY = 15,
-        TERGROMADA = 16
+        TERGROMADA = 16,
+
+        // The names the certificate extension (CustLib CertExt) uses, and the kinds of village it
+        // tells apart, which take the gap of the numbering.
+        Region = REGION,
+        AutonomousRepublicOfCrimea = REPUBLIC,
+        District = DISTRICT,
+        UrbanAgglomeration = SPEC_CITY,
+        City = CITY,
+        CityDistrict = CITY_DISTRICT,
+        UrbanType = URBAN_VILLAGE,
+        Settlement = SETTLEMENT,
+        Vilage = VILLAGE,
+        Hamlet = 11,
+        Vilage2 = 12,
+        Vilage3 = 13,
+        Vilage4 = 14,
+
+        // The names BaseLib uses: the catalog types of the import wizard and of the address picker; each
+        // switch over them needs distinct values.
+        CityOfRepublicCle = SPEC_CITY,
+        Province = REPUBLIC,
+        OblastCle = REGION,
+        DistrictOrSubDistrict = DISTRICT,
+        Locality = REG_CITY,
+        SettlementCle = URBAN_VILLAGE,
+        KushCle = SETTLEMENT,
+        Village = VILLAGE,
+        DistrictOfCity = CITY_DISTRICT,
+        LocalityCle = Hamlet,
+        TerritoryCle = TERGROMADA,
+        UA = TERGROMADA,
+        SELO = Vilage2,
+        OBLAST = REGION,
+        RAYON = DISTRICT,
+        RAYON_V_MISTI = CITY_DISTRICT,
+        SELISCHE_PORADA = Vilage3,
+        MISTO_RAYONNA_POZBAVLENA = SPEC_CITY,
+        MISTO = CITY,
+        MISTO_RAYONNOGO_ZNACHENNYA = DISTRICT_CITY,
+        SELISHCHE = SETTLEMENT,
+        MISTO_OBLASNOGO_ZNACHENNYA = REG_CITY,
     }
 
     /// <summary>
@@ -158,7 +286,11 @@ namespace ProxyService.CRMWebService
         CITY = 1,
         URBAN_VILLAGE = 2,
         SETTLEMENT = 3,
-        VILLAGE = 4
+        VILLAGE = 4,
+
+        // The names BaseLib uses.
+        RegionalCenter = CITY,
+        SettlementUrban = URBAN_VILLAGE,
     }
 
     /// <summary>
@@ -198,7 +330,13 @@ namespace ProxyService.CRMWebService
         IssueWork = 2,
         Block = 3,
         Unblock = 4,
-        Revoke = 5
+        Revoke = 5,
+
+        // The names BaseLib uses (CertInfoControl).
+        ctCertApplyLocal = IssueWork,
+        ctCertBlockLocal = Block,
+        ctCertUnblockLocal = Unblock,
+        ctCertRevokeDeleteLocal = Revoke,
     }
 
     /// <summary>
@@ -212,6 +350,8 @@ namespace ProxyService.CRMWebService
         UserElectronicSignedRequest = 4,
         ThirdPartyNotification = 5,
         UserBreachOfContract = 6,
-        Other = 7
+        Other = 7,
+
+        OTHER = Other,
     }
 }

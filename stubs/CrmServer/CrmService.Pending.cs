@@ -15,8 +15,6 @@ public sealed partial class CrmService
     private static RpcException Pending([System.Runtime.CompilerServices.CallerMemberName] string method = "") =>
         new(new Status(StatusCode.Unimplemented, $"{method} is not implemented by the server stand-in yet"));
 
-    public ValueTask<AuthStep1Result> AuthServerStep1(AuthStepRequest request) => throw Pending();
-    public ValueTask<AuthStep2Result> AuthServerStep2(AuthStepRequest request) => throw Pending();
     public ValueTask<ConfigOptions> SetConfigOptions(ConfigOptions configOptions) => throw Pending();
     public ValueTask<MyNewPasswordUID> GenMyNewPasswordUID() => throw Pending();
     public ValueTask ChangeUserPasswordEx(ChangeUserPasswordExRequest request) => throw Pending();

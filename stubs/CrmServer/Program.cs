@@ -34,9 +34,15 @@ builder.Services.AddCodeFirstGrpc(options =>
 
 var app = builder.Build();
 await app.Services.GetRequiredService<Db>().EnsureSchema(Path.Combine(AppContext.BaseDirectory, app.Configuration["SchemaFile"] ?? "schema.sql"));
+// Tables added since the first schema, for databases made before them (idempotent).
+await using (var connection = await app.Services.GetRequiredService<Db>().Open())
+    await Db.Exec(connection, null, await File.ReadAllTextAsync(Path.Combine(AppContext.BaseDirectory, "schema-upgrade.sql")));
+if (args.Length > 0 && args[0] == CertificateRegistration.Verb)
+    return await CertificateRegistration.Run(args, app.Services.GetRequiredService<Db>());
 app.UseGrpcWeb(new GrpcWebOptions { DefaultEnabled = true });
 app.MapGrpcService<CrmService>();
 app.Run();
+return 0;
 
 static class WireModel
 {

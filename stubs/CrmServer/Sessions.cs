@@ -23,7 +23,12 @@ public enum ErrorCode
     TRANSACTION_TIMEOUT = 501163,
     CANT_UPDATE_DELETED_RECORD = 501193,
     INVALID_SIGNATURE = 601003,
+    AUTH_OPERATOR_CERT_REVOKED = 602002,
+    AUTH_OPERATOR_CERT_EXPIRED = 602003,
+    AUTH_OPERATOR_CERT_INVALID = 602004,
     AUTH_SIMPLE_PASSWORD_NOT_ALLOWED = 602005,
+    /// <summary>The certificate login failed: unknown certificate, bad signature or wrong password.</summary>
+    FAILED_CHALLENGE_RESPONSE_AUTH = 602006,
 }
 
 public sealed class CrmError(ErrorCode code, string message, StatusCode status = StatusCode.FailedPrecondition) : Exception(message)
@@ -53,7 +58,7 @@ public sealed class SessionInterceptor(Db db, ILogger<SessionInterceptor> log) :
     private static readonly HashSet<string> Open =
     [
         "RequestOTTChallenge", "LoginByOneTimeToken", "AuthServerStep1", "AuthServerStep2",
-        "GetDbServerTime", "GetConfigOptions", "CloseUserSession",
+        "GetDbServerTime", "GetConfigOptions", "CloseUserSession", "GetServerVersion",
     ];
 
     public static Session? Current(HttpContext http) => http.Items[typeof(Session)] as Session;

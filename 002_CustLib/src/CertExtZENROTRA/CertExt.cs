@@ -7,7 +7,7 @@ using CRMIFS.ErrorHandle;
 using Microsoft.Win32;
 using ModelLayer;
 using ProxyService.CRMWebService;
-using ProxyService.DataSetPager;
+using static ProxyService.DataSetPager;
 using Org.BouncyCastle.Asn1;
 
 namespace CustLib.CertExtZENROTRA
@@ -142,7 +142,7 @@ namespace CustLib.CertExtZENROTRA
 				var orgStructure = await org.GetOrganizationStructure();
 				ouList = GetOrgUnitList(orgStructure, orgUnit).Reverse().ToArray();
 
-				var depth = await Service.GetOULevel(orgUnit.OrgUnitId!.Value);
+				byte? depth = await Service.GetOULevel(orgUnit.OrgUnitId!.Value);
 				if(depth != null)
 				{
 					// Pads the list with zeros up to MaxOULevel. For example, MaxOULevel 5 and
@@ -176,8 +176,8 @@ namespace CustLib.CertExtZENROTRA
 		{
 			UserRole extension = await FillParameters(officialPerson, orgUnit, org);
 
-			await using MemoryStream ms = new MemoryStream();
-			await using var os = new DerOutputStream(ms);
+			using MemoryStream ms = new MemoryStream();
+			using var os = new DerOutputStream(ms);
 			os.WriteObject(extension);
 
 			// GetBuffer returns the whole backing array, which can be longer than the data

@@ -12,7 +12,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using ModelSignProvider;
-using ProxyService.DataSetPager;
+using static ProxyService.DataSetPager;
 
 namespace CustLib.OperatorActivation
 {

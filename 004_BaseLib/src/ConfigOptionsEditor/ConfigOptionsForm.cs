@@ -158,7 +158,7 @@ namespace BaseLib.ConfigOptionsEditor
             {
                 // A server refusal because the operator is not a supervisor gets its own error
                 // message. Any other failure shows the raw exception.
-                if (ex is Grpc.Core.RpcException && WSErrorDecoder.ExtractCode(ex as Grpc.Core.RpcException) == ErrorCode.SuperNotAuthorized)
+                if (ex is Grpc.Core.RpcException && WSErrorDecoder.ExtractCode(ex as Grpc.Core.RpcException) == WSErrorCode.SuperNotAuthorized)
                 {
                     ExceptionForm.Show(FlexiCRMSeverity.Error, FlexiCRMFacilityCode.FlexiCRM, FlexiCRMErrorCode.SuperNotAuthorized);
                     return;

@@ -92,7 +92,7 @@ public partial class DbMaintenanceHistoryForm : Form
         {
             // A lost connection is rethrown to the caller instead of shown here; every other
             // failure becomes an error dialog and the grid keeps its previous data.
-            if (ex is RpcException rpcEx && WSErrorDecoder.ExtractCode(rpcEx) == (int)FlexiCRMErrorCode.ConnectionFailed)
+            if (ex is RpcException rpcEx && rpcEx.StatusCode == StatusCode.Unavailable)
             {
                 throw;
             }
@@ -122,7 +122,7 @@ public partial class DbMaintenanceHistoryForm : Form
         }
         catch (Exception ex)
         {
-            if (ex is RpcException rpcEx && WSErrorDecoder.ExtractCode(rpcEx) == (int)FlexiCRMErrorCode.ConnectionFailed)
+            if (ex is RpcException rpcEx && rpcEx.StatusCode == StatusCode.Unavailable)
             {
                 throw;
             }

@@ -81,7 +81,7 @@ namespace BaseLib.DbUtils
                 {
                     // The first request for a given parent waits synchronously on the service
                     // call.
-                    var result = GetResultSync(Service.GetLocalityCatalogByParent(parent));
+                    var result = ProxyService.ValueTaskUtil.GetResultSync(Service.GetLocalityCatalogByParent(parent));
                     _localityCatalogCache.Add(parent, result);
                     return result;
                 }
@@ -104,7 +104,7 @@ namespace BaseLib.DbUtils
         {
             // ConfigureAwait(false) lets each continuation resume off the calling thread, which
             // GetResultSync keeps blocked until all loads finish.
-            GetResultSync(
+            ProxyService.ValueTaskUtil.GetResultSync(
                 RunInParallel(
                     async () => { BloodGroups = await Service.GetBloodGroups().ConfigureAwait(false); },
                     async () => { Countries = await Service.GetCountries().ConfigureAwait(false); },

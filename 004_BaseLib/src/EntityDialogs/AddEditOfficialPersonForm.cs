@@ -6,13 +6,10 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using BaseLib;
 using BaseLib.AppCredentials;
-using BaseLib.BaseTypes;
 using BaseLib.History;
-using BaseLib.Localizations;
 using BaseLib.Navigators;
 using BaseLib.PickEntityControls;
-using BaseLib.Utils;
-using Container;
+using AsyncOpLib;
 using ErrorLib;
 using ErrorLib.ErrorMsg;
 using ModelLayer;
@@ -20,7 +17,6 @@ using ProxyService;
 using ProxyService.CRMWebService;
 using ProxyService.EditContext;
 using Validator;
-using static FlexiCRMService.ServicesApi;
 
 namespace BaseLib.EntityDialogs
 {
@@ -649,7 +645,7 @@ namespace BaseLib.EntityDialogs
                             );
                         });
 
-                        ValueTaskUtil.GetResultSync(new PkiEndEntityNavigator(dataSetPager: null).EditRecord(editCtx));
+                        ValueTaskUtil.GetResultSync(new PkiEndEntityNavigator(view: null).EditRecord(editCtx));
                     }
                     else
                     {

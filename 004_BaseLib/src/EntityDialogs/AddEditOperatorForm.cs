@@ -468,7 +468,7 @@ namespace BaseLib.EntityDialogs
                     {
                         // A non-gRPC exception gives a null argument here and falls through to the
                         // generic error display.
-                        if(WSErrorDecoder.ExtractCode(x as Grpc.Core.RpcException) == FlexiCRMErrorCode.AuthOperWrongPassword)
+                        if(WSErrorDecoder.ExtractCode(x as Grpc.Core.RpcException) == WSErrorCode.WRONG_PASSWORD)
                         {
                             formChangePassword.CleanPasswords(true);
                             ExceptionForm.Show(FlexiCRMSeverity.Warning, FlexiCRMFacilityCode.LoginDlg,

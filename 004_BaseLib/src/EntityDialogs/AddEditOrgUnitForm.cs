@@ -8,18 +8,14 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using BaseLib.PickEntityControls;
 using BaseLib.ListItems;
-using ModelLayer.DataViews;
 using DataAccessLayer;
 using System.Collections.Generic;
 using FlexiCRMService;
 using AsyncOpLib;
 using ProxyService.EditContext;
-using ProxyService.Variables;
 using BaseLib.History;
 using System.Linq;
-using FlexiCRMServiceInterface;
 using ErrorLib;
-using ModelLayer.BaseItems;
 
 namespace BaseLib.EntityDialogs
 {
@@ -573,8 +569,8 @@ namespace BaseLib.EntityDialogs
                     else if (TryReadZenrotraCode())
                     {
                         // Names are normalised only after all checks have passed.
-                        EditCtx.Entity.FullName = EntityDialogHelper.FixName(EditCtx.Entity.FullName);
-                        EditCtx.Entity.ShortName = EntityDialogHelper.FixName(EditCtx.Entity.ShortName);
+                        EditCtx.Entity.FullName = Util.FixName(EditCtx.Entity.FullName);
+                        EditCtx.Entity.ShortName = Util.FixName(EditCtx.Entity.ShortName);
 
                         var item = comboOrgSubType.SelectedItem as OrgSubTypeItem;
                         // With no sub-type selected, 0 is stored.

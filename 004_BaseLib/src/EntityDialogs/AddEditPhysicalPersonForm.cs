@@ -1,14 +1,11 @@
 #region Using Directives
 
 using AsyncOpLib;
-using Container;
-using DocumentPrinting.Utils;
 using ErrorLib;
 using ErrorLib.ErrorMsg;
 using ProxyService;
 using ProxyService.CRMWebService;
 using ProxyService.EditContext;
-using ProxyService.QueryContext;
 using SettingsLib;
 using System;
 using System.Collections.Generic;

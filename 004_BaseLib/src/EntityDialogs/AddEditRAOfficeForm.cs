@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using BaseLib.DbUtils;
-using Container;
 using ModelLayer;
 using ProxyService;
 using ProxyService.EditContext;

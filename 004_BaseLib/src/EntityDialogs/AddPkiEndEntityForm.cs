@@ -1,11 +1,9 @@
-using BaseLib.AdaptedControls;
 using BaseLib.DbUtils;
 using BaseLib.ListItems;
 using BaseLib.PickEntityControls;
 using ModelLayer;
 using ProxyService.CRMWebService;
 using ProxyService.EditContext;
-using SettingsLib.Properties;
 using System;
 using System.Windows.Forms;
 using Validator;

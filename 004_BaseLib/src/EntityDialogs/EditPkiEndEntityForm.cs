@@ -24,7 +24,6 @@ using BaseLib.PickRecordForms;
 using FlexiCRMService;
 using System.Linq.Expressions;
 using CipherRestClient.DataTypes;
-using BaseLib.EntityControls;
 using Grpc.Core;
 using ProxyService.CRMWebService;
 using System.Drawing;
@@ -150,7 +149,7 @@ namespace BaseLib.EntityDialogs
             _decimalRegNumber = edtRegNum.Text.Replace(" ", "");
             // Hex form of the raw registry number bytes, in uppercase with no separators. For
             // example, bytes 0x0A 0xFF become "0AFF".
-            _hexRegNumber = Convert.ToHexString(EditCtx.Entity.RegistryNum);
+            _hexRegNumber = BitConverter.ToString(EditCtx.Entity.RegistryNum).Replace("-", "");
 
             // The copy menu items show the exact value each one puts on the clipboard.
             copyNormal.Text += " " + edtRegNum.Text;

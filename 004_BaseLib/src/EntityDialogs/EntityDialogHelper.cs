@@ -108,7 +108,7 @@ namespace BaseLib.EntityDialogs
 
         internal static void MsgInvalidData()
         {
-            ExceptionForm.Show(FlexiCRMSeverity.Warning, errorCode: FlexiCRMErrorCode.InvalidEntityDialogData);
+            ExceptionForm.Show(FlexiCRMSeverity.Warning, FlexiCRMFacilityCode.UserInterface, FlexiCRMErrorCode.InvalidEntityDialogData);
         }
 
         internal static void MsgInvalidData(string msg)
@@ -120,7 +120,7 @@ namespace BaseLib.EntityDialogs
         {
             if (entityToCheck != null) return true;
 
-            ExceptionForm.Show(FlexiCRMSeverity.Error, errorCode: FlexiCRMErrorCode.NullObject);
+            ExceptionForm.Show(FlexiCRMSeverity.Error, FlexiCRMFacilityCode.UserInterface, FlexiCRMErrorCode.NullObject);
             return false;
         }
 
@@ -128,7 +128,7 @@ namespace BaseLib.EntityDialogs
         {
             if (entityToCheck != null) return true;
 
-            ExceptionForm.Show(FlexiCRMSeverity.Error, errorCode: FlexiCRMErrorCode.NullObject);
+            ExceptionForm.Show(FlexiCRMSeverity.Error, FlexiCRMFacilityCode.UserInterface, FlexiCRMErrorCode.NullObject);
             return false;
         }
 

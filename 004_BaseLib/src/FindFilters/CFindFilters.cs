@@ -3,7 +3,6 @@ using System.Linq.Expressions;
 using System.Reflection;
 using System.Windows.Forms;
 using ModelLayer;
-using ModelLayer.QueryOptions;
 using SettingsLib;
 
 namespace BaseLib.FindFilters

@@ -1,6 +1,5 @@
 using BaseLib;
 using ModelLayer;
-using Resources;
 using System;
 using System.Text;
 using System.Windows.Forms;

@@ -1,6 +1,5 @@
 using BaseLib;
 using ModelLayer;
-using Resources;
 using System;
 using System.Windows.Forms;
 using System.Xml.Serialization;

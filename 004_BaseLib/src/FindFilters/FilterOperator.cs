@@ -102,12 +102,12 @@ namespace BaseLib.FindFilters
         /// </summary>
         protected override FindOrderField[] Initialize() => new FindOrderField[] {
                                                                          FindOrderField.New<OperatorView, string>(this, x => x.Login),
-                                                                         FindOrderField.New<OperatorView, string>(this, x => x.FullName, CmpMode.SMART_BRIEF_NAME),
+                                                                         FindOrderField.New<OperatorView, string>(this, x => x.FullName, CmpMode.SMART_BRIEF_NAME, FieldOpMode.SearchAndOrder),
                                                                          FindOrderField.New<OperatorView, bool>(this, x => x.Supervisor),
                                                                          FindOrderField.New<OperatorView, bool>(this, x => x.Robot),
                                                                          FindOrderField.New<OperatorView, bool>(this, x => x.IsLogonEnabled),
-                                                                         FindOrderField.New<OperatorView, string>(this, x => x.OfficeName, CmpMode.WILDCARD),
-                                                                         FindOrderField.New<OperatorView, string>(this, x => x.DirectPhone, CmpMode.CONTAINS),
+                                                                         FindOrderField.New<OperatorView, string>(this, x => x.OfficeName, CmpMode.WILDCARD, FieldOpMode.SearchAndOrder),
+                                                                         FindOrderField.New<OperatorView, string>(this, x => x.DirectPhone, CmpMode.CONTAINS, FieldOpMode.SearchAndOrder),
                                                                          FindOrderField.New<OperatorView, DateTime>(this, x => x.Updated, FieldOpMode.Order),
                                                                          FindOrderField.New<OperatorView, DateTime>(this, x => x.Created, FieldOpMode.Order),
                                                                          FindOrderField.New<OperatorView, long>(this, x => x.Id),

@@ -51,8 +51,8 @@ namespace BaseLib.FindFilters
         /// OrganizationId is search-only.
         /// </summary>
         protected override FindOrderField[] Initialize() => new FindOrderField[] {
-                                                                         FindOrderField.New<OrgPositionView, string>(this, x => x.OrganizationShortName, CmpMode.WILDCARD),
-                                                                         FindOrderField.New<OrgPositionView, string>(this, x => x.PositionName, CmpMode.WILDCARD),
+                                                                         FindOrderField.New<OrgPositionView, string>(this, x => x.OrganizationShortName, CmpMode.WILDCARD, FieldOpMode.SearchAndOrder),
+                                                                         FindOrderField.New<OrgPositionView, string>(this, x => x.PositionName, CmpMode.WILDCARD, FieldOpMode.SearchAndOrder),
                                                                          FindOrderField.New<OrgPositionView, System.DateTime>(this, x => x.Updated, FieldOpMode.Order),
                                                                          FindOrderField.New<OrgPositionView, System.DateTime>(this, x => x.Created, FieldOpMode.Order),
                                                                          FindOrderField.New<OrgPositionView, long>(this, x => x.Id),

@@ -62,8 +62,8 @@ namespace BaseLib.FindFilters
         /// Created are order-only.
         /// </summary>
         protected override FindOrderField[] Initialize() => new FindOrderField[] {
-                                                                         FindOrderField.New<OrgRoleFilterView, string>(this, x => x.OrganizationShortName, CmpMode.WILDCARD),
-                                                                         FindOrderField.New<OrgRoleFilterView, string>(this, x => x.RoleName, CmpMode.WILDCARD),
+                                                                         FindOrderField.New<OrgRoleFilterView, string>(this, x => x.OrganizationShortName, CmpMode.WILDCARD, FieldOpMode.SearchAndOrder),
+                                                                         FindOrderField.New<OrgRoleFilterView, string>(this, x => x.RoleName, CmpMode.WILDCARD, FieldOpMode.SearchAndOrder),
                                                                          FindOrderField.New<OrgRoleFilterView, string>(this, x => x.DecreeNumber),
                                                                          FindOrderField.New<OrgRoleFilterView, DateTime>(this, x => x.DecreeDate),
                                                                          FindOrderField.New<OrgRoleFilterView, DateTime>(this, x => x.Updated, FieldOpMode.Order),

@@ -74,9 +74,9 @@ namespace BaseLib.FindFilters
         /// FieldOpMode.Search, so it takes part in searching only and has no OrderBy property.
         /// </summary>
         protected override FindOrderField[] Initialize() => new FindOrderField[] {
-                                                                         FindOrderField.New<OrganizationView, string>(this, x => x.ShortName, CmpMode.WILDCARD),
+                                                                         FindOrderField.New<OrganizationView, string>(this, x => x.ShortName, CmpMode.WILDCARD, FieldOpMode.SearchAndOrder),
                                                                          FindOrderField.New<OrganizationView, string>(this, x => x.JuridicalPersonEGRPOU),
-                                                                         FindOrderField.New<OrganizationView, string>(this, x => x.HeadName, CmpMode.SMART_FULL_NAME),
+                                                                         FindOrderField.New<OrganizationView, string>(this, x => x.HeadName, CmpMode.SMART_FULL_NAME, FieldOpMode.SearchAndOrder),
                                                                          FindOrderField.New<OrganizationView, int>(this, x => x.OfficialPersonChildCount, FieldOpMode.Order),
                                                                          FindOrderField.New<OrganizationView, int>(this, x => x.OrgUnitChildCount, FieldOpMode.Order),
                                                                          FindOrderField.New<OrganizationView, DateTime>(this, x => x.Updated, FieldOpMode.Order),

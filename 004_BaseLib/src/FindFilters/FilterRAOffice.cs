@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using ModelLayer;
-using ModelLayer.QueryOptions;
 using SettingsLib;
 
 namespace BaseLib.FindFilters

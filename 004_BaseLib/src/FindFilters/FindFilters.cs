@@ -1,5 +1,4 @@
 using DataAccessLayer;
-using FilterItem = DataAccessLayer.FilterItem<FlexiCRMService.FltrOperation>;
 using FlexiCRMService;
 using ModelLayer;
 using SearchModeEntity = System.Collections.Generic.Dictionary<ModelLayer.ModelProperty, BaseLib.FindFilters.CmpMode>;

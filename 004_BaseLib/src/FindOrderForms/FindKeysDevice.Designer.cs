@@ -1,7 +1,6 @@
 using BaseLib.DbUtils;
 using BaseLib.FindFilters;
 using BaseLib.EntityDialogs;
-using BaseLib.FormsHelpers;
 using BaseLib.ListItems;
 using BaseLib.PickEntityControls;
 using ProxyService.CRMWebService;
@@ -30,7 +29,7 @@ namespace BaseLib.FindOrderForms
 
             CurrentFilter = filter.Clone() as FilterKeysDevice;
             
-            KeysDeviceModelListItem.FillComboBox(edtModel, CachedStorage.Instance.KeysDeviceModel);
+            KeysDeviceModelListItem.FillComboBox(edtModel, CachedStorage.Instance.KeysDeviceModel, null);
             edtModel.SelectedItem = null;
             edtModel.Items.Insert(0, string.Empty);
 

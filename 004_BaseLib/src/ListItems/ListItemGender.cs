@@ -4,7 +4,7 @@ using ProxyService.CRMWebService;
 
 namespace BaseLib.ListItems
 {
-	public class ListItemGender
+	public partial class ListItemGender
 	{
 		public bool AssignedItem { get; private set; }
 

@@ -19,7 +19,7 @@ namespace BaseLib.ListItems
 			if(formLocalityCatalog.ShowDialog(_listBox) == DialogResult.OK)
 			{
 				var item = new LocalitySupervisorOUListItem(
-					assignedItem: formLocalityCatalog.SelectedItem, 
+					item: formLocalityCatalog.SelectedItem, 
 					initialValue: false);
 				// Created unchecked and then enabled, so a newly picked territory counts as
 				// changed.

@@ -1,10 +1,8 @@
 using BaseLib.AppCredentials;
 using BaseLib.FindFilters;
 using DataAccessLayer;
-using DataAccessLayer.DataModel;
 using ErrorLib;
 using FlexiCRMService;
-using FlexiCRMServiceInterface;
 using ModelLayer;
 using SettingsLib.Settings;
 using System;
@@ -103,7 +101,7 @@ namespace BaseLib.Navigate
         public void HidePageControl();
     }
 
-    public enum NavOperationType { Delete }
+    public enum NavOperationType { Delete, Remove = Delete, RemoveRecord = Delete }
 
     /// <summary>
     /// Stored column layout for a records grid.

@@ -2,8 +2,6 @@ using AsyncOpLib;
 using BaseLib.EntityDialogs;
 using BaseLib.FindFilters;
 using BaseLib.ReloginInitiator;
-using BaseLib.Views;
-using Common.Localization;
 using ProxyService.CRMWebService;
 using DataAccessLayer;
 using ErrorLib;
@@ -12,7 +10,6 @@ using FlexiCRMService;
 using Grpc.Core;
 using ModelLayer;
 using ModelSignProvider;
-using ProxyService.CRMHelper;
 using ProxyService.EditContext;
 using SocketException = System.Net.Sockets.SocketException;
 using System;
@@ -236,7 +233,7 @@ namespace BaseLib.Navigate
             return result;
         }
 
-        public override TEntity QuerySelectedEntityModel()
+        public override Model QuerySelectedEntityModel()
         {
             return QuerySelectedEntity();
         }
@@ -261,7 +258,7 @@ namespace BaseLib.Navigate
                     var (entity, entityHistory) = await QueryEntityAndHistoryInternal(item).ConfigureAwait(false);
                     if (entity != null)
                     {
-                        EditContextBase<TEntity>.GetEntityTypeStatic(ref type);
+                        EditContextBase<TEntity>.GetEntityTypeStatic(out type);
                         HistoryEntry historyEntry = null;
 
                         if (VolatileStorage.Instance.IsAuditMode
@@ -283,7 +280,7 @@ namespace BaseLib.Navigate
                     var entity = await QueryEntityInternal(item).ConfigureAwait(false);
                     if (entity != null)
                     {
-                        EditContextBase<TEntity>.GetEntityTypeStatic(ref type);
+                        EditContextBase<TEntity>.GetEntityTypeStatic(out type);
                         ctx = EditContextBase.CreateEditContextInstance<TEditCtx>(entity, editMode, signProvider);
                     }
                 }

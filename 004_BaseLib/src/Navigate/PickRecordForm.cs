@@ -121,6 +121,7 @@ namespace BaseLib.Navigate
         }
 
         #region Properties
+        public EntityType SelectedItem => _viewControl.Navigator.QuerySelectedEntityModel() as EntityType;
 
         public bool AllowAdd
         {

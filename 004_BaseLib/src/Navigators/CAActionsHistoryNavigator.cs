@@ -1,4 +1,3 @@
-using AppContracts;
 using BaseLib.AppCredentials;
 using BaseLib.EntityDialogs;
 using BaseLib.FindFilters;

@@ -1,4 +1,3 @@
-using AppContracts;
 using BaseLib.AppCredentials;
 using BaseLib.FindFilters;
 using BaseLib.Navigate;

@@ -1,4 +1,3 @@
-using AppContracts;
 using AsyncOpLib;
 using BaseLib.AppCredentials;
 using BaseLib.EntityDialogs;

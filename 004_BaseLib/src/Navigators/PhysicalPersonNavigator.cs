@@ -2,6 +2,7 @@ using AsyncOpLib;
 using BaseLib.AppCredentials;
 using BaseLib.EntityDialogs;
 using BaseLib.FindFilters;
+using BaseLib.FindOrderForms;
 using BaseLib.ImportWzrd;
 using BaseLib.Navigate;
 using ErrorLib;

@@ -12,7 +12,6 @@ using ModelLayer;
 using ModelSignProvider;
 using ProxyService;
 using ProxyService.EditContext;
-using ProxyService.Enumerations;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 

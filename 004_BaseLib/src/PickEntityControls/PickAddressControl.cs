@@ -11,7 +11,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using Container;
 using System.Threading.Tasks;
 using Validator;
 using NameValidator = Validator.NameValidator;

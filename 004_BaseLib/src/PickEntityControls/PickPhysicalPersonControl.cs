@@ -1,5 +1,6 @@
 using ModelLayer;
 using System.Threading.Tasks;
+using ProxyService.CRMWebService;
 using System.ComponentModel;
 using PickPhysicalPerson = BaseLib.PickRecordForms.PickPhysicalPerson;
 

@@ -1,5 +1,4 @@
 using SettingsLib.Settings;
-using FlexiCRMServiceInterface;
 
 namespace BaseLib.ReloginInitiator
 {

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using ModelLayer;
 using BaseLib.AppCredentials;
 using BaseLib.FindFilters;
-using BaseLib.Interfaces;
 using BaseLib.Navigate;
 using BaseLib.Navigators;
 

@@ -6,7 +6,6 @@ using BaseLib.Navigators;
 using ErrorLib;
 using ErrorLib.ErrorMsg;
 using ModelLayer;
-using BaseLib.Interfaces;
 using Grpc.Core;
 using LogonLib;
 

@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using BaseLib.Navigate;
 using BaseLib.Navigators;
 using ModelLayer;
-using BaseLib.Interfaces;
 using System;
 
 namespace BaseLib.ViewControls

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using BaseLib.Navigate;
 using BaseLib.Navigators;
 using ModelLayer;
-using BaseLib.Interfaces;
 
 namespace BaseLib.ViewControls
 {

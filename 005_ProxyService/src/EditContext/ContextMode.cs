@@ -10,8 +10,22 @@ namespace ProxyService.EditContext
         View = Read,
         Create = New,
         Modify = Write,
+        Edit = Write,
         Read = 0,
         Write = 1,
-        New = 2
+        New = 2,
+
+        // The names BaseLib uses for the same modes, and Delete, a mode of its own.
+        Insert = New,
+        Add = New,
+        AddNew = New,
+        CreateNew = New,
+        EntityAdding = New,
+        Update = Write,
+        EditContextModeEdit = Write,
+        ViewOnly = Read,
+        InfoOnly = Read,
+        ViewModel = Read,
+        Delete = 3, // a record shown before it is deleted; no context is made in this mode
     }
 }

@@ -6,7 +6,16 @@ namespace CipherRestClient.DataTypes
     /// Without a string converter these serialize as numbers, so member order matters.
     /// </summary>
     public enum TokenSubjectTypeEnum { USER, CLIENT, USER_IDENTITY }
-    public enum TripleStatusEnum { ACTIVE, BLOCKED, REVOKED, RESET_BY_SO }
+    public enum TripleStatusEnum
+    {
+        ACTIVE, BLOCKED, REVOKED, RESET_BY_SO,
+
+        // The names BaseLib uses (EditPkiEndEntityForm); the status travels as a number.
+        State = ACTIVE,
+        Hold = BLOCKED,
+        Terminated = REVOKED,
+        Reset = RESET_BY_SO,
+    }
 
     public enum KeyType { Signature, KeyAgreement }
 
