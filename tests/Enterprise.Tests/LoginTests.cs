@@ -296,4 +296,41 @@ public class LoginTests(CrmServerFixture server, LoginFixture pki) : IClassFixtu
         Assert.Equal(2, run.LogonShown);
         Assert.Null(run.Result);
     }
+
+    [Fact]
+    public void MainWindowTabShowsTheOrganizationsTheServerHolds()
+    {
+        var context = Login(Fill(CrmServerFixture.Login, CrmServerFixture.Password)).Result!;
+        var name = "Main window organization " + Guid.NewGuid().ToString("N").Substring(0, 8);
+        var saved = new ProxyService.EditContext.OrganizationEditCtx(
+            new ModelLayer.Organization { ShortName = name, FullName = name, OrgNum = 1, MaxOULevel = 3, CountryId = 804, Locality = "Київ" },
+            ProxyService.EditContext.ContextMode.New, new CrmServerTests.TestSigner());
+        saved.UpdateDataBase().AsTask().Wait();
+
+        var shown = new List<string>();
+        Exception? failure = null;
+        Assert.True(UiThread.Run(() =>
+        {
+            // Lists that the server stand-in does not serve yet show an error; it is closed.
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (_, _) => Application.OpenForms.OfType<ExceptionForm>().Where(f => f.Visible).ToList().ForEach(f => f.Close());
+            timer.Start();
+            try
+            {
+                BaseLib.VolatileStorage.Instance.LoginContext = context;
+                using var main = new Client.MainForm(context);
+                main.Show();
+                main.Tabs.SelectedTab = main.Tabs.TabPages.Cast<TabPage>().Single(t => t.Controls[0] is BaseLib.ViewControls.ViewOrganization);
+                var grid = main.CurrentView!.Controls.Find("gridView", true).OfType<DataGridView>().Single();
+                shown.AddRange(grid.Rows.Cast<DataGridViewRow>().SelectMany(r => r.Cells.Cast<DataGridViewCell>()).Select(c => c.Value?.ToString() ?? ""));
+            }
+            catch (Exception e)
+            {
+                failure = e;
+            }
+            timer.Dispose();
+        }, TimeSpan.FromMinutes(2)));
+        Assert.True(failure == null, failure?.ToString());
+        Assert.Contains(name, shown);
+    }
 }

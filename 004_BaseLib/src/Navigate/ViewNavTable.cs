@@ -723,11 +723,14 @@ namespace BaseLib.Navigate
         public static DataGridViewColumn CreateBindedLinkColumn<T, TReturn>(Expression<Func<T, TReturn>> property, string header, LinkCellAction action)
         {
             var col = CreateBindedColumn<T, TReturn, DataGridViewLinkActionColumn>(property, header, format: null, formatProvider: null);
-            col.LinkBehavior = LinkBehavior.HoverUnderline;
+            // Set on the cell template, which the column's properties stand for: Mono's column
+            // setters walk the rows of a grid that a new column does not have yet.
+            var cell = (DataGridViewLinkCell)col.CellTemplate;
+            cell.LinkBehavior = LinkBehavior.HoverUnderline;
             col.AssignedAction = action;
             // Each cell shows its own bound value instead of a shared column text.
-            col.UseColumnTextForLinkValue = false;
-            col.TrackVisitedState = false;
+            cell.UseColumnTextForLinkValue = false;
+            cell.TrackVisitedState = false;
             return col;
         }
 
