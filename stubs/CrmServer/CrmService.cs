@@ -176,13 +176,50 @@ public sealed partial class CrmService(Db db, Records records, IHttpContextAcces
         await records.SignatureInfo(request.EnityType, request.EntityId, request.Signed);
 
     public async ValueTask<SystemParams> ObtainRecordIdsForSign(ObtainRecordIdsForSignRequest request) =>
-        await records.ObtainIdsForSign(request.EnityType, request.SystemParams);
+        await records.ObtainIdsForSign(request.EnityType, request.ExArg, request.SystemParams);
 
     #endregion
 
     #region Operators
 
     public async ValueTask<Ref<Operator>> GetOperatorById(EntityId id) => new(await records.ById<Operator>(id.Value));
+    public async ValueTask<PagedResult<OperatorView>> GetOperatorViewPaged(FilterPaged filterPaged) => await records.Paged<OperatorView>(filterPaged);
+    public async ValueTask<Operator> UpdateOperator(UpdateOperatorRequest request) => await records.Update(request.EntitySign, request.Entity);
+
+    /// <summary>Deletes the operator; an operator cannot delete itself.</summary>
+    public async ValueTask DeleteOperator(EntityId id) =>
+        await records.Delete<Operator>(id.Value, (_, _, _) => id.Value == records.Session.OperatorId
+            ? throw new CrmError(ErrorCode.CAN_NOT_DELETE_RECORD, "An operator cannot delete itself") : Task.CompletedTask);
+
+    #endregion
+
+    #region Registration offices, physical persons, keys devices, end entities, CA actions
+
+    public async ValueTask<PagedResult<RAOfficeView>> GetRAOfficeViewPaged(FilterPaged filterPaged) => await records.Paged<RAOfficeView>(filterPaged);
+    public async ValueTask<Ref<RAOffice>> GetRAOfficeById(EntityId id) => new(await records.ById<RAOffice>(id.Value));
+    public async ValueTask<RAOffice> UpdateRAOffice(UpdateRAOfficeRequest request) => await records.Update(request.EntitySign, request.Entity);
+    public async ValueTask DeleteRAOffice(EntityId id) =>
+        await records.DeleteIfUnused<RAOffice>(id.Value, "Operator.RAOfficeId", "KeysDevice.RAOfficeId");
+
+    public async ValueTask<PagedResult<PhysicalPersonView>> GetPhysicalPersonViewPaged(FilterPaged filterPaged) => await records.Paged<PhysicalPersonView>(filterPaged);
+    public async ValueTask<Ref<PhysicalPerson>> GetPhysicalPersonById(EntityId id) => new(await records.ById<PhysicalPerson>(id.Value));
+    public async ValueTask<PhysicalPerson> UpdatePhysicalPerson(UpdatePhysicalPersonRequest request) => await records.Update(request.EntitySign, request.Entity);
+    public async ValueTask DeletePhysicalPerson(EntityId id) =>
+        await records.DeleteIfUnused<PhysicalPerson>(id.Value, "Operator.PhysicalPersonId", "OfficialPerson.PhysicalPersonId", "KeysDevice.PhysicHolderId");
+
+    public async ValueTask<PagedResult<KeysDeviceView>> GetKeysDeviceViewPaged(FilterPaged filterPaged) => await records.Paged<KeysDeviceView>(filterPaged);
+    public async ValueTask<Ref<KeysDevice>> GetKeysDeviceById(EntityId id) => new(await records.ById<KeysDevice>(id.Value));
+    public async ValueTask<KeysDevice> UpdateKeysDevice(UpdateKeysDeviceRequest request) => await records.Update(request.EntitySign, request.Entity);
+    public async ValueTask DeleteKeysDevice(EntityId id) => await records.DeleteIfUnused<KeysDevice>(id.Value, "PkiEndEntity.KeysDeviceId");
+
+    public async ValueTask<PagedResult<PkiEndEntityView>> GetPkiEndEntityViewPaged(FilterPaged filterPaged) => await records.Paged<PkiEndEntityView>(filterPaged);
+    public async ValueTask<Ref<PkiEndEntity>> GetPkiEndEntityById(EntityId id) => new(await records.ById<PkiEndEntity>(id.Value));
+    public async ValueTask<PkiEndEntity> UpdatePkiEndEntity(UpdatePkiEndEntityRequest request) => await records.Update(request.EntitySign, request.Entity);
+    public async ValueTask DeletePkiEndEntity(EntityId id) => await records.Delete<PkiEndEntity>(id.Value);
+
+    public async ValueTask<PagedResult<CAActionsHistoryView>> GetCAActionsHistoryViewPaged(FilterPaged filterPaged) => await records.Paged<CAActionsHistoryView>(filterPaged);
+    public async ValueTask<Ref<CAActionsHistory>> GetCAActionsHistoryById(EntityId id) => new(await records.ById<CAActionsHistory>(id.Value));
+    public async ValueTask<CAActionsHistory> UpdateCAActionsHistory(UpdateCAActionsHistoryRequest request) => await records.Update(request.EntitySign, request.Entity);
 
     #endregion
 
@@ -235,6 +272,223 @@ public sealed partial class CrmService(Db db, Records records, IHttpContextAcces
             await Db.Exec(connection, tx, "UPDATE dbo.OrgUnit SET Deleted = @now WHERE OrganizationId = @id AND Deleted IS NULL",
                 ("now", now), ("id", id.Value));
         });
+
+    #endregion
+
+    #region Units, positions, roles, decrees, official persons
+
+    public async ValueTask<PagedResult<OrgUnitView>> GetOrgUnitViewPaged(FilterPaged filterPaged) => await records.Paged<OrgUnitView>(filterPaged);
+    public async ValueTask<Ref<OrgUnit>> GetOrgUnitById(EntityId id) => new(await records.ById<OrgUnit>(id.Value));
+    public async ValueTask<OrgUnit> UpdateOrgUnit(UpdateOrgUnitRequest request) => await records.Update(request.EntitySign, request.Entity);
+    public async ValueTask DeleteOrgUnit(EntityId id) => await records.DeleteIfUnused<OrgUnit>(id.Value, "OrgUnit.ParentOUId", "OfficialPerson.OrgUnitId");
+
+    public async ValueTask<PagedResult<OrgPositionView>> GetOrgPositionViewPaged(FilterPaged filterPaged) => await records.Paged<OrgPositionView>(filterPaged);
+    public async ValueTask<Ref<OrgPosition>> GetOrgPositionById(EntityId id) => new(await records.ById<OrgPosition>(id.Value));
+    public async ValueTask<OrgPosition> UpdateOrgPosition(UpdateOrgPositionRequest request) => await records.Update(request.EntitySign, request.Entity);
+    public async ValueTask DeleteOrgPosition(EntityId id) => await records.DeleteIfUnused<OrgPosition>(id.Value, "OfficialPerson.OrgPositionId");
+
+    public async ValueTask<PagedResult<OrgRoleFilterView>> GetOrgRoleFilterViewPaged(FilterPaged filterPaged) => await records.Paged<OrgRoleFilterView>(filterPaged);
+    public async ValueTask<Ref<OrgRoleFilter>> GetOrgRoleFilterById(EntityId id) => new(await records.ById<OrgRoleFilter>(id.Value));
+    public async ValueTask<OrgRoleFilter> UpdateOrgRoleFilter(UpdateOrgRoleFilterRequest request) => await records.Update(request.EntitySign, request.Entity);
+    public async ValueTask DeleteOrgRoleFilter(EntityId id) => await records.Delete<OrgRoleFilter>(id.Value);
+
+    public async ValueTask<PagedResult<OrgDecreeView>> GetOrgDecreeViewPaged(FilterPaged filterPaged) => await records.Paged<OrgDecreeView>(filterPaged);
+    public async ValueTask<Ref<OrgDecree>> GetOrgDecreeById(EntityId id) => new(await records.ById<OrgDecree>(id.Value));
+    public async ValueTask<OrgDecree> UpdateOrgDecree(UpdateOrgDecreeRequest request) => await records.Update(request.EntitySign, request.Entity);
+
+    public async ValueTask<PagedResult<OfficialPersonView>> GetOfficialPersonViewPaged(FilterPaged filterPaged) => await records.Paged<OfficialPersonView>(filterPaged);
+    public async ValueTask<Ref<OfficialPerson>> GetOfficialPersonById(EntityId id) => new(await records.ById<OfficialPerson>(id.Value));
+    public async ValueTask<OfficialPerson> UpdateOfficialPerson(UpdateOfficialPersonRequest request) => await records.Update(request.EntitySign, request.Entity);
+
+    #endregion
+
+    #region Deferred staff jobs
+
+    public async ValueTask<PagedResult<DeferredStaffJobView>> GetDeferredStaffJobViewPaged(FilterPaged filterPaged) => await records.Paged<DeferredStaffJobView>(filterPaged);
+
+    public async ValueTask<DeferredStaffJob> GetDeferredStaffJobById(EntityId id) =>
+        await records.ById<DeferredStaffJob>(id.Value) ?? throw new CrmError(ErrorCode.UnknownCode, "No such deferred staff job", Grpc.Core.StatusCode.NotFound);
+
+    public async ValueTask<DeferredStaffJob> UpdateDeferredStaffJob(UpdateDeferredStaffJobRequest request) => await records.Update(request.EntitySign, request.Entity);
+
+    /// <summary>
+    /// Stores an appointment with the official person it makes, under its own signature, built as
+    /// the client builds the one it signs (DeferredStaffJobEditCtx.ConfigureEntity).
+    /// </summary>
+    public async ValueTask<DeferredStaffJob> AddDeferredStaffJob(AddDeferredStaffJobRequest request)
+    {
+        var job = request.Entity;
+        var person = new OfficialPerson
+        {
+            OfficialPersonId = request.AltEntitySign.EntityId,
+            OfficialRoleId = job.OfficialRoleId.GetValueOrDefault(),
+            OrgPositionId = job.OrgPositionId.GetValueOrDefault(),
+            OrgUnitId = job.OrgUnitId,
+            PhysicalPersonId = job.PhysicalPersonId.GetValueOrDefault(),
+        };
+        person.Created = person.Updated = request.EntitySign.LockTime;
+        return await records.Update(request.EntitySign, job, (connection, tx) => records.Save(connection, tx, request.AltEntitySign, person));
+    }
+
+    public async ValueTask<DeferredStaffJobStatus> GetDeferredStaffJobStatus(EntityId appointmentJobId)
+    {
+        await using var connection = await db.Open();
+        var row = await Db.Row(connection, null,
+            "SELECT StaffJobStatusId, Completed, ErrorDescription FROM dbo.DeferredStaffJob WHERE AppointmentJobId = @id", ("id", appointmentJobId.Value))
+            ?? throw new CrmError(ErrorCode.UnknownCode, "No such deferred staff job", Grpc.Core.StatusCode.NotFound);
+        return new DeferredStaffJobStatus(Convert.ToByte(row["StaffJobStatusId"]), row["Completed"] as DateTime?, row["ErrorDescription"] as string);
+    }
+
+    /// <summary>Cancels an open job (status 1 to 4, cancelled); a job no longer open stays as it is.</summary>
+    public async ValueTask<DeferredStaffJobStatus> CancelDeferredStaffJob(EntityId appointmentJobId)
+    {
+        await using (var connection = await db.Open())
+            await Db.Exec(connection, null,
+                "UPDATE dbo.DeferredStaffJob SET StaffJobStatusId = 4, Completed = @now WHERE AppointmentJobId = @id AND StaffJobStatusId = 1",
+                ("now", Clock.Now), ("id", appointmentJobId.Value));
+        return await GetDeferredStaffJobStatus(appointmentJobId);
+    }
+
+    #endregion
+
+    #region What the dialogs load: catalog entries, roles and credentials, unit levels and links
+
+    public async ValueTask<LocalityCatalogView> GetLocalityCatalogViewById(EntityId localityCatalogId) =>
+        (await Rows<LocalityCatalogView>("SELECT * FROM dbo.LocalityCatalog WHERE Id = @id", ("id", localityCatalogId.Value))).SingleOrDefault()!;
+
+    public async ValueTask<LocalityCatalogView> GetLocalityCatalogByCode(AlphaNumCode code) =>
+        (await Rows<LocalityCatalogView>("SELECT * FROM dbo.LocalityCatalog WHERE Code = @code AND Deleted IS NULL", ("code", code?.Code))).FirstOrDefault()!;
+
+    /// <summary>The entry and its ancestors, leaf first.</summary>
+    public async ValueTask<LocalityCatalogView[]> GetLocalityCatalogPath(EntityId localityCatalogId) =>
+        await Rows<LocalityCatalogView>(
+            "WITH RECURSIVE path AS (SELECT l.*, 0 AS Depth FROM dbo.LocalityCatalog l WHERE l.Id = @id " +
+            "UNION ALL SELECT l.*, p.Depth + 1 FROM dbo.LocalityCatalog l JOIN path p ON l.Id = p.ParentId WHERE p.Depth < 32) " +
+            "SELECT * FROM path ORDER BY Depth", ("id", localityCatalogId.Value));
+
+    /// <summary>The roles an organization may give: those of its live role filters.</summary>
+    public async ValueTask<OfficialRole[]> GetOfficialRoleByOrganizationId(EntityId organizationId) =>
+        await Rows<OfficialRole>("SELECT r.* FROM dbo.OfficialRole r WHERE EXISTS (SELECT * FROM dbo.OrgRoleFilter f " +
+            "WHERE f.OfficialRoleId = r.OfficialRoleId AND f.OrganizationId = @org AND f.Deleted IS NULL) ORDER BY r.OfficialRoleId", ("org", organizationId.Value));
+
+    public async ValueTask<int[]> GetOfficialRoleCredentials(EntityId officialRoleId) =>
+        (await Rows<Credential>("SELECT c.* FROM dbo.Credential c JOIN dbo.OfficialRoleCredential rc ON rc.CredentialId = c.CredentialId " +
+            "WHERE rc.OfficialRoleId = @role ORDER BY c.CredentialId", ("role", officialRoleId.Value))).Select(c => c.CredentialId!.Value).ToArray();
+
+    /// <summary>The credentials the official person's role grants.</summary>
+    public async ValueTask<Credential[]> GetCredentialsByOfficialPersonId(EntityId officialPersonId) =>
+        await Rows<Credential>("SELECT c.* FROM dbo.Credential c JOIN dbo.OfficialRoleCredential rc ON rc.CredentialId = c.CredentialId " +
+            "JOIN dbo.OfficialPerson op ON op.OfficialRoleId = rc.OfficialRoleId WHERE op.OfficialPersonId = @id ORDER BY c.CredentialId", ("id", officialPersonId.Value));
+
+    public async ValueTask EnableCredential(CredentialRequest request) =>
+        await Exec("INSERT IGNORE INTO dbo.OfficialRoleCredential (OfficialRoleId, CredentialId) VALUES (@role, @credential)",
+            ("role", request.OfficialRoleId), ("credential", request.CredentialId));
+
+    public async ValueTask DisableCredential(CredentialRequest request) =>
+        await Exec("DELETE FROM dbo.OfficialRoleCredential WHERE OfficialRoleId = @role AND CredentialId = @credential",
+            ("role", request.OfficialRoleId), ("credential", request.CredentialId));
+
+    public async ValueTask<OrgUnit[]> GetAllOrgUnitsOfOrganization(EntityId organizationId) =>
+        await Rows<OrgUnit>("SELECT * FROM dbo.OrgUnit WHERE OrganizationId = @org AND Deleted IS NULL ORDER BY ParentOUId IS NOT NULL, ParentOUId, InsideParentNum",
+            ("org", organizationId.Value));
+
+    /// <summary>The unit itself or its nearest ancestor that has an EDRPOU code.</summary>
+    public async ValueTask<Ref<OrgUnit>> GetEffectiveEDRPOUCodeOrgUnit(EntityId orgUnitId) =>
+        new((await Rows<OrgUnit>(
+            "WITH RECURSIVE up AS (SELECT OrgUnitId, ParentOUId, EDRPOUCode, 0 AS Depth FROM dbo.OrgUnit WHERE OrgUnitId = @id " +
+            "UNION ALL SELECT ou.OrgUnitId, ou.ParentOUId, ou.EDRPOUCode, up.Depth + 1 FROM dbo.OrgUnit ou JOIN up ON ou.OrgUnitId = up.ParentOUId WHERE up.Depth < 255) " +
+            "SELECT ou.* FROM up JOIN dbo.OrgUnit ou ON ou.OrgUnitId = up.OrgUnitId WHERE up.EDRPOUCode IS NOT NULL ORDER BY up.Depth LIMIT 1", ("id", orgUnitId.Value))).FirstOrDefault());
+
+    /// <summary>The unit's depth (the head unit 0).</summary>
+    public async ValueTask<Ref<byte?>> GetOULevel(EntityId orgUnitId) =>
+        new(await Level("SELECT Level FROM dbo.vw_OrgUnit WHERE Id = @id", ("id", orgUnitId.Value)));
+
+    /// <summary>How many levels there are below the unit (0 without children).</summary>
+    public async ValueTask<Ref<byte?>> GetChildOULevel(EntityId orgUnitId) =>
+        new(await Level(
+            "WITH RECURSIVE down AS (SELECT OrgUnitId, 0 AS Depth FROM dbo.OrgUnit WHERE OrgUnitId = @id " +
+            "UNION ALL SELECT ou.OrgUnitId, down.Depth + 1 FROM dbo.OrgUnit ou JOIN down ON ou.ParentOUId = down.OrgUnitId WHERE ou.Deleted IS NULL AND down.Depth < 255) " +
+            "SELECT MAX(Depth) FROM down", ("id", orgUnitId.Value)));
+
+    /// <summary>The level the child would take under the parent; null when the parent is the child or below it.</summary>
+    public async ValueTask<Ref<byte?>> GetOULevelIfNoLoop(ParentChildOrgUnitRequest request) =>
+        new(await Level(
+            "WITH RECURSIVE down AS (SELECT OrgUnitId, 0 AS Depth FROM dbo.OrgUnit WHERE OrgUnitId = @child " +
+            "UNION ALL SELECT ou.OrgUnitId, down.Depth + 1 FROM dbo.OrgUnit ou JOIN down ON ou.ParentOUId = down.OrgUnitId WHERE down.Depth < 255) " +
+            "SELECT Level + 1 FROM dbo.vw_OrgUnit WHERE Id = @parent AND @parent NOT IN (SELECT OrgUnitId FROM down)",
+            ("child", request.ChildOUId), ("parent", request.ParentOUId)));
+
+    /// <summary>The deepest level the organization's live units use.</summary>
+    public async ValueTask<Ref<byte?>> GetActualOrgMaxOULevel(EntityId organizationId) =>
+        new(await Level("SELECT MAX(Level) FROM dbo.vw_OrgUnit vw WHERE vw.OrganizationId = @org AND vw.Deleted IS NULL", ("org", organizationId.Value)));
+
+    public async ValueTask<RAOffice[]> GetRAOfficeListByOrgUnitId(EntityId orgUnitId) =>
+        await Rows<RAOffice>("SELECT r.* FROM dbo.RAOffice r JOIN dbo.OrgUnitRAOffice l ON l.RAOfficeId = r.RAOfficeId " +
+            "WHERE l.OrgUnitId = @unit AND r.Deleted IS NULL ORDER BY r.RAOfficeId", ("unit", orgUnitId.Value));
+
+    public async ValueTask AddOrgUnitRAOffice(OrgUnitRAOfficeRequest request) =>
+        await Exec("INSERT IGNORE INTO dbo.OrgUnitRAOffice (OrgUnitId, RAOfficeId) VALUES (@unit, @office)", ("unit", request.OrgUnitId), ("office", request.RAOfficeId));
+
+    public async ValueTask DeleteOrgUnitRAOffice(OrgUnitRAOfficeRequest request) =>
+        await Exec("DELETE FROM dbo.OrgUnitRAOffice WHERE OrgUnitId = @unit AND RAOfficeId = @office", ("unit", request.OrgUnitId), ("office", request.RAOfficeId));
+
+    public async ValueTask<LocalityCatalogView[]> GetLocalityCatalogByOrgUnitId(EntityId orgUnitId) =>
+        await Rows<LocalityCatalogView>("SELECT l.* FROM dbo.LocalityCatalog l JOIN dbo.OrgUnitTerritory t ON t.LocalityCatalogId = l.Id " +
+            "WHERE t.OrgUnitId = @unit ORDER BY l.Id", ("unit", orgUnitId.Value));
+
+    public async ValueTask AddOrgUnitTerritory(OrgUnitTerritoryRequest request) =>
+        await Exec("INSERT IGNORE INTO dbo.OrgUnitTerritory (OrgUnitId, LocalityCatalogId) VALUES (@unit, @locality)",
+            ("unit", request.OrgUnitId), ("locality", request.LocalityCatalogId));
+
+    public async ValueTask DeleteOrgUnitTerritory(OrgUnitTerritoryRequest request) =>
+        await Exec("DELETE FROM dbo.OrgUnitTerritory WHERE OrgUnitId = @unit AND LocalityCatalogId = @locality",
+            ("unit", request.OrgUnitId), ("locality", request.LocalityCatalogId));
+
+    /// <summary>The live end entity of the official person (EndEntityTypeId 2), as the session reads it.</summary>
+    public async ValueTask<Ref<PkiEndEntity>> GetPkiEndEntityByOfficialPersonId(EntityId officialPersonId)
+    {
+        var id = (await Rows<PkiEndEntity>("SELECT * FROM dbo.PkiEndEntity WHERE EndEntityTypeId = 2 AND BaseEntityId = @id AND Deleted IS NULL",
+            ("id", officialPersonId.Value))).FirstOrDefault()?.PkiEndEntityId;
+        return new(id == null ? null : await records.ById<PkiEndEntity>(id.Value));
+    }
+
+    public async ValueTask<Ref<CertLink>> GetCertLinkById(EntityId id) => new(await records.ById<CertLink>(id.Value));
+
+    /// <summary>
+    /// The operator's login state: a password is set, a live certificate is registered (not
+    /// revoked, blocked or expired), the last login and the failed attempts since.
+    /// </summary>
+    public async ValueTask<OperatorLoginState> IsOperatorLoginActive(EntityId operatorId)
+    {
+        await using var connection = await db.Open();
+        var row = await Db.Row(connection, null,
+            "SELECT a.PwdHash IS NOT NULL AS IsPwdActivated, a.LastLogin, COALESCE(a.AuthFails, 0) AS AuthFails, " +
+            "EXISTS (SELECT * FROM dbo.CertLink c WHERE c.CertLinkId = op.CertLinkId AND c.Revoked IS NULL AND c.Blocked IS NULL " +
+            "AND (c.CertValidBefore IS NULL OR c.CertValidBefore > NOW(3)) AND c.Deleted IS NULL) AS HasActiveCert " +
+            "FROM dbo.Operator op LEFT JOIN dbo.OperatorAuth a ON a.OperatorId = op.OperatorId WHERE op.OperatorId = @id", ("id", operatorId.Value))
+            ?? throw new CrmError(ErrorCode.UnknownCode, "No such operator", Grpc.Core.StatusCode.NotFound);
+        return new OperatorLoginState(Convert.ToBoolean(row["IsPwdActivated"]), Convert.ToBoolean(row["HasActiveCert"]),
+            row["LastLogin"] as DateTime?, Convert.ToByte(row["AuthFails"]), null);
+    }
+
+    private async Task<T[]> Rows<T>(string sql, params (string, object?)[] args)
+    {
+        await using var connection = await db.Open();
+        return (await Db.Query<T>(connection, null, sql, args)).ToArray();
+    }
+
+    private async Task Exec(string sql, params (string, object?)[] args)
+    {
+        await using var connection = await db.Open();
+        await Db.Exec(connection, null, sql, args);
+    }
+
+    private async Task<byte?> Level(string sql, params (string, object?)[] args)
+    {
+        await using var connection = await db.Open();
+        var value = await Db.Scalar(connection, null, sql, args);
+        return value == null ? null : Convert.ToByte(value);
+    }
 
     #endregion
 }

@@ -110,9 +110,9 @@ public sealed class Records(Db db, IHttpContextAccessor http)
 
     /// <summary>
     /// Reserves a signed update: the record id (a new one when none is sent), a signature row that
-    /// holds the lock (entity, operator, time) and the lock time.
+    /// holds the lock (entity, operator, time), the lock time and the type's extra id.
     /// </summary>
-    public async Task<SystemParams> ObtainIdsForSign(EnityType type, SystemParams request)
+    public async Task<SystemParams> ObtainIdsForSign(EnityType type, long? exArg, SystemParams request)
     {
         var meta = EntityMeta.Of(type);
         var now = Clock.Now;
@@ -129,8 +129,20 @@ public sealed class Records(Db db, IHttpContextAccessor http)
             "INSERT INTO dbo.EntitySign (EntityTypeId, EntityId, OperatorId, LockTime) VALUES (@type, @id, @op, @now)",
             ("type", (byte)meta.EntityType), ("id", id), ("op", Session.OperatorId), ("now", now));
         var signId = Convert.ToInt64(await Db.Scalar(connection, null, "SELECT LAST_INSERT_ID()"));
-        return new SystemParams { RecordId = id, EntitySignId = signId, LockTime = now };
+        return new SystemParams { RecordId = id, EntitySignId = signId, LockTime = now, ExId = await ExId(connection, meta, exArg, request?.RecordId == null, id.Value) };
     }
+
+    /// <summary>
+    /// The extra id of the reservation: a unit's number under the parent sent as ExArg (one past
+    /// the highest there), a new end entity's registry number (its record id); null otherwise.
+    /// </summary>
+    private static async Task<long?> ExId(MySqlConnection connection, EntityMeta meta, long? exArg, bool isNew, long id) => meta.EntityType switch
+    {
+        EnityType.OrgUnit when exArg != null => Convert.ToInt64(await Db.Scalar(connection, null,
+            "SELECT COALESCE(MAX(InsideParentNum), 0) + 1 FROM dbo.OrgUnit WHERE ParentOUId = @parent", ("parent", exArg))),
+        EnityType.PkiEndEntity when isNew => id,
+        _ => null,
+    };
 
     /// <summary>Stores a signed version in one transaction; <paramref name="more"/> adds to it.</summary>
     public async Task<T> Update<T>(EntitySign sign, T entity, Func<MySqlConnection, MySqlTransaction, Task>? more = null) where T : ModelEntity
@@ -218,6 +230,22 @@ public sealed class Records(Db db, IHttpContextAccessor http)
             throw new CrmError(ErrorCode.CAN_NOT_DELETE_RECORD, "The record does not exist or has been deleted");
         await tx.CommitAsync();
     }
+
+    /// <summary>
+    /// Marks the record deleted; refused while a live row of another table refers to it
+    /// (<paramref name="usedBy"/>: "Table.Column" each).
+    /// </summary>
+    public Task DeleteIfUnused<T>(long id, params string[] usedBy) where T : ModelEntity =>
+        Delete<T>(id, async (connection, tx, now) =>
+        {
+            foreach (var reference in usedBy)
+            {
+                var (table, column) = (reference[..reference.IndexOf('.')], reference[(reference.IndexOf('.') + 1)..]);
+                if (Convert.ToInt64(await Db.Scalar(connection, tx,
+                        $"SELECT COUNT(*) FROM dbo.{table} WHERE {column} = @id AND Deleted IS NULL", ("id", id))) > 0)
+                    throw new CrmError(ErrorCode.CAN_NOT_DELETE_RECORD, $"The record is still used by {table}");
+            }
+        });
 
     /// <summary>
     /// The signature of the record's current version, or of the version signed at

@@ -8,7 +8,10 @@
 --   * vw_<Entity>: the list view, one column per property of the view class (Id = the entity id),
 --     so the WHERE / ORDER BY clauses the client builds ("vw.ShortName LIKE ...") run as written;
 --   * a table per lookup class, named after it, one column per [Bind] property.
--- Later entities follow the same pattern.
+-- Later entities follow the same pattern: the tabs' entities (physical persons, RA offices, decrees,
+-- roles, positions, official persons, keys devices, end entities, CA actions, deferred staff jobs),
+-- their views and link tables are in schema-upgrade.sql, which the stand-in runs at every start,
+-- right after this file on a fresh database.
 
 CREATE DATABASE IF NOT EXISTS dbo CHARACTER SET utf8mb4 COLLATE utf8mb4_unicode_ci;
 USE dbo;

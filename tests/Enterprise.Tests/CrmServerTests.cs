@@ -119,4 +119,28 @@ public class CrmServerTests(CrmServerFixture server)
         await Service.DeleteOrganization(id);
         Assert.Empty((await Service.GetOrganizationViewPaged(byName)).Result);
     }
+
+    [Fact]
+    public async Task FindFilterClauseFindsThePersonOnTheServer()
+    {
+        await LogIn(CrmServerFixture.Password);
+        var created = new PhysicalPersonEditCtx(
+            new PhysicalPerson { LastName = "Д'Артаньян", FirstName = "Олена", MiddleName = "Іванівна", DateOfBirth = new DateTime(1985, 3, 7),
+                PassportSeriesNumber = "АВ123456", CitizenshipId = 804, PassportCountryId = 804, RealCountryId = 804 },
+            ContextMode.New, new TestSigner());
+        await created.UpdateDataBase();
+        var id = created.Entity.PhysicalPersonId!.Value;
+
+        // The clause of the find form's filter, with the "not an operator" condition, runs as written.
+        var filter = new BaseLib.FindFilters.FilterPhysicalPerson
+        {
+            SearchByLastName = "Д'Арт*", SearchByDateOfBirth = new DateTime(1985, 3, 7), IsSearchByDateOfBirth = true,
+            IdSearchString = id.ToString(), IsShowNotOperatorsOnly = true,
+        };
+        var (rows, paged) = await Service.GetPhysicalPersonViewPaged(new FilterPaged(filter.Filter, new Paged { PageSize = 10 }));
+        Assert.Equal((id, "Д'Артаньян", 1), (Assert.Single(rows).Id, rows[0].LastName, paged.TotalRow));
+
+        await Service.DeletePhysicalPerson(id);
+        Assert.Empty((await Service.GetPhysicalPersonViewPaged(new FilterPaged(filter.Filter, new Paged { PageSize = 10 }))).Result);
+    }
 }
