@@ -1,6 +1,11 @@
 using BaseLib;
 using BaseLib.AppCredentials;
+using BaseLib.ConfigOptionsEditor;
+using BaseLib.DbMaintenance;
+using BaseLib.EntityDialogs;
+using BaseLib.History;
 using BaseLib.Navigate;
+using BaseLib.RoleEditor;
 using BaseLib.ReloginInitiator;
 using BaseLib.ViewControls;
 using CustLib;
@@ -35,6 +40,20 @@ public class MainForm : Form, IMainForm
         Tabs = new TabControl { Dock = DockStyle.Fill, ImageList = new ImageList() };
         ViewTabHelper.InitializeTabImageList(Tabs.ImageList);
         Menu = new MenuStrip();
+        Menu.Items.Add(new ToolStripMenuItem("Сеанс", null,
+            new ToolStripMenuItem("Змінити пароль...", null, (_, _) => ChangeOperatorPwdForm.ChangeCurrentOperatorPassword()),
+            new ToolStripMenuItem("Змінити пароль контейнера...", null, (_, _) => ChangeOperatorPwdForm.ChangeContainerPassword()),
+            new ToolStripMenuItem("Увійти знову", null, (_, _) => ReloginInitiator.InitiateRelogin(ReloginReason.Manual)),
+            new ToolStripMenuItem("Вихід", null, (_, _) => Close())));
+        var service = new ToolStripMenuItem("Сервіс", null,
+            new ToolStripMenuItem("Налаштування системи...", null, (_, _) => ConfigOptionsForm.EditConfigOptions()),
+            new ToolStripMenuItem("Ролі та повноваження...", null, (_, _) => RoleCredentialHelper.EditRoleCredential()),
+            new ToolStripMenuItem("Історія обслуговування БД...", null, (_, _) => new DbMaintenanceHistoryForm(Array.Empty<ModelLayer.MaintenanceJobRegistry>()).ShowDialog(this)),
+            new ToolStripMenuItem("Фрагментація індексів БД...", null, (_, _) => new DbIndexFragForm().ShowDialog(this)));
+        // Audit mode (the data as on a date, deleted rows too) is the supervisors'.
+        if (loginContext.CurrentOperator.Supervisor)
+            service.DropDownItems.Insert(0, new ToolStripMenuItem("Режим аудиту...", null, (_, _) => ToggleAuditMode()) { Name = "menuAuditMode" });
+        Menu.Items.Add(service);
         Status = new StatusStrip();
         Status.Items.Add(new ToolStripStatusLabel(DescribeSession(loginContext)) { Name = "statusOperator" });
         Controls.Add(Tabs);
@@ -75,6 +94,26 @@ public class MainForm : Form, IMainForm
     {
         base.OnKeyDown(e);
         CurrentView?.ProcessHotKey(e);
+    }
+
+    /// <summary>
+    /// Enters audit mode as on a date the operator picks, or leaves it; the open list is reloaded.
+    /// </summary>
+    private void ToggleAuditMode()
+    {
+        var storage = VolatileStorage.Instance;
+        if (!storage.IsAuditMode)
+        {
+            using var pick = new PickTimeForm { Time = DateTime.Now };
+            if (pick.ShowDialog(this) != DialogResult.OK)
+                return;
+            storage.AuditEntityViewFilter = new DataAccessLayer.AuditEntityViewFilter { ActualOn = pick.Time, IncludeDeleted = true };
+        }
+        else
+            storage.AuditEntityViewFilter = null;
+        storage.IsAuditMode = !storage.IsAuditMode;
+        ((ToolStripMenuItem)Menu.Items.Find("menuAuditMode", true)[0]).Checked = storage.IsAuditMode;
+        CurrentView?.Navigator.Refresh();
     }
 
     private void LoadSelectedTab()
