@@ -15,11 +15,6 @@ public sealed partial class CrmService
     private static RpcException Pending([System.Runtime.CompilerServices.CallerMemberName] string method = "") =>
         new(new Status(StatusCode.Unimplemented, $"{method} is not implemented by the server stand-in yet"));
 
-    public ValueTask<ConfigOptions> SetConfigOptions(ConfigOptions configOptions) => throw Pending();
-    public ValueTask<MyNewPasswordUID> GenMyNewPasswordUID() => throw Pending();
-    public ValueTask ChangeUserPasswordEx(ChangeUserPasswordExRequest request) => throw Pending();
-    public ValueTask<OperNewPasswordUID> GenOperNewPasswordUID(EntityId operatorId) => throw Pending();
-    public ValueTask ResetOperatorPasswordEx(ResetOperatorPasswordExRequest request) => throw Pending();
     public ValueTask<PagedResult<CertLink>> GetCertLinkPaged(FilterPaged filterPaged) => throw Pending();
     public ValueTask<CertLink> UpdateCertLink(UpdateCertLinkRequest request) => throw Pending();
     public ValueTask SwitchToNextCert(EntitySign entitySign) => throw Pending();
@@ -37,9 +32,6 @@ public sealed partial class CrmService
     public ValueTask<VirToken> ResetVirToken(Ref<string> virTokenUri) => throw Pending();
     public ValueTask<MaintenanceJobInfo[]> srvGetMaintenanceJobInfo(JobId jobId) => throw Pending();
     public ValueTask<MaintenanceJobSchedule[]> srvGetMaintenanceJobSchedule(JobId jobId) => throw Pending();
-    public ValueTask<MaintenanceJobLog[]> srvGetMaintenanceJobLog(JobId jobId) => throw Pending();
     public ValueTask srvEnableMaintenanceJob(srvEnableMaintenanceJobRequest request) => throw Pending();
     public ValueTask srvStartMaintenanceJob(JobId jobId) => throw Pending();
-    public ValueTask<CommonMaintenanceLog[]> srvGetCommonMaintenanceLog() => throw Pending();
-    public ValueTask<IndexesFragmentation[]> srvGetIndexesFragmentation() => throw Pending();
 }

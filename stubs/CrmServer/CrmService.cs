@@ -456,7 +456,7 @@ public sealed partial class CrmService(Db db, Records records, IHttpContextAcces
 
     /// <summary>
     /// The operator's login state: a password is set, a live certificate is registered (not
-    /// revoked, blocked or expired), the last login and the failed attempts since.
+    /// revoked, blocked or expired), the last login, the failed attempts since and who reset the password.
     /// </summary>
     public async ValueTask<OperatorLoginState> IsOperatorLoginActive(EntityId operatorId)
     {
@@ -464,11 +464,13 @@ public sealed partial class CrmService(Db db, Records records, IHttpContextAcces
         var row = await Db.Row(connection, null,
             "SELECT a.PwdHash IS NOT NULL AS IsPwdActivated, a.LastLogin, COALESCE(a.AuthFails, 0) AS AuthFails, " +
             "EXISTS (SELECT * FROM dbo.CertLink c WHERE c.CertLinkId = op.CertLinkId AND c.Revoked IS NULL AND c.Blocked IS NULL " +
-            "AND (c.CertValidBefore IS NULL OR c.CertValidBefore > NOW(3)) AND c.Deleted IS NULL) AS HasActiveCert " +
-            "FROM dbo.Operator op LEFT JOIN dbo.OperatorAuth a ON a.OperatorId = op.OperatorId WHERE op.OperatorId = @id", ("id", operatorId.Value))
+            "AND (c.CertValidBefore IS NULL OR c.CertValidBefore > NOW(3)) AND c.Deleted IS NULL) AS HasActiveCert, " +
+            "rb.Login AS PwdResetByName " +
+            "FROM dbo.Operator op LEFT JOIN dbo.OperatorAuth a ON a.OperatorId = op.OperatorId " +
+            "LEFT JOIN dbo.Operator rb ON rb.OperatorId = a.PwdResetBy WHERE op.OperatorId = @id", ("id", operatorId.Value))
             ?? throw new CrmError(ErrorCode.UnknownCode, "No such operator", Grpc.Core.StatusCode.NotFound);
         return new OperatorLoginState(Convert.ToBoolean(row["IsPwdActivated"]), Convert.ToBoolean(row["HasActiveCert"]),
-            row["LastLogin"] as DateTime?, Convert.ToByte(row["AuthFails"]), null);
+            row["LastLogin"] as DateTime?, Convert.ToByte(row["AuthFails"]), row["PwdResetByName"] as string);
     }
 
     private async Task<T[]> Rows<T>(string sql, params (string, object?)[] args)

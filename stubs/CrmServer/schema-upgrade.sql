@@ -432,3 +432,39 @@ WHERE NOT EXISTS (SELECT * FROM OfficialRoleCredential);
 -- The registration offices and the territories (locality catalog entries) of a unit.
 CREATE TABLE IF NOT EXISTS OrgUnitRAOffice (OrgUnitId BIGINT NOT NULL, RAOfficeId INT NOT NULL, PRIMARY KEY (OrgUnitId, RAOfficeId));
 CREATE TABLE IF NOT EXISTS OrgUnitTerritory (OrgUnitId BIGINT NOT NULL, LocalityCatalogId INT NOT NULL, PRIMARY KEY (OrgUnitId, LocalityCatalogId));
+
+-- Password updates in two steps (GenMyNewPasswordUID / GenOperNewPasswordUID, then
+-- ChangeUserPasswordEx / ResetOperatorPasswordEx): the stamp issued, when and to whom, the change
+-- counter, and the supervisor who last reset the password (null after the operator's own change).
+ALTER TABLE OperatorAuth
+  ADD COLUMN IF NOT EXISTS PwdUpdateTS BIGINT NULL,
+  ADD COLUMN IF NOT EXISTS PwdUpdatesCtr INT NOT NULL DEFAULT 0,
+  ADD COLUMN IF NOT EXISTS PwdUpdateIssued DATETIME(3) NULL,
+  ADD COLUMN IF NOT EXISTS PwdUpdateBy BIGINT NULL,
+  ADD COLUMN IF NOT EXISTS PwdResetBy BIGINT NULL;
+
+-- The maintenance logs (srvGetCommonMaintenanceLog, srvGetMaintenanceJobLog), written by the
+-- maintenance commands and jobs the server runs; empty until one runs.
+CREATE TABLE IF NOT EXISTS MaintenanceLog (
+  EventId INT AUTO_INCREMENT PRIMARY KEY,
+  CommandType VARCHAR(64) NOT NULL,
+  StartTime DATETIME(3) NOT NULL,
+  EndTime DATETIME(3) NULL,
+  ErrorNumber INT NULL,
+  ErrorMessage VARCHAR(2048) NULL
+);
+CREATE TABLE IF NOT EXISTS MaintenanceJobLog (
+  EventId INT AUTO_INCREMENT PRIMARY KEY,
+  JobCode SMALLINT NOT NULL,
+  JobName VARCHAR(128) NULL,
+  StepName VARCHAR(128) NULL,
+  Severity INT NOT NULL DEFAULT 0,
+  RunStatus INT NOT NULL,        -- 0 failed, 1 succeeded
+  RunDate INT NOT NULL,          -- yyyymmdd
+  RunTime INT NOT NULL,          -- hhmmss
+  RunDuration INT NOT NULL,      -- seconds
+  Server VARCHAR(128) NULL,
+  MessageId INT NOT NULL DEFAULT 0,
+  Message VARCHAR(2048) NULL,
+  KEY MaintenanceJobLog_Job (JobCode)
+);

@@ -143,4 +143,43 @@ public class CrmServerTests(CrmServerFixture server)
         await Service.DeletePhysicalPerson(id);
         Assert.Empty((await Service.GetPhysicalPersonViewPaged(new FilterPaged(filter.Filter, new Paged { PageSize = 10 }))).Result);
     }
+
+    /// <summary>The own password change as ChangeOperatorPwdForm.ChangeCurrentOperatorPassword makes it.</summary>
+    private static async Task ChangeOwnPassword(string oldPassword, string newPassword)
+    {
+        var (userEntityId, salt, serverEntityId, encryptedData) = await Service.GenMyNewPasswordUID();
+        using var sha1 = SHA1.Create();
+        var oldHash = sha1.ComputeHash(Encoding.Unicode.GetBytes(oldPassword).Concat(encryptedData).ToArray());
+        var challenge = new byte[20];
+        using (var rng = RandomNumberGenerator.Create())
+            rng.GetBytes(challenge);
+        var indexSalt = BitConverter.GetBytes(userEntityId).Concat(BitConverter.GetBytes(serverEntityId)).Concat(BitConverter.GetBytes(salt)).ToArray();
+        var fullSalt = sha1.ComputeHash(indexSalt.Concat(challenge).ToArray());
+        var newHash = sha1.ComputeHash(Encoding.Unicode.GetBytes(newPassword).Concat(fullSalt).ToArray());
+        using var hmac = new HMACSHA1(oldHash);
+        var proof = hmac.ComputeHash(new byte[] { 3, 1 }.Concat(indexSalt).Concat(fullSalt).Concat(newHash).ToArray());
+        await Service.ChangeUserPasswordEx(new(salt, challenge, newHash, proof));
+    }
+
+    [Fact]
+    public async Task OwnPasswordChangeWorksForTheNextLogin()
+    {
+        const string changed = "changed-Pass-1";
+        await LogIn(CrmServerFixture.Password);
+        var wrong = await Assert.ThrowsAsync<RpcException>(() => ChangeOwnPassword("not-the-password", changed));
+        Assert.Equal(WSErrorCode.SignInFailed, WSErrorDecoder.ExtractCode(wrong));
+        await ChangeOwnPassword(CrmServerFixture.Password, changed);
+        try
+        {
+            await LogIn(changed);
+            Assert.NotNull((await Service.GetCurrentOperatorId()).Id);
+        }
+        finally
+        {
+            // Back to the seeded password for the other tests.
+            await LogIn(changed);
+            await ChangeOwnPassword(changed, CrmServerFixture.Password);
+        }
+        Assert.False((await LogIn(CrmServerFixture.Password)).PwdChangeOnly);
+    }
 }
