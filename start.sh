@@ -1,22 +1,31 @@
 #!/usr/bin/env bash
 # Starts the program: MariaDB when it is not running, the server stand-in (stubs/CrmServer) on
-# http://127.0.0.1:5080 in the background unless it already runs (log: $TMPDIR/crmserver.log),
-# the first operator's key container, then the client (under Xvfb when there is no display).
+# http://127.0.0.1:5080 and the crypto services' stand-in (stubs/CipherServices) on
+# http://127.0.0.1:5090 in the background unless they already run (logs: $TMPDIR/crmserver.log,
+# $TMPDIR/cipherservices.log), the first operator's key container, then the client (under Xvfb
+# when there is no display).
 # Builds what is missing.
 set -euo pipefail
 cd "$(dirname "$0")"
 bash stubs/CrmServer/start-mariadb.sh
-server_up() { (exec 3<>/dev/tcp/127.0.0.1/5080) 2>/dev/null; }
-if ! server_up; then
-  [ -f stubs/CrmServer/bin/Debug/net10.0/CrmServer.dll ] || dotnet build stubs/CrmServer/CrmServer.csproj
-  log="${TMPDIR:-/tmp}/crmserver.log"
-  nohup dotnet stubs/CrmServer/bin/Debug/net10.0/CrmServer.dll >"$log" 2>&1 &
+up() { (exec 3<>"/dev/tcp/127.0.0.1/$1") 2>/dev/null; }
+# Starts stand-in $1 (a project under stubs/) unless port $2 answers; log: $TMPDIR/<name>.log.
+start_standin() {
+  up "$2" && return
+  local dir="stubs/$1/bin/Debug/net10.0" log="${TMPDIR:-/tmp}/${1,,}.log"
+  [ -f "$dir/$1.dll" ] || dotnet build "stubs/$1/$1.csproj"
+  (cd "$dir" && nohup dotnet "$1.dll" >"$log" 2>&1 &)
   for _ in $(seq 60); do
-    server_up && break
+    up "$2" && return
     sleep 1
   done
-  server_up || { echo "The server stand-in did not start; see $log" >&2; exit 1; }
-fi
+  echo "The stand-in $1 did not start; see $log" >&2
+  exit 1
+}
+start_standin CrmServer 5080
+# The vendor's crypto services, which sign and check the records the client saves.
+start_standin CipherServices 5090
+export CIPHER_CRYPTO_SERVICE_URL="${CIPHER_CRYPTO_SERVICE_URL:-http://127.0.0.1:5090/crypto}"
 # The first operator's key container and the CA database of the vendor PKI stand-in (stubs/VendorPki),
 # made once by its setup command in $FLEXICRM_PKI (default ~/.local/share/flexicrm-standin); the
 # container's certificate is (re)registered for the operator admin on the server at every start.

@@ -121,7 +121,7 @@ internal static class UiThread
 /// form's fields and presses OK (or Cancel), and closes every error dialog, noting its message.
 /// </summary>
 [Collection(CrmServerCollection.Name)]
-public class LoginTests(CrmServerFixture server, LoginFixture pki) : IClassFixture<LoginFixture>
+public class LoginTests(CrmServerFixture server, LoginFixture pki, CipherServicesFixture services) : IClassFixture<LoginFixture>, IClassFixture<CipherServicesFixture>
 {
     /// <summary>One showing of the logon form: fill it, then OK (true) or Cancel (false).</summary>
     private delegate bool LogonStep(FormLogonWithPKI form);
@@ -298,14 +298,18 @@ public class LoginTests(CrmServerFixture server, LoginFixture pki) : IClassFixtu
     }
 
     [Fact]
-    public void MainWindowTabShowsTheOrganizationsTheServerHolds()
+    public void SignedOrganizationShowsInTheMainWindowTab()
     {
+        // The session's own sign provider signs with the operator's container on the crypto services' stand-in.
+        Environment.SetEnvironmentVariable(CipherSignProvider.CipherSignProvider.ServiceUrlVariable, services.BaseUrl + "/crypto");
         var context = Login(Fill(CrmServerFixture.Login, CrmServerFixture.Password)).Result!;
         var name = "Main window organization " + Guid.NewGuid().ToString("N").Substring(0, 8);
         var saved = new ProxyService.EditContext.OrganizationEditCtx(
             new ModelLayer.Organization { ShortName = name, FullName = name, OrgNum = 1, MaxOULevel = 3, CountryId = 804, Locality = "Київ" },
-            ProxyService.EditContext.ContextMode.New, new CrmServerTests.TestSigner());
+            ProxyService.EditContext.ContextMode.New, context.SignProvider);
         saved.UpdateDataBase().AsTask().Wait();
+        var stored = (ModelLayer.Organization)ProxyService.DataSetPager.Service.GetOrganizationById(saved.Entity.OrganizationId!.Value).AsTask().Result;
+        Assert.True(new ProxyService.EditContext.OrganizationEditCtx(stored, ProxyService.EditContext.ContextMode.Write, context.SignProvider).IsSignValid);
 
         var shown = new List<string>();
         Exception? failure = null;
