@@ -1,6 +1,7 @@
 using BaseLib;
 using CustLib;
 using CustLib.PKISettings;
+using ErrorLib;
 using ErrorLib.ErrorMsg;
 using SettingsLib.Settings;
 
@@ -20,8 +21,10 @@ internal static class Program
         Application.EnableVisualStyles();
         Application.SetCompatibleTextRenderingDefault(false);
         Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
-        Application.ThreadException += (sender, e) => ExceptionForm.Show(e.Exception);
-        AppDomain.CurrentDomain.UnhandledException += (sender, e) => ErrorCollector.WriteLog(e.ExceptionObject as Exception);
+        Application.ThreadException += (sender, e) =>
+            ExceptionForm.Show(FlexiCRMSeverity.Error, FlexiCRMFacilityCode.UnknownThreadException, FlexiCRMErrorCode.ErrorInternal, e.Exception);
+        AppDomain.CurrentDomain.UnhandledException += (sender, e) => ErrorCollector.WriteLog(
+            new FlexiCRMException(FlexiCRMFacilityCode.UnknownAppException, FlexiCRMErrorCode.ErrorInternal, e.ExceptionObject as Exception));
 
         // One instance of the PKI settings serves the login and the settings dialog that its
         // logon form opens, so a confirmation in the dialog counts for the next attempt.
