@@ -1,7 +1,8 @@
 // Stand-in for the product's server: the administration jobs of the main window's menu. Passwords
 // (one's own change and an administrator's reset, in two steps as ChangeOperatorPwdForm makes them),
 // the system configuration, and the database maintenance views (index fragmentation read from
-// MariaDB's own statistics, the maintenance logs from the stand-in's log tables).
+// MariaDB's own statistics, the maintenance logs from the stand-in's log tables, and its maintenance
+// job: info, schedule, enabling and a run now).
 using System.Security.Cryptography;
 using FlexiCRMService;
 using ModelLayer;
@@ -200,6 +201,88 @@ public sealed partial class CrmService
     public async ValueTask<MaintenanceJobLog[]> srvGetMaintenanceJobLog(JobId jobId) =>
         await Rows<MaintenanceJobLog>("SELECT * FROM dbo.MaintenanceJobLog WHERE JobCode = @code ORDER BY RunDate DESC, RunTime DESC, EventId DESC",
             ("code", jobId.JobCode));
+
+    /// <summary>
+    /// The job: its description, whether it is enabled, its last run and, when enabled, the next
+    /// run its daily schedules give (dates yyyymmdd, times hhmmss, 0 when there is none).
+    /// </summary>
+    public async ValueTask<MaintenanceJobInfo[]> srvGetMaintenanceJobInfo(JobId jobId)
+    {
+        var info = await Rows<MaintenanceJobInfo>("SELECT * FROM dbo.MaintenanceJob WHERE JobCode = @code", ("code", jobId.JobCode));
+        if (info.Length == 0)
+            throw new CrmError(ErrorCode.UnknownCode, $"No maintenance job {jobId.JobCode}", Grpc.Core.StatusCode.NotFound);
+        var now = Clock.Now;
+        var next = info[0].Enabled == 0 ? null : (await srvGetMaintenanceJobSchedule(jobId))
+            .Where(s => s.FreqType == 4 && (s.ActiveStartDate ?? 0) <= s.ActiveEndDate)
+            .Select(s =>
+            {
+                var at = now.Date.AddHours(s.ActiveStartTime / 10000).AddMinutes(s.ActiveStartTime / 100 % 100).AddSeconds(s.ActiveStartTime % 100);
+                return (DateTime?)(at > now ? at : at.AddDays(Math.Max(s.FreqInterval, 1)));
+            })
+            .Min();
+        info[0].NextRunDate = next == null ? 0 : next.Value.Year * 10000 + next.Value.Month * 100 + next.Value.Day;
+        info[0].NextRunTime = next == null ? 0 : next.Value.Hour * 10000 + next.Value.Minute * 100 + next.Value.Second;
+        return info;
+    }
+
+    public async ValueTask<MaintenanceJobSchedule[]> srvGetMaintenanceJobSchedule(JobId jobId) =>
+        await Rows<MaintenanceJobSchedule>("SELECT * FROM dbo.MaintenanceJobSchedule WHERE JobCode = @code ORDER BY ScheduleNum", ("code", jobId.JobCode));
+
+    public async ValueTask srvEnableMaintenanceJob(srvEnableMaintenanceJobRequest request)
+    {
+        await using var connection = await db.Open();
+        if (await Db.Exec(connection, null, "UPDATE dbo.MaintenanceJob SET Enabled = @enabled WHERE JobCode = @code",
+                ("enabled", request.Enabled ? 1 : 0), ("code", request.JobId.JobCode)) == 0
+            && await Db.Scalar(connection, null, "SELECT JobCode FROM dbo.MaintenanceJob WHERE JobCode = @code", ("code", request.JobId.JobCode)) == null)
+            throw new CrmError(ErrorCode.UnknownCode, $"No maintenance job {request.JobId.JobCode}", Grpc.Core.StatusCode.NotFound);
+    }
+
+    /// <summary>
+    /// Runs the job now (job 1: ANALYZE TABLE on every table of dbo) and logs it in the job's log
+    /// and the common maintenance log; the job's last run records the outcome.
+    /// </summary>
+    public async ValueTask srvStartMaintenanceJob(JobId jobId)
+    {
+        await using var connection = await db.Open();
+        var jobName = await Db.Scalar(connection, null, "SELECT JobName FROM dbo.MaintenanceJob WHERE JobCode = @code", ("code", jobId.JobCode)) as string
+            ?? throw new CrmError(ErrorCode.UnknownCode, $"No maintenance job {jobId.JobCode}", Grpc.Core.StatusCode.NotFound);
+        var started = Clock.Now;
+        var tables = new List<string>();
+        await using (var command = Db.Command(connection, null,
+                         "SELECT TABLE_NAME FROM information_schema.TABLES WHERE TABLE_SCHEMA = DATABASE() AND TABLE_TYPE = 'BASE TABLE' ORDER BY TABLE_NAME"))
+        await using (var reader = await command.ExecuteReaderAsync())
+            while (await reader.ReadAsync())
+                tables.Add(reader.GetString(0));
+        string? error = null;
+        int? errorNumber = null;
+        try
+        {
+            // The names come from the database's own catalog.
+            if (tables.Count > 0)
+                await Db.Exec(connection, null, "ANALYZE TABLE " + string.Join(", ", tables.Select(t => $"dbo.`{t.Replace("`", "``")}`")));
+        }
+        catch (MySqlConnector.MySqlException e)
+        {
+            (error, errorNumber) = (e.Message, e.Number);
+        }
+        var ended = Clock.Now;
+        int Date(DateTime d) => d.Year * 10000 + d.Month * 100 + d.Day;
+        int Time(DateTime d) => d.Hour * 10000 + d.Minute * 100 + d.Second;
+        await Db.Exec(connection, null,
+            "INSERT INTO dbo.MaintenanceLog (CommandType, StartTime, EndTime, ErrorNumber, ErrorMessage) VALUES ('ANALYZE TABLE', @start, @end, @number, @error)",
+            ("start", started), ("end", ended), ("number", errorNumber), ("error", error));
+        await Db.Exec(connection, null,
+            "INSERT INTO dbo.MaintenanceJobLog (JobCode, JobName, StepName, Severity, RunStatus, RunDate, RunTime, RunDuration, Server, MessageId, Message) " +
+            "VALUES (@code, @name, 'Analyze tables', @severity, @status, @date, @time, @duration, @server, @number, @message)",
+            ("code", jobId.JobCode), ("name", jobName), ("severity", error == null ? 0 : 16), ("status", error == null ? 1 : 0),
+            ("date", Date(started)), ("time", Time(started)), ("duration", (int)(ended - started).TotalSeconds), ("server", Environment.MachineName),
+            ("number", errorNumber ?? 0), ("message", error ?? $"{tables.Count} tables analyzed"));
+        await Db.Exec(connection, null,
+            "UPDATE dbo.MaintenanceJob SET LastRunDate = @date, LastRunTime = @time, LastRunOutcome = @outcome WHERE JobCode = @code",
+            ("date", Date(started)), ("time", Time(started)), ("outcome", error == null ? 1 : 0), ("code", jobId.JobCode));
+        if (error != null)
+            throw new CrmError(ErrorCode.UnknownCode, "The maintenance job failed: " + error);
+    }
 
     #endregion
 }

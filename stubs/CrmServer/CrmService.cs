@@ -1,6 +1,6 @@
 // Stand-in for the product's server: the implementation of IFlexiCRMService. This file holds the
-// session, login, lookup and record methods done so far; CrmService.Pending.cs answers the others
-// with Unimplemented.
+// session, login, lookup and record methods; the other CrmService.*.cs files the rest (the
+// certificate login, administration and maintenance, certificate links and states, virtual tokens).
 using System.Security.Cryptography;
 using DataAccessLayer;
 using FlexiCRMService;
@@ -9,7 +9,7 @@ using static FlexiCRMService.IFlexiCRMService;
 
 namespace CrmServer;
 
-public sealed partial class CrmService(Db db, Records records, IHttpContextAccessor http) : IFlexiCRMService
+public sealed partial class CrmService(Db db, Records records, IHttpContextAccessor http, CloudSigning cloud) : IFlexiCRMService
 {
     private HttpContext Http => http.HttpContext!;
 
@@ -299,6 +299,29 @@ public sealed partial class CrmService(Db db, Records records, IHttpContextAcces
     public async ValueTask<PagedResult<OfficialPersonView>> GetOfficialPersonViewPaged(FilterPaged filterPaged) => await records.Paged<OfficialPersonView>(filterPaged);
     public async ValueTask<Ref<OfficialPerson>> GetOfficialPersonById(EntityId id) => new(await records.ById<OfficialPerson>(id.Value));
     public async ValueTask<OfficialPerson> UpdateOfficialPerson(UpdateOfficialPersonRequest request) => await records.Update(request.EntitySign, request.Entity);
+
+    /// <summary>
+    /// Moves the staff of one unit to another of the same organization (MergeOrgUnitsForm): its
+    /// live official persons and its appointments still waiting (status 1) get the destination
+    /// unit, each as a new version the server makes. The source unit itself stays.
+    /// </summary>
+    public async ValueTask OUStaffTransfer(OrgUnitTransferRequest request)
+    {
+        await using var connection = await db.Open();
+        await using var tx = await connection.BeginTransactionAsync();
+        var units = await Db.Query<OrgUnit>(connection, tx,
+            "SELECT * FROM dbo.OrgUnit WHERE OrgUnitId IN (@src, @dst) AND Deleted IS NULL FOR UPDATE", ("src", request.SrcOUId), ("dst", request.DstOUId));
+        if (request.SrcOUId == request.DstOUId || units.Count != 2)
+            throw new CrmError(ErrorCode.UnknownCode, "Staff moves between two different live units", Grpc.Core.StatusCode.InvalidArgument);
+        if (units[0].OrganizationId != units[1].OrganizationId)
+            throw new CrmError(ErrorCode.UnknownCode, "The units belong to different organizations", Grpc.Core.StatusCode.InvalidArgument);
+        var now = Clock.Now;
+        await Records.Restate(connection, tx, typeof(OfficialPerson), now, "OrgUnitId = @dst", "OrgUnitId = @src",
+            ("src", request.SrcOUId), ("dst", request.DstOUId));
+        await Records.Restate(connection, tx, typeof(DeferredStaffJob), now, "OrgUnitId = @dst", "OrgUnitId = @src AND StaffJobStatusId = 1",
+            ("src", request.SrcOUId), ("dst", request.DstOUId));
+        await tx.CommitAsync();
+    }
 
     #endregion
 

@@ -24,6 +24,8 @@ RuntimeTypeModel.Default.SetDefaultFactory(typeof(WireModel).GetMethod(nameof(Wi
 
 builder.Services.AddSingleton(new Db(builder.Configuration.GetConnectionString("Crm")!));
 builder.Services.AddHttpContextAccessor();
+// The vendor's auth and virtual-token services (CloudSigning in appsettings.json).
+builder.Services.AddSingleton(new CloudSigning(builder.Configuration.GetSection("CloudSigning").Get<CloudSigningOptions>() ?? new()));
 builder.Services.AddScoped<Records>();
 builder.Services.AddCodeFirstGrpc(options =>
 {

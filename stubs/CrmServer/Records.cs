@@ -27,7 +27,9 @@ public sealed class EntityMeta
         Key = Columns.Single(c => BindAttribute.GetBindAttribute(c.Property).IsPrimaryKey);
         Table = "dbo." + type.Name;
         History = Table + "_History";
-        SignSkipped = type.GetCustomAttribute<EntityTypeAttribute>(false)!.IsSignSkipped;
+        // The client's StateOfClientEditCtx sends a state's changes unsigned, though the class
+        // does not say so.
+        SignSkipped = type.GetCustomAttribute<EntityTypeAttribute>(false)!.IsSignSkipped || type == typeof(StateOfClient);
     }
 
     public static EntityMeta Of(EnityType type) =>
@@ -57,9 +59,10 @@ public sealed class Records(Db db, IHttpContextAccessor http)
     /// <summary>
     /// A page of the entity's list view: the client's WHERE and ORDER BY clauses run as written
     /// against dbo.vw_&lt;Entity&gt; aliased vw; deleted records are left out. The page asked for is
-    /// kept inside the pages there are; the reply's Paged carries it with TotalRow.
+    /// kept inside the pages there are; the reply's Paged carries it with TotalRow. An entity
+    /// class paged as it is (CertLink) reads its own view the same way.
     /// </summary>
-    public async Task<PagedResult<TView>> Paged<TView>(FilterPaged request) where TView : ModelViewBase
+    public async Task<PagedResult<TView>> Paged<TView>(FilterPaged request) where TView : Model
     {
         var view = "dbo.vw_" + ModelEntity.GetEntityType(typeof(TView));
         var where = "vw.Deleted IS NULL" + (string.IsNullOrWhiteSpace(request.Filter?.WhereClause) ? "" : $" AND ({request.Filter.WhereClause})");
@@ -213,6 +216,22 @@ public sealed class Records(Db db, IHttpContextAccessor http)
         await Db.Exec(connection, tx,
             "UPDATE dbo.EntitySign SET Signature = @signature, CertLinkId = @cert, SelectedStateId = @state, Signed = @signed WHERE Id = @id",
             ("signature", sign.Signature), ("cert", sign.CertLinkId), ("state", sign.SelectedStateId), ("signed", entity.Updated), ("id", sign.EntitySignId));
+    }
+
+    /// <summary>
+    /// A version the server makes itself, which no operator signs: each live row of the type that
+    /// <paramref name="where"/> picks moves to the history and gets <paramref name="set"/>, updated
+    /// at <paramref name="now"/> with no signature. Returns how many rows changed.
+    /// </summary>
+    public static async Task<int> Restate(MySqlConnection connection, MySqlTransaction tx, Type type, DateTime now,
+        string set, string where, params (string, object?)[] args)
+    {
+        var meta = EntityMeta.Of(type);
+        var all = args.Append(("now", (object?)now)).ToArray();
+        await Db.Exec(connection, tx,
+            $"INSERT INTO {meta.History} ({meta.ColumnList}, Outdated) SELECT {meta.ColumnList}, @now FROM {meta.Table} WHERE Deleted IS NULL AND ({where})", all);
+        return await Db.Exec(connection, tx,
+            $"UPDATE {meta.Table} SET {set}, Updated = @now, EntitySignId = NULL WHERE Deleted IS NULL AND ({where})", all);
     }
 
     /// <summary>Marks the record deleted; <paramref name="check"/> may refuse or delete dependants first.</summary>

@@ -27,6 +27,39 @@ CREATE TABLE IF NOT EXISTS CertLink (
   EntitySignId BIGINT NULL,
   KEY CertLink_Serial (CertSerialNum)
 );
+CREATE TABLE IF NOT EXISTS CertLink_History (Outdated DATETIME(3) NOT NULL, PRIMARY KEY (CertLinkId, Outdated)) SELECT t.*, NOW(3) AS Outdated FROM CertLink t LIMIT 0;
+-- GetCertLinkPaged pages the entity itself: the client's clauses name CertLink's own columns.
+CREATE OR REPLACE VIEW vw_CertLink AS SELECT c.CertLinkId AS Id, c.* FROM CertLink c;
+
+-- The state of an end entity's certificate (the StateOfClient entity), one row per end entity
+-- once a state has been saved; until then GetStateOfClient answers the first state (1).
+CREATE TABLE IF NOT EXISTS StateOfClient (
+  PkiEndEntityId BIGINT NOT NULL PRIMARY KEY,
+  ActualStateId TINYINT UNSIGNED NOT NULL,
+  OriginStateId TINYINT UNSIGNED NOT NULL,
+  IsAutoUpdated BOOL NOT NULL,
+  Created DATETIME(3) NOT NULL,
+  Updated DATETIME(3) NOT NULL,
+  Deleted DATETIME(3) NULL,
+  EntitySignId BIGINT NULL
+);
+CREATE TABLE IF NOT EXISTS StateOfClient_History (Outdated DATETIME(3) NOT NULL, PRIMARY KEY (PkiEndEntityId, Outdated)) SELECT t.*, NOW(3) AS Outdated FROM StateOfClient t LIMIT 0;
+
+-- The cloud signing user (the vendor's auth service) of an end entity, and the PIN and PUK the
+-- server gave each of its virtual tokens (the VTMS keeps them only inside the token).
+CREATE TABLE IF NOT EXISTS VirTokenOwner (
+  PkiEndEntityId BIGINT NOT NULL PRIMARY KEY,
+  UserName VARCHAR(64) NOT NULL UNIQUE,
+  Created DATETIME(3) NOT NULL
+);
+CREATE TABLE IF NOT EXISTS VirTokenSecret (
+  Uri VARCHAR(255) NOT NULL PRIMARY KEY,
+  PkiEndEntityId BIGINT NOT NULL,
+  Pin VARCHAR(64) NOT NULL,
+  Puk VARCHAR(64) NOT NULL,
+  Updated DATETIME(3) NOT NULL,
+  KEY (PkiEndEntityId)
+);
 
 -- System parameters (ParamName, ParamValue); DbVersion is the version the client checks.
 CREATE TABLE IF NOT EXISTS SysInfo (ParamName VARCHAR(64) PRIMARY KEY, ParamValue VARCHAR(1024) NULL);
@@ -364,14 +397,15 @@ FROM KeysDevice k
   LEFT JOIN RAOffice r ON r.RAOfficeId = k.RAOfficeId;
 
 -- BaseEntityId is the id of the holder of EndEntityTypeId (1 operator, 2 official person,
--- 3 physical person); the person, unit, position and role come from it. EntityStateName (the
--- client's state) and VTokenOwnerUid (virtual tokens) are in no table yet (NULL).
+-- 3 physical person); the person, unit, position and role come from it. EntityStateName is the
+-- name of the end entity's StateOfClient (the first state while none is saved), VTokenOwnerUid
+-- the user name of its cloud signing user (VirTokenOwner).
 CREATE OR REPLACE VIEW vw_PkiEndEntity AS
 SELECT e.PkiEndEntityId AS Id, e.Deleted, e.EndEntityTypeId, e.BaseEntityId, e.KeysDeviceId, t.ShortName AS EntityTypeName,
-  CAST(NULL AS CHAR(64)) AS EntityStateName, e.RegistryNum, pp.PhysicalPersonId,
+  st.ShortName AS EntityStateName, e.RegistryNum, pp.PhysicalPersonId,
   NULLIF(CONCAT_WS(' ', pp.LastName, pp.FirstName, pp.MiddleName), '') AS PhysicFullName,
   ou.OrganizationId, o.ShortName AS OrganizationName, ou.OrgUnitId, ou.ShortName AS OrgUnitName,
-  p.PositionName AS OrgPositionName, r.RoleName AS OfficialRoleName, CAST(NULL AS CHAR(64)) AS VTokenOwnerUid,
+  p.PositionName AS OrgPositionName, r.RoleName AS OfficialRoleName, vto.UserName AS VTokenOwnerUid,
   e.Created, e.Updated
 FROM PkiEndEntity e
   LEFT JOIN EndEntityType t ON t.EndEntityTypeId = e.EndEntityTypeId
@@ -382,7 +416,10 @@ FROM PkiEndEntity e
   LEFT JOIN OrgUnit ou ON ou.OrgUnitId = op.OrgUnitId
   LEFT JOIN Organization o ON o.OrganizationId = ou.OrganizationId
   LEFT JOIN OrgPosition p ON p.OrgPositionId = op.OrgPositionId
-  LEFT JOIN OfficialRole r ON r.OfficialRoleId = op.OfficialRoleId;
+  LEFT JOIN OfficialRole r ON r.OfficialRoleId = op.OfficialRoleId
+  LEFT JOIN StateOfClient sc ON sc.PkiEndEntityId = e.PkiEndEntityId
+  LEFT JOIN PkiEndEntityState st ON st.PkiEndEntityStateId = COALESCE(sc.ActualStateId, 1)
+  LEFT JOIN VirTokenOwner vto ON vto.PkiEndEntityId = e.PkiEndEntityId;
 
 CREATE OR REPLACE VIEW vw_CAActionsHistory AS
 SELECT a.CAActionsHistoryId AS Id, a.Deleted, a.PkiEndEntityId, a.CertActionTypeId, a.CertActionReasonId, a.ActionResult,
@@ -468,3 +505,34 @@ CREATE TABLE IF NOT EXISTS MaintenanceJobLog (
   Message VARCHAR(2048) NULL,
   KEY MaintenanceJobLog_Job (JobCode)
 );
+
+-- The maintenance jobs the server runs (srvGetMaintenanceJobInfo, srvEnableMaintenanceJob,
+-- srvStartMaintenanceJob) and their schedules in the SQL Server Agent encoding the client reads
+-- (srvGetMaintenanceJobSchedule). Job 1 analyzes the tables of dbo (their index statistics).
+CREATE TABLE IF NOT EXISTS MaintenanceJob (
+  JobCode SMALLINT NOT NULL PRIMARY KEY,
+  JobName VARCHAR(128) NOT NULL,
+  Description VARCHAR(1024) NOT NULL,
+  Enabled INT NOT NULL,
+  LastRunDate INT NOT NULL DEFAULT 0,   -- yyyymmdd, 0 never run
+  LastRunTime INT NOT NULL DEFAULT 0,   -- hhmmss
+  LastRunOutcome INT NOT NULL DEFAULT 5 -- 0 failed, 1 succeeded, 5 unknown
+);
+INSERT IGNORE INTO MaintenanceJob (JobCode, JobName, Description, Enabled) VALUES
+  (1, 'Index statistics', 'Analyzes every table of the database and refreshes its index statistics', 1);
+CREATE TABLE IF NOT EXISTS MaintenanceJobSchedule (
+  JobCode SMALLINT NOT NULL,
+  ScheduleNum INT NOT NULL,
+  FreqType INT NOT NULL,             -- 4 daily
+  FreqInterval INT NOT NULL,         -- every n days
+  FreqSubdayType INT NOT NULL,       -- 1 once, at ActiveStartTime
+  FreqSubdayInterval INT NOT NULL,
+  FreqRelativeInterval INT NOT NULL,
+  FreqRecurrenceFactor INT NOT NULL,
+  ActiveStartDate INT NULL,          -- yyyymmdd
+  ActiveEndDate INT NOT NULL,
+  ActiveStartTime INT NOT NULL,      -- hhmmss
+  ActiveEndTime INT NOT NULL,
+  PRIMARY KEY (JobCode, ScheduleNum)
+);
+INSERT IGNORE INTO MaintenanceJobSchedule VALUES (1, 1, 4, 1, 1, 0, 0, 0, 20260101, 99991231, 20000, 235959);

@@ -144,6 +144,43 @@ public class CrmServerTests(CrmServerFixture server)
         Assert.Empty((await Service.GetPhysicalPersonViewPaged(new FilterPaged(filter.Filter, new Paged { PageSize = 10 }))).Result);
     }
 
+    [Fact]
+    public async Task OperatorSwitchesToItsNextCertificateLink()
+    {
+        await LogIn(CrmServerFixture.Password);
+        var signer = new TestSigner();
+        var (operatorId, currentLink) = await Service.GetCurrentOperatorId();
+        var serial = Guid.NewGuid().ToByteArray();
+        var link = new CertificateLinkEditCtx(
+            new CertLink { CertSerialNum = serial, PkiEntityId = operatorId!.Value, IsOperatorCert = true, Issued = DateTime.Now }, ContextMode.New, signer);
+        await link.UpdateDataBase();
+        // Found by serial as CertLinkHelper looks a certificate up.
+        var bySerial = new FilterPaged(new Filter { WhereClause = $" CertSerialNum = CAST( 0x{BitConverter.ToString(serial).Replace("-", "")} AS BINARY)" },
+            new Paged { PageSize = 1 });
+        Assert.Equal(link.Entity.CertLinkId, Assert.Single((CertLink[])await Service.GetCertLinkPaged(bySerial)).CertLinkId);
+        try
+        {
+            var next = new OperatorEditCtx((Operator)await Service.GetOperatorById(operatorId.Value), ContextMode.Edit, signer);
+            next.Entity.NextCertLinkId = link.Entity.CertLinkId;
+            await next.UpdateDataBase();
+            // As LoginControllerPKI switches after a login with the next certificate.
+            var @switch = new OperatorEditCtx((Operator)await Service.GetOperatorById(operatorId.Value), ContextMode.Edit, signer);
+            @switch.Entity.CertLinkId = @switch.Entity.NextCertLinkId;
+            @switch.Entity.NextCertLinkId = null;
+            @switch.SwitchToNextCert = true;
+            await @switch.UpdateDataBase();
+            var switched = (Operator)await Service.GetOperatorById(operatorId.Value);
+            Assert.Equal((link.Entity.CertLinkId, (long?)null), (switched.CertLinkId, switched.NextCertLinkId));
+        }
+        finally
+        {
+            // Back to the registered certificate for the certificate login.
+            var back = new OperatorEditCtx((Operator)await Service.GetOperatorById(operatorId.Value), ContextMode.Edit, signer);
+            (back.Entity.CertLinkId, back.Entity.NextCertLinkId) = (currentLink, null);
+            await back.UpdateDataBase();
+        }
+    }
+
     /// <summary>The own password change as ChangeOperatorPwdForm.ChangeCurrentOperatorPassword makes it.</summary>
     private static async Task ChangeOwnPassword(string oldPassword, string newPassword)
     {

@@ -29,7 +29,9 @@ public partial interface IFlexiCRMService
         /// <summary>Null or empty when the end entity has no owner yet.</summary>
         public string UserName { get; set; }
         public TripleStatusEnum Status { get; set; }
-        public VirToken[] VirTokens { get; set; }
+        /// <summary>Never null: protobuf sends an empty array as none at all.</summary>
+        public VirToken[] VirTokens { get => virTokens ?? Array.Empty<VirToken>(); set => virTokens = value; }
+        private VirToken[] virTokens;
         /// <summary>The end entity's personal data changed since it was last sent to the owner.</summary>
         public bool IsUserDataOutdated { get; set; }
     }
