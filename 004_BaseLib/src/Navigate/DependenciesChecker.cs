@@ -16,7 +16,7 @@ namespace BaseLib.Navigate
     {
         private delegate ValueTask<EnityCountList[]> DepCheckDelegate(EntityId id);
 
-        static Dictionary<Type, DepCheckDelegate> _depCheckerTable;
+        static Dictionary<Type, DepCheckDelegate> _depCheckerTable = new();
 
         /// <summary>
         /// Returns true when deletion may proceed: the view is not keyed by int or long, its type
