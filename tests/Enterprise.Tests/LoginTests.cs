@@ -312,6 +312,7 @@ public class LoginTests(CrmServerFixture server, LoginFixture pki, CipherService
         Assert.True(new ProxyService.EditContext.OrganizationEditCtx(stored, ProxyService.EditContext.ContextMode.Write, context.SignProvider).IsSignValid);
 
         var shown = new List<string>();
+        var canAdd = false;
         Exception? failure = null;
         Assert.True(UiThread.Run(() =>
         {
@@ -326,6 +327,7 @@ public class LoginTests(CrmServerFixture server, LoginFixture pki, CipherService
                 main.Show();
                 main.Tabs.SelectedTab = main.Tabs.TabPages.Cast<TabPage>().Single(t => t.Controls[0] is BaseLib.ViewControls.ViewOrganization);
                 var grid = main.CurrentView!.Controls.Find("gridView", true).OfType<DataGridView>().Single();
+                canAdd = main.CurrentView.ButtonAddItem.Visible;
                 shown.AddRange(grid.Rows.Cast<DataGridViewRow>().SelectMany(r => r.Cells.Cast<DataGridViewCell>()).Select(c => c.Value?.ToString() ?? ""));
             }
             catch (Exception e)
@@ -336,5 +338,6 @@ public class LoginTests(CrmServerFixture server, LoginFixture pki, CipherService
         }, TimeSpan.FromMinutes(2)));
         Assert.True(failure == null, failure?.ToString());
         Assert.Contains(name, shown);
+        Assert.True(canAdd, "The supervisor's list has no add button");
     }
 }

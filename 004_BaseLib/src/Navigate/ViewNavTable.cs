@@ -124,9 +124,9 @@ namespace BaseLib.Navigate
                     // The toolbar visibility is captured here, before the first audit mode call
                     // hides the buttons and before the rights checks below, so leaving audit mode
                     // restores the visibility set up to this point.
-                    this.addButtonVisible = this.ButtonAddItem.Visible;
-                    this.deleteButtonVisible = this.ButtonDeleteItem.Visible;
-                    this.editButtonVisible = this.ButtonEditItem.Visible;
+                    this.addButtonVisible = this.ButtonAddItem.Available;
+                    this.deleteButtonVisible = this.ButtonDeleteItem.Available;
+                    this.editButtonVisible = this.ButtonEditItem.Available;
 
                     // Applied once at once so the grid matches the current audit mode; the handler
                     // then tracks later changes.
