@@ -339,5 +339,6 @@ public class LoginTests(CrmServerFixture server, LoginFixture pki, CipherService
         Assert.True(failure == null, failure?.ToString());
         Assert.Contains(name, shown);
         Assert.True(canAdd, "The supervisor's list has no add button");
+        ProxyService.DataSetPager.Service.DeleteOrganization(stored.OrganizationId!.Value).AsTask().Wait();
     }
 }
