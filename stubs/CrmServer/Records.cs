@@ -62,10 +62,17 @@ public sealed class Records(Db db, IHttpContextAccessor http)
     /// kept inside the pages there are; the reply's Paged carries it with TotalRow. An entity
     /// class paged as it is (CertLink) reads its own view the same way.
     /// </summary>
+    /// <summary>
+    /// The one SQL Server form in the client's clauses that MariaDB lacks: a cast to BIGINT, which
+    /// reads a binary value (a registry number) as a big-endian number.
+    /// </summary>
+    private static string AsMariaDb(string clause) => System.Text.RegularExpressions.Regex.Replace(clause,
+        @"CAST\((\w+) AS BIGINT\)", "CAST(CONV(HEX($1), 16, 10) AS UNSIGNED)", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+
     public async Task<PagedResult<TView>> Paged<TView>(FilterPaged request) where TView : Model
     {
         var view = "dbo.vw_" + ModelEntity.GetEntityType(typeof(TView));
-        var where = "vw.Deleted IS NULL" + (string.IsNullOrWhiteSpace(request.Filter?.WhereClause) ? "" : $" AND ({request.Filter.WhereClause})");
+        var where = "vw.Deleted IS NULL" + (string.IsNullOrWhiteSpace(request.Filter?.WhereClause) ? "" : $" AND ({AsMariaDb(request.Filter.WhereClause)})");
         var order = string.IsNullOrWhiteSpace(request.Filter?.OrderByClause) ? "vw.Id" : request.Filter.OrderByClause;
         await using var connection = await db.Open();
         var total = Convert.ToInt32(await Db.Scalar(connection, null, $"SELECT COUNT(*) FROM {view} vw WHERE {where}"));
