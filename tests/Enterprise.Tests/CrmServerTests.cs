@@ -36,7 +36,7 @@ public sealed class CrmServerCollection : ICollectionFixture<CrmServerFixture>
 public class CrmServerTests(CrmServerFixture server)
 {
     /// <summary>A test signer: SHA-256 over the extra data and the model's property values.</summary>
-    internal sealed class TestSigner : IModelSignProvider
+    private sealed class TestSigner : IModelSignProvider
     {
         public long? CertLinkId => null;
 
