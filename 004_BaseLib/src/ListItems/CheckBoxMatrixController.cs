@@ -64,7 +64,7 @@ namespace BaseLib.ListItems
 			ColumnHeader headerItem = new ColumnHeader();
 			headerItem.Text = name;
 			headerItem.Tag = tag;
-			using (Graphics gr = _listView.CreateGraphics())
+			using (Graphics gr = Graphics.FromHwnd(IntPtr.Zero))
 			{
 				// Задаем максимально возможное число для ширины столбца из левого нижнего угла
 				// чекбокса
@@ -78,7 +78,7 @@ namespace BaseLib.ListItems
 			ListViewItem item = new ListViewItem();
 			item.Text = name;
 			item.Tag = tag;
-			using (Graphics gr = _listView.CreateGraphics())
+			using (Graphics gr = Graphics.FromHwnd(IntPtr.Zero))
 			{
 				// Задаем максимально возможное число для ширины столбца из левого нижнего угла
 				// чекбокса в нулевой колонке
