@@ -1,3 +1,4 @@
+using AsyncOpLib;
 using BaseLib;
 using BaseLib.AppCredentials;
 using BaseLib.ConfigOptionsEditor;
@@ -9,6 +10,8 @@ using BaseLib.RoleEditor;
 using BaseLib.ReloginInitiator;
 using BaseLib.ViewControls;
 using CustLib;
+using FlexiCRMService;
+using ProxyService;
 
 namespace Client;
 
@@ -29,6 +32,10 @@ public class MainForm : Form, IMainForm
 
     private readonly HashSet<TabPage> loadedTabs = new();
 
+    private readonly ToolStripMenuItem auditModeItem;
+
+    private readonly ToolStripMenuItem maintenanceJobsItem = new("Завдання обслуговування БД");
+
     public MainForm(LoginContextPKI loginContext)
     {
         LoginContext = loginContext;
@@ -48,11 +55,20 @@ public class MainForm : Form, IMainForm
         var service = new ToolStripMenuItem("Сервіс", null,
             new ToolStripMenuItem("Налаштування системи...", null, (_, _) => ConfigOptionsForm.EditConfigOptions()),
             new ToolStripMenuItem("Ролі та повноваження...", null, (_, _) => RoleCredentialHelper.EditRoleCredential()),
-            new ToolStripMenuItem("Історія обслуговування БД...", null, (_, _) => new DbMaintenanceHistoryForm(Array.Empty<ModelLayer.MaintenanceJobRegistry>()).ShowDialog(this)),
+            new ToolStripMenuItem("Історія обслуговування БД...", null, (_, _) => new DbMaintenanceHistoryForm(MaintenanceJobs()).ShowDialog(this)),
+            maintenanceJobsItem,
             new ToolStripMenuItem("Фрагментація індексів БД...", null, (_, _) => new DbIndexFragForm().ShowDialog(this)));
+        // A job's form (info, schedule, enabling, a run now) for each job the server lists.
+        maintenanceJobsItem.DropDownOpening += (_, _) =>
+        {
+            maintenanceJobsItem.DropDownItems.Clear();
+            foreach (var job in MaintenanceJobs().Where(j => !j.IsRootNode))
+                maintenanceJobsItem.DropDownItems.Add(job.FullDisplayName + "...", null, (_, _) => new MaintenanceJobForm(job).ShowDialog(this));
+        };
+        maintenanceJobsItem.DropDownItems.Add(""); // so that the item opens a drop-down at all
         // Audit mode (the data as on a date, deleted rows too) is the supervisors'.
         if (loginContext.CurrentOperator.Supervisor)
-            service.DropDownItems.Insert(0, new ToolStripMenuItem("Режим аудиту...", null, (_, _) => ToggleAuditMode()) { Name = "menuAuditMode" });
+            service.DropDownItems.Insert(0, auditModeItem = new ToolStripMenuItem("Режим аудиту...", null, (_, _) => ToggleAuditMode()));
         Menu.Items.Add(service);
         Status = new StatusStrip();
         Status.Items.Add(new ToolStripStatusLabel(DescribeSession(loginContext)) { Name = "statusOperator" });
@@ -111,9 +127,18 @@ public class MainForm : Form, IMainForm
         }
         else
             storage.AuditEntityViewFilter = null;
+        SimpleAsync.Execute(() => DataSetPager.Service.SetAuditEntityViewFilter(new Ref<DataAccessLayer.AuditEntityViewFilter>(storage.AuditEntityViewFilter)));
         storage.IsAuditMode = !storage.IsAuditMode;
-        ((ToolStripMenuItem)Menu.Items.Find("menuAuditMode", true)[0]).Checked = storage.IsAuditMode;
+        auditModeItem.Checked = storage.IsAuditMode;
         CurrentView?.Navigator.Refresh();
+    }
+
+    /// <summary>The maintenance jobs the server lists for the operator, with their group headings.</summary>
+    private static ModelLayer.MaintenanceJobRegistry[] MaintenanceJobs()
+    {
+        ModelLayer.MaintenanceJobRegistry[] jobs = null;
+        SimpleAsync.Execute(async () => { jobs = await DataSetPager.Service.srvGetVisibleMaintenanceJobs(); });
+        return jobs;
     }
 
     private void LoadSelectedTab()

@@ -2,7 +2,7 @@
 // (one's own change and an administrator's reset, in two steps as ChangeOperatorPwdForm makes them),
 // the system configuration, and the database maintenance views (index fragmentation read from
 // MariaDB's own statistics, the maintenance logs from the stand-in's log tables, and its maintenance
-// job: info, schedule, enabling and a run now).
+// jobs: their list, info, schedule, enabling and a run now).
 using System.Security.Cryptography;
 using FlexiCRMService;
 using ModelLayer;
@@ -192,6 +192,15 @@ public sealed partial class CrmService
             "WHERE t.TABLE_SCHEMA = DATABASE() AND t.TABLE_TYPE = 'BASE TABLE' AND s.stat_name = 'size') frag " +
             "ORDER BY Id")).ToArray();
     }
+
+    /// <summary>
+    /// The maintenance jobs (every row of MaintenanceJob, named by JobName) after the heading of
+    /// their group, whose code is theirs with the low byte cleared.
+    /// </summary>
+    public async ValueTask<MaintenanceJobRegistry[]> srvGetVisibleMaintenanceJobs() =>
+        await Rows<MaintenanceJobRegistry>(
+            "SELECT DISTINCT JobCode & 0xFF00 AS JobCode, 'Maintenance jobs' AS DisplayNameInGroup, 'Maintenance jobs' AS FullDisplayName, TRUE AS IsRootNode " +
+            "FROM dbo.MaintenanceJob UNION ALL SELECT JobCode, JobName, JobName, FALSE FROM dbo.MaintenanceJob ORDER BY JobCode, IsRootNode DESC");
 
     /// <summary>The maintenance commands run and their outcome, the latest first.</summary>
     public async ValueTask<CommonMaintenanceLog[]> srvGetCommonMaintenanceLog() =>

@@ -133,6 +133,17 @@ public sealed partial class CrmService(Db db, Records records, IHttpContextAcces
             ("at", auditEntityFilter?.Value?.Outdated), ("token", records.Session.Token));
     }
 
+    /// <summary>
+    /// Sets the moment the session's lists and records show (ActualOn) and whether the lists hold
+    /// deleted rows too; null goes back to the current data.
+    /// </summary>
+    public async ValueTask SetAuditEntityViewFilter(Ref<AuditEntityViewFilter> auditEntityViewFilter)
+    {
+        await using var connection = await db.Open();
+        await Db.Exec(connection, null, "UPDATE dbo.UserSession SET AuditActualOn = @at, AuditIncludeDeleted = @deleted WHERE SessionToken = @token",
+            ("at", auditEntityViewFilter?.Value?.ActualOn), ("deleted", auditEntityViewFilter?.Value?.IncludeDeleted ?? false), ("token", records.Session.Token));
+    }
+
     #endregion
 
     #region Lookup lists
@@ -167,7 +178,7 @@ public sealed partial class CrmService(Db db, Records records, IHttpContextAcces
     #region Any entity, history and signatures
 
     public async ValueTask<Ref<ModelEntity>> GetEntityById(GetEntityRequest request) =>
-        new(await records.ById(EntityMeta.Of(request.EntityType), request.Id, records.Session.AuditOutdated));
+        new(await records.ById(EntityMeta.Of(request.EntityType), request.Id, records.Session.ReadAt));
 
     public async ValueTask<EntityAndHistory> GetEntityAndHistory(GetEntityHistoryRequest request) =>
         await records.WithHistory(request.EntityType, request.EntityId);

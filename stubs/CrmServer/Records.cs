@@ -37,6 +37,8 @@ public sealed class EntityMeta
 
     public static EntityMeta Of(Type type) => Of(ModelEntity.GetEntityType(type));
 
+    public static IEnumerable<EntityMeta> All => _byType.Values;
+
     public Type Type { get; }
     public EnityType EntityType { get; }
     public (string Column, PropertyInfo Property)[] Columns { get; }
@@ -58,9 +60,10 @@ public sealed class Records(Db db, IHttpContextAccessor http)
 
     /// <summary>
     /// A page of the entity's list view: the client's WHERE and ORDER BY clauses run as written
-    /// against dbo.vw_&lt;Entity&gt; aliased vw; deleted records are left out. The page asked for is
-    /// kept inside the pages there are; the reply's Paged carries it with TotalRow. An entity
-    /// class paged as it is (CertLink) reads its own view the same way.
+    /// against dbo.vw_&lt;Entity&gt; aliased vw; deleted records are left out unless the session's
+    /// audit mode takes them in, and with its ActualOn the view reads as it was then (ViewAsOf).
+    /// The page asked for is kept inside the pages there are; the reply's Paged carries it with
+    /// TotalRow. An entity class paged as it is (CertLink) reads its own view the same way.
     /// </summary>
     /// <summary>
     /// The one SQL Server form in the client's clauses that MariaDB lacks: a cast to BIGINT, which
@@ -72,26 +75,59 @@ public sealed class Records(Db db, IHttpContextAccessor http)
     public async Task<PagedResult<TView>> Paged<TView>(FilterPaged request) where TView : Model
     {
         var view = "dbo.vw_" + ModelEntity.GetEntityType(typeof(TView));
-        var where = "vw.Deleted IS NULL" + (string.IsNullOrWhiteSpace(request.Filter?.WhereClause) ? "" : $" AND ({AsMariaDb(request.Filter.WhereClause)})");
+        var where = (Session.AuditIncludeDeleted ? "TRUE" : "vw.Deleted IS NULL") + (string.IsNullOrWhiteSpace(request.Filter?.WhereClause) ? "" : $" AND ({AsMariaDb(request.Filter.WhereClause)})");
         var order = string.IsNullOrWhiteSpace(request.Filter?.OrderByClause) ? "vw.Id" : request.Filter.OrderByClause;
         await using var connection = await db.Open();
-        var total = Convert.ToInt32(await Db.Scalar(connection, null, $"SELECT COUNT(*) FROM {view} vw WHERE {where}"));
+        var at = ("at", (object?)Session.AuditActualOn);
+        if (Session.AuditActualOn != null)
+            view = $"({await ViewAsOf(connection, view)})";
+        var total = Convert.ToInt32(await Db.Scalar(connection, null, $"SELECT COUNT(*) FROM {view} vw WHERE {where}", at));
         var size = request.Paged?.PageSize > 0 ? request.Paged.PageSize : Math.Max(total, 1);
         var lastPage = Math.Max((total + size - 1) / size - 1, 0);
         var page = Math.Clamp(request.Paged?.CurentPage ?? 0, 0, lastPage);
         var rows = await Db.Query<TView>(connection, null,
             $"SELECT * FROM {view} vw WHERE {where} ORDER BY {order} LIMIT @size OFFSET @offset",
-            ("size", size), ("offset", page * size));
+            ("size", size), ("offset", page * size), at);
         for (int i = 0; i < rows.Count; i++)
             rows[i].NavigatorIndex = page * size + i + 1;
         return new PagedResult<TView>(rows.ToArray(), new Paged { CurentPage = page, PageSize = size, TotalRow = total });
     }
 
-    public async Task<T?> ById<T>(long id) where T : ModelEntity => (T?)await ById(EntityMeta.Of(typeof(T)), id, Session.AuditOutdated);
+    /// <summary>
+    /// The list view's query as it was just before @at (the audit mode's ActualOn): each table that
+    /// keeps a history (each entity's table a view names) reads as its versions current then, a
+    /// later deletion not yet made.
+    /// </summary>
+    private static async Task<string> ViewAsOf(MySqlConnection connection, string view)
+    {
+        var sql = (string)(await Db.Scalar(connection, null,
+            "SELECT VIEW_DEFINITION FROM information_schema.VIEWS WHERE TABLE_SCHEMA = 'dbo' AND TABLE_NAME = @name", ("name", view[4..])))!;
+        var columns = new List<(string Table, string Column)>();
+        await using (var command = Db.Command(connection, null,
+                         "SELECT TABLE_NAME, COLUMN_NAME FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = 'dbo' ORDER BY ORDINAL_POSITION"))
+        await using (var reader = await command.ExecuteReaderAsync())
+            while (await reader.ReadAsync())
+                columns.Add((reader.GetString(0), reader.GetString(1)));
+        foreach (var meta in EntityMeta.All)
+        {
+            var name = meta.Type.Name;
+            var list = string.Join(", ", columns.Where(c => c.Table == name).Select(c => AsOf($"`{c.Column}`")));
+            var asOf = $"(SELECT {list} FROM {meta.Table} WHERE Updated < @at " +
+                $"UNION ALL SELECT {list} FROM {meta.History} WHERE Updated < @at AND Outdated >= @at)";
+            sql = System.Text.RegularExpressions.Regex.Replace(sql.Replace($"`dbo`.`{name}`.", $"`{name}`."),
+                $@"`dbo`\.`{name}`( `\w+`)?", m => asOf + (m.Groups[1].Success ? m.Groups[1].Value : $" `{name}`"));
+        }
+        return sql;
+    }
+
+    /// <summary>A column as read at @at: a deletion made later is not yet there.</summary>
+    private static string AsOf(string column) => column.Trim('`') == "Deleted" ? "IF(Deleted < @at, Deleted, NULL) AS Deleted" : column;
+
+    public async Task<T?> ById<T>(long id) where T : ModelEntity => (T?)await ById(EntityMeta.Of(typeof(T)), id, Session.ReadAt);
 
     /// <summary>
-    /// The record as of the time the session reads at (SetAuditEntityFilter: the version that
-    /// was current just before it), or the current one; null when there is none.
+    /// The record as of the time the session reads at (SetAuditEntityFilter, else the audit mode's
+    /// ActualOn: the version that was current just before it), or the current one; null when there is none.
     /// </summary>
     public async Task<ModelEntity?> ById(EntityMeta meta, long id, DateTime? at)
     {
@@ -99,16 +135,19 @@ public sealed class Records(Db db, IHttpContextAccessor http)
         var key = meta.Key.Column;
         var sql = at == null
             ? $"SELECT * FROM {meta.Table} WHERE {key} = @id"
-            : $"SELECT {meta.ColumnList} FROM {meta.Table} WHERE {key} = @id AND Updated < @at " +
+            : $"SELECT {string.Join(", ", meta.ColumnList.Split(", ").Select(AsOf))} FROM {meta.Table} WHERE {key} = @id AND Updated < @at " +
               $"UNION ALL SELECT {meta.ColumnList} FROM {meta.History} WHERE {key} = @id AND Updated < @at AND Outdated >= @at";
         return (ModelEntity?)(await Db.Query(meta.Type, connection, null, sql, ("id", id), ("at", at))).FirstOrDefault();
     }
 
-    /// <summary>The record and its versions: the current one (Outdated null) first, then older ones.</summary>
+    /// <summary>
+    /// The record (as it was on the audit mode's date, if one is set) and its versions: the
+    /// current one (Outdated null) first, then older ones.
+    /// </summary>
     public async Task<IFlexiCRMService.EntityAndHistory> WithHistory(EnityType type, long id)
     {
         var meta = EntityMeta.Of(type);
-        var entity = await ById(meta, id, null);
+        var entity = await ById(meta, id, Session.AuditActualOn);
         await using var connection = await db.Open();
         var key = meta.Key.Column;
         var entries = await Db.Query<HistoryEntry>(connection, null,

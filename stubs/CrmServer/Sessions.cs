@@ -48,8 +48,15 @@ public sealed class CrmError(ErrorCode code, string message, StatusCode status =
         });
 }
 
-/// <summary>The signed-in operator of the call and the time the session reads records at.</summary>
-public sealed record Session(string Token, long OperatorId, DateTime? AuditOutdated);
+/// <summary>
+/// The signed-in operator of the call, the time the session reads records at and its audit mode's
+/// view: the moment the lists show (ActualOn) and whether they hold deleted rows too.
+/// </summary>
+public sealed record Session(string Token, long OperatorId, DateTime? AuditOutdated, DateTime? AuditActualOn, bool AuditIncludeDeleted)
+{
+    /// <summary>The time records are read at: a history entry's, else the audit mode's.</summary>
+    public DateTime? ReadAt => AuditOutdated ?? AuditActualOn;
+}
 
 /// <summary>
 /// Runs around every call: requires a live session for all but the methods usable before login,
@@ -107,14 +114,15 @@ public sealed class SessionInterceptor(Db db, ILogger<SessionInterceptor> log) :
         await using var connection = await db.Open();
         var now = Clock.Now;
         var row = await Db.Row(connection, null,
-            "SELECT s.OperatorId, s.AuditOutdated FROM dbo.UserSession s CROSS JOIN dbo.ConfigOptions c " +
+            "SELECT s.OperatorId, s.AuditOutdated, s.AuditActualOn, s.AuditIncludeDeleted FROM dbo.UserSession s CROSS JOIN dbo.ConfigOptions c " +
             "WHERE s.SessionToken = @token AND s.Closed IS NULL " +
             "AND (c.InactivityTimeout = 0 OR s.LastActivity > @now - INTERVAL c.InactivityTimeout MINUTE)",
             ("token", token), ("now", now));
         if (row == null)
             return null;
         await Db.Exec(connection, null, "UPDATE dbo.UserSession SET LastActivity = @now WHERE SessionToken = @token", ("now", now), ("token", token));
-        return new Session(token, Convert.ToInt64(row["OperatorId"]), row["AuditOutdated"] as DateTime?);
+        return new Session(token, Convert.ToInt64(row["OperatorId"]), row["AuditOutdated"] as DateTime?,
+            row["AuditActualOn"] as DateTime?, Convert.ToBoolean(row["AuditIncludeDeleted"]));
     }
 }
 

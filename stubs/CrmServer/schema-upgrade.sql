@@ -536,3 +536,9 @@ CREATE TABLE IF NOT EXISTS MaintenanceJobSchedule (
   PRIMARY KEY (JobCode, ScheduleNum)
 );
 INSERT IGNORE INTO MaintenanceJobSchedule VALUES (1, 1, 4, 1, 1, 0, 0, 0, 20260101, 99991231, 20000, 235959);
+
+-- The audit mode's view of a session (SetAuditEntityViewFilter): the moment its lists and records
+-- show and whether the lists hold deleted rows too.
+ALTER TABLE UserSession
+  ADD COLUMN IF NOT EXISTS AuditActualOn DATETIME(3) NULL,
+  ADD COLUMN IF NOT EXISTS AuditIncludeDeleted BOOL NOT NULL DEFAULT FALSE;

@@ -54,6 +54,10 @@ public partial interface IFlexiCRMService
     /// <summary>Sets the time the session reads history at; a null filter goes back to the current data.</summary>
     ValueTask SetAuditEntityFilter(Ref<AuditEntityFilter> auditEntityFilter);
 
+    /// <summary>Sets the moment and the kinds of rows the session's lists and records show (the
+    /// audit mode); a null filter goes back to the current data.</summary>
+    ValueTask SetAuditEntityViewFilter(Ref<AuditEntityViewFilter> auditEntityViewFilter);
+
     #endregion
 
     #region Passwords
@@ -333,6 +337,9 @@ public partial interface IFlexiCRMService
     ValueTask<MaintenanceJobLog[]> srvGetMaintenanceJobLog(JobId jobId);
     ValueTask srvEnableMaintenanceJob(srvEnableMaintenanceJobRequest request);
     ValueTask srvStartMaintenanceJob(JobId jobId);
+
+    /// <summary>The maintenance jobs the operator may see, with the group headings they stand under.</summary>
+    ValueTask<MaintenanceJobRegistry[]> srvGetVisibleMaintenanceJobs();
     ValueTask<CommonMaintenanceLog[]> srvGetCommonMaintenanceLog();
     ValueTask<IndexesFragmentation[]> srvGetIndexesFragmentation();
 
