@@ -38,6 +38,8 @@ fi
 (cd stubs/CrmServer/bin/Debug/net10.0 && dotnet CrmServer.dll register-certificate --login admin \
   --container "$pki/admin.p12" --password admin-key)
 [ -f Client/bin/Debug/net48/Client.exe ] || dotnet build Client/Client.csproj
+# The client's error log: Mono keeps the event log it writes to as files in this folder.
+export MONO_EVENTLOG_TYPE="${MONO_EVENTLOG_TYPE:-local:$HOME/.local/share/flexicrm-eventlog}"
 if [ -n "${DISPLAY:-}" ]; then
   exec mono Client/bin/Debug/net48/Client.exe "$@"
 else

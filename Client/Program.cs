@@ -1,4 +1,5 @@
 using BaseLib;
+using BaseLib.ReloginInitiator;
 using CustLib;
 using CustLib.PKISettings;
 using ErrorLib;
@@ -21,10 +22,12 @@ internal static class Program
         Application.EnableVisualStyles();
         Application.SetCompatibleTextRenderingDefault(false);
         Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
-        Application.ThreadException += (sender, e) =>
-            ExceptionForm.Show(FlexiCRMSeverity.Error, FlexiCRMFacilityCode.UnknownThreadException, FlexiCRMErrorCode.ErrorInternal, e.Exception);
+        // ErrorInternal's text takes the exception's type and message.
+        Application.ThreadException += (sender, e) => ExceptionForm.Show(new FlexiCRMException(FlexiCRMFacilityCode.UnknownThreadException,
+            FlexiCRMErrorCode.ErrorInternal, e.Exception, e.Exception.GetType().Name, e.Exception.Message));
         AppDomain.CurrentDomain.UnhandledException += (sender, e) => ErrorCollector.WriteLog(
-            new FlexiCRMException(FlexiCRMFacilityCode.UnknownAppException, FlexiCRMErrorCode.ErrorInternal, e.ExceptionObject as Exception));
+            new FlexiCRMException(FlexiCRMFacilityCode.UnknownAppException, FlexiCRMErrorCode.ErrorInternal, e.ExceptionObject as Exception,
+                e.ExceptionObject.GetType().Name, (e.ExceptionObject as Exception)?.Message));
 
         // One instance of the PKI settings serves the login and the settings dialog that its
         // logon form opens, so a confirmation in the dialog counts for the next attempt.
@@ -40,7 +43,8 @@ internal static class Program
                 return;
             VolatileStorage.Instance.LoginContext = loginContext;
             Application.Run(new MainForm(loginContext));
-            if (!VolatileStorage.Instance.IsReloginRequired)
+            // A relogin for a lost connection or an expired session has no session left to close.
+            if (!VolatileStorage.Instance.IsReloginRequired || ReloginInitiator.LastReason == ReloginReason.Manual)
                 loginController.Logout(loginContext);
         }
         while (VolatileStorage.Instance.IsReloginRequired);

@@ -5,6 +5,9 @@ namespace BaseLib.ReloginInitiator
 {
     public static class ReloginInitiator
     {
+        /// <summary>Why the last relogin was started.</summary>
+        public static ReloginReason LastReason { get; private set; }
+
         /// <summary>
         /// Runs only once per session: a later call returns while the flag is still set, so only
         /// one message box appears.
@@ -24,6 +27,7 @@ namespace BaseLib.ReloginInitiator
                 MessageBox.Show(resString, ReloginRes.MsgTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
             VolatileStorage.Instance.IsReloginRequired = true;
+            LastReason = reason;
             // Goes from the last form to the first because closing a form removes it from
             // OpenForms.
             for (int i = Application.OpenForms.Count - 1; i >= 0; --i)
