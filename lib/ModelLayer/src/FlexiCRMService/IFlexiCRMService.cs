@@ -332,14 +332,13 @@ public partial interface IFlexiCRMService
 
     #region Database maintenance
 
+    /// <summary>The maintenance jobs the operator may see, with the group headings they stand under.</summary>
+    ValueTask<MaintenanceJobRegistry[]> srvGetVisibleMaintenanceJobs();
     ValueTask<MaintenanceJobInfo[]> srvGetMaintenanceJobInfo(JobId jobId);
     ValueTask<MaintenanceJobSchedule[]> srvGetMaintenanceJobSchedule(JobId jobId);
     ValueTask<MaintenanceJobLog[]> srvGetMaintenanceJobLog(JobId jobId);
     ValueTask srvEnableMaintenanceJob(srvEnableMaintenanceJobRequest request);
     ValueTask srvStartMaintenanceJob(JobId jobId);
-
-    /// <summary>The maintenance jobs the operator may see, with the group headings they stand under.</summary>
-    ValueTask<MaintenanceJobRegistry[]> srvGetVisibleMaintenanceJobs();
     ValueTask<CommonMaintenanceLog[]> srvGetCommonMaintenanceLog();
     ValueTask<IndexesFragmentation[]> srvGetIndexesFragmentation();
 
