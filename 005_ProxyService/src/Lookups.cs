@@ -252,7 +252,8 @@ namespace ProxyService.CRMWebService
         Vilage4 = 14,
 
         // The names BaseLib uses: the catalog types of the import wizard and of the address picker; each
-        // switch over them needs distinct values.
+        // switch over them needs distinct values. The picker's names are joined by what their handlers
+        // fill, as the wizard fills it (UA: a city of special status, RAYON_V_MISTI: a district).
         CityOfRepublicCle = SPEC_CITY,
         Province = REPUBLIC,
         OblastCle = REGION,
@@ -264,13 +265,13 @@ namespace ProxyService.CRMWebService
         DistrictOfCity = CITY_DISTRICT,
         LocalityCle = Hamlet,
         TerritoryCle = TERGROMADA,
-        UA = TERGROMADA,
+        UA = SPEC_CITY,
         SELO = Vilage2,
         OBLAST = REGION,
-        RAYON = DISTRICT,
-        RAYON_V_MISTI = CITY_DISTRICT,
+        RAYON = REPUBLIC,
+        RAYON_V_MISTI = DISTRICT,
         SELISCHE_PORADA = Vilage3,
-        MISTO_RAYONNA_POZBAVLENA = SPEC_CITY,
+        MISTO_RAYONNA_POZBAVLENA = CITY_DISTRICT,
         MISTO = CITY,
         MISTO_RAYONNOGO_ZNACHENNYA = DISTRICT_CITY,
         SELISHCHE = SETTLEMENT,

@@ -48,11 +48,13 @@ public class ScanPdf : UserControl
         _buttonPrev = new ToolStripButton("◄", null, (_, _) => ShowPage(_currentPage - 1)) { ToolTipText = "Попередня сторінка" };
         _buttonNext = new ToolStripButton("►", null, (_, _) => ShowPage(_currentPage + 1)) { ToolTipText = "Наступна сторінка" };
         _buttonView = new ToolStripButton("PDF", null, (_, _) => OpenPdf()) { ToolTipText = "Переглянути документ у програмі перегляду PDF" };
-        _toolStrip = new ToolStrip(_buttonAdd, _buttonRemove, new ToolStripSeparator(), _buttonPrev, _buttonNext, new ToolStripSeparator(), _buttonView)
+        _toolStrip = new ToolStrip
         {
             Dock = DockStyle.Top,
             GripStyle = ToolStripGripStyle.Hidden
         };
+        // Added through Items: Mono's ToolStrip(items) constructor leaves them without an owner, undrawn.
+        _toolStrip.Items.AddRange(new ToolStripItem[] { _buttonAdd, _buttonRemove, new ToolStripSeparator(), _buttonPrev, _buttonNext, new ToolStripSeparator(), _buttonView });
 
         _pictureBox = new PictureBox
         {

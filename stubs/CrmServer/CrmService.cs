@@ -379,8 +379,9 @@ public sealed partial class CrmService(Db db, Records records, IHttpContextAcces
     public async ValueTask<LocalityCatalogView> GetLocalityCatalogViewById(EntityId localityCatalogId) =>
         (await Rows<LocalityCatalogView>("SELECT * FROM dbo.LocalityCatalog WHERE Id = @id", ("id", localityCatalogId.Value))).SingleOrDefault()!;
 
+    /// <summary>The live entry of the code; an unknown code gives an entry with Id 0, which the client reads as not found.</summary>
     public async ValueTask<LocalityCatalogView> GetLocalityCatalogByCode(AlphaNumCode code) =>
-        (await Rows<LocalityCatalogView>("SELECT * FROM dbo.LocalityCatalog WHERE Code = @code AND Deleted IS NULL", ("code", code?.Code))).FirstOrDefault()!;
+        (await Rows<LocalityCatalogView>("SELECT * FROM dbo.LocalityCatalog WHERE Code = @code AND Deleted IS NULL", ("code", code?.Code))).FirstOrDefault() ?? new LocalityCatalogView();
 
     /// <summary>The entry and its ancestors, leaf first.</summary>
     public async ValueTask<LocalityCatalogView[]> GetLocalityCatalogPath(EntityId localityCatalogId) =>

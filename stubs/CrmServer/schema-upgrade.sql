@@ -536,3 +536,31 @@ CREATE TABLE IF NOT EXISTS MaintenanceJobSchedule (
   PRIMARY KEY (JobCode, ScheduleNum)
 );
 INSERT IGNORE INTO MaintenanceJobSchedule VALUES (1, 1, 4, 1, 1, 0, 0, 0, 20260101, 99991231, 20000, 235959);
+
+-- The first operator's RA office: the client reads the operator's office for every new person and
+-- org unit.
+INSERT IGNORE INTO RAOffice (RAOfficeId, OfficeName, IDNumber, OwnClientsOnly, CountryId, Province, IsDistrictOfCity,
+  LocalityTypeId, Locality, StreetTypeId, IsPostAddressFake, Created, Updated)
+VALUES (1, 'Центральний офіс', 1, 0, 804, 'м. Київ', 0, 1, 'Київ', 0, 0, NOW(3), NOW(3));
+INSERT IGNORE INTO IdSequence VALUES (1, 1);
+UPDATE Operator SET RAOfficeId = 1 WHERE OperatorId = 1 AND RAOfficeId IS NULL;
+
+-- Configuration values the configuration form accepts (two-step timeout 3 to 120 s, session up to
+-- 14 h) and the language codes the name validators read.
+UPDATE ConfigOptions SET TwoStepTransactTimeout = 120 WHERE TwoStepTransactTimeout > 120;
+UPDATE ConfigOptions SET SessionTimeout = 8 WHERE SessionTimeout > 14;
+UPDATE ConfigOptions SET FilterLanguages = 'UA,RU,EN' WHERE FilterLanguages = 'uk,ru,en';
+
+-- The locality catalog's codes, and a few entries below a region and Kyiv with the types of
+-- UkrLocalityTypeConst (4 district, 9 village, 10 district of a city, 15 city), for the address
+-- picker and the import by code.
+UPDATE LocalityCatalog SET Code = ELT(Id, '0100000000', '0500000000', '0700000000', '1200000000', '1400000000',
+  '1800000000', '2100000000', '2300000000', '2600000000', '3200000000', '3500000000', '4400000000', '4600000000',
+  '4800000000', '5100000000', '5300000000', '5600000000', '5900000000', '6100000000', '6300000000', '6500000000',
+  '6800000000', '7100000000', '7300000000', '7400000000', '8000000000', '8500000000') WHERE Id <= 27 AND Code IS NULL;
+INSERT IGNORE INTO LocalityCatalog (Id, ParentId, Code, LocalityName, DisplayName, UkrLocalityTypeId, InsideParentNum) VALUES
+  (28, 10, '3210300000', 'Біла Церква', 'м. Біла Церква', 15, 1),
+  (29, 10, '3220800000', 'Бориспільський', 'Бориспільський р-н', 4, 2),
+  (30, 29, '3220881001', 'Гора', 'с. Гора', 9, 1),
+  (31, 29, '3220883201', 'Щасливе', 'с. Щасливе', 9, 2),
+  (32, 26, '8036600000', 'Шевченківський', 'Шевченківський р-н', 10, 1);

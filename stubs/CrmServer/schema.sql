@@ -21,7 +21,7 @@ CREATE TABLE ConfigOptions (
   Id TINYINT PRIMARY KEY DEFAULT 1,
   VerifySignatureOnUpdate BOOL NOT NULL,
   TwoStepTransactTimeout SMALLINT NOT NULL,  -- seconds a lock from ObtainRecordIdsForSign stays valid
-  SessionTimeout TINYINT UNSIGNED NOT NULL,  -- minutes
+  SessionTimeout TINYINT UNSIGNED NOT NULL,  -- hours
   InactivityTimeout TINYINT UNSIGNED NOT NULL, -- minutes
   PasswordTimeout SMALLINT NOT NULL,         -- days; 0: passwords do not expire
   MaxAllowAuthAttempts TINYINT UNSIGNED NOT NULL,
@@ -45,7 +45,7 @@ CREATE TABLE ConfigOptions (
 );
 -- The stand-in cannot check the vendor's signatures, so VerifySignatureOnUpdate is off: it stores
 -- them and requires one on every signed update.
-INSERT INTO ConfigOptions VALUES (1, 0, 300, 60, 30, 90, 5, 8, 2, 1, 0, 1, 30, 'uk,ru,en', 0, 'example.org', 0, 5, 0, 1, 0, 1, 3, 3);
+INSERT INTO ConfigOptions VALUES (1, 0, 120, 8, 30, 90, 5, 8, 2, 1, 0, 1, 30, 'UA,RU,EN', 0, 'example.org', 0, 5, 0, 1, 0, 1, 3, 3);
 
 -- PKI settings as name/value pairs (GetPKIConfiguration).
 CREATE TABLE PkiConfig (Name VARCHAR(64) PRIMARY KEY, Value VARCHAR(1024) NULL);
@@ -243,7 +243,7 @@ CREATE TABLE StaffJobStatus (StaffJobStatusId TINYINT UNSIGNED PRIMARY KEY, Stat
 INSERT INTO StaffJobStatus VALUES (1,'Відкрито'),(2,'Виконано'),(3,'Відхилено сервером'),(4,'Скасовано');
 
 -- Locality catalog: regions at the top (UkrLocalityTypeId 1: city of special status, 2: republic,
--- 3: region); their children come with the issue of the address forms.
+-- 3: region); their codes and a few entries below them are in schema-upgrade.sql.
 CREATE TABLE LocalityCatalog (
   Id INT PRIMARY KEY, ParentId INT NULL, Code VARCHAR(32) NULL, LocalityName VARCHAR(128) NOT NULL,
   DisplayName VARCHAR(256) NOT NULL, UkrLocalityTypeId TINYINT UNSIGNED NOT NULL, InsideParentNum INT NOT NULL,

@@ -128,7 +128,7 @@ namespace BaseLib.EntityDialogs
       if (this.Entity.IsPassportIDCard)
       {
         idCardRadio.Checked = true;
-        edtDocumentNumber.Text = Entity.PassportSeriesNumber;
+        edtDocumentNumber.Text = Entity.PassportSeriesNumber ?? "";
 
         // DateTime.MinValue means no expiration date is stored, so the picker keeps its own
         // default.
@@ -141,7 +141,7 @@ namespace BaseLib.EntityDialogs
       else
       {
         paperPassportRadio.Checked = true;
-        edtPassportSeriesNumber.Text = Entity.PassportSeriesNumber;
+        edtPassportSeriesNumber.Text = Entity.PassportSeriesNumber ?? "";
       }
       UpdatePassportType();
 

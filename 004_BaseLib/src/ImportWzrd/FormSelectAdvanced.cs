@@ -129,14 +129,16 @@ namespace BaseLib.ImportWzrd
             }
         }
 
-        private void edtPath_KeyDown(object sender, KeyEventArgs e)
+        protected override bool ProcessDialogKey(Keys keyData)
         {
-            // A typed folder is read on Enter, so Enter does not choose a file here.
-            if (e.KeyCode == Keys.Enter)
+            // A typed folder is read on Enter, so Enter does not choose a file here (the
+            // AcceptButton would take the key before the box sees it).
+            if (keyData == Keys.Enter && edtPath.Focused)
             {
-                e.SuppressKeyPress = true;
                 RefreshDirectoryContent();
+                return true;
             }
+            return base.ProcessDialogKey(keyData);
         }
 
         private void edtSearch_KeyDown(object sender, KeyEventArgs e)
@@ -180,7 +182,6 @@ namespace BaseLib.ImportWzrd
             edtPath.Name = "edtPath";
             edtPath.Size = new Size(467, 23);
             edtPath.TabIndex = 3;
-            edtPath.KeyDown += edtPath_KeyDown;
 
             buttonPickCatalog.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             buttonPickCatalog.Location = new Point(490, 28);

@@ -278,7 +278,7 @@ public class PickAddressControl : UserControl, IValidator
                     //This is an ugly code, if values to setup mutually depend on others.
                     if (!isSettlement)
                     {
-                        AddressLocalityType = (byte)LocalityType.VILLAGE;
+                        AddressLocalityType = (byte)LocalityType.CITY;
                         comboLocalityType.Enabled = false;
                         edtLocality.Text = node.LocalityName;
                         SetReadOnly(edtLocality, true);
@@ -316,7 +316,7 @@ public class PickAddressControl : UserControl, IValidator
                     WriteBindedProperty(edtProvince);
                     break;
                 case UkrLocalityTypeConst.RAYON_V_MISTI:
-                    // A city district is shown as not a district of the city. It is locked so it
+                    // A district of the region is not a district of a city. It is locked so it
                     // can't contradict the catalog.
                     chboxIsDistrictOfCity.Checked = false;
                     chboxIsDistrictOfCity.Enabled = false;
