@@ -120,7 +120,10 @@ public class PhysicalPersonImportTests(CrmServerFixture server, LoginFixture pki
 
         // What FormImportWizard reads from the file and PhysicalPersonNavigator.ImportWizard saves.
         Assert.True(ImportWizardBase.DetectVersion(file, out var version));
-        var wizard = ImportWizardBase.CreateWizardForVersion(version, file);
+        // Made on the UI thread, as the navigator makes it: its constructor waits for the organization it suggests.
+        ImportWizardBase wizard = null!;
+        Assert.True(UiThread.Run(() => wizard = ImportWizardBase.CreateWizardForVersion(version, file), TimeSpan.FromSeconds(30)));
+        Assert.Equal(organization.Entity.OrganizationId, wizard.UserSpecifiedOrganization.OrganizationId);
         var person = new PhysicalPerson();
         PhysicalPersonNavigator.InitializeNewRecord(person);
         await wizard.ImportPhysicalPerson(person);

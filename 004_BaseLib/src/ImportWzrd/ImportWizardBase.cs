@@ -205,7 +205,7 @@ namespace BaseLib.ImportWzrd
     }
     /// <summary>
     /// Returns the first organization whose number matches, or null. Only one page of size 1 is
-    /// requested.
+    /// requested. Its awaits do not come back to the caller's thread, which the wizard's constructor blocks.
     /// </summary>
     protected async ValueTask<Organization> SuggestOrganization(int OrgNum)
     {
@@ -217,10 +217,10 @@ namespace BaseLib.ImportWzrd
         // Only the first hit is needed, so the page size is 1.
         paged.PageSize = 1;
         paged.CurentPage = 0;
-        var suggestedOrgs = (OrganizationView[])(await DataSetPager.Service.GetOrganizationViewPaged(new FlexiCRMService.FilterPaged(filterOrg.Filter, paged)));
+        var suggestedOrgs = (OrganizationView[])(await DataSetPager.Service.GetOrganizationViewPaged(new FlexiCRMService.FilterPaged(filterOrg.Filter, paged)).ConfigureAwait(false));
         if (suggestedOrgs.Length > 0)
         {
-            return await suggestedOrgs[0].GetEntityById();
+            return await suggestedOrgs[0].GetEntityById().ConfigureAwait(false);
         }
         else
             return null;

@@ -59,7 +59,7 @@ namespace BaseLib.ImportWzrd.Version1
                 var orgUnitCodesInt = new int[orgUnitCodes.Length];
                 for (var i = 0; i < orgUnitCodesInt.Length; i++)
                     orgUnitCodesInt[i] = int.Parse(orgUnitCodes[i]);
-                var structure = await UserSpecifiedOrganization.GetOrganizationStructure();
+                var structure = await UserSpecifiedOrganization.GetOrganizationStructure().ConfigureAwait(false);
                 // The root unit is taken as the first entry with no parent; the code path is
                 // matched downward from it.
                 var rootOrgUnit = structure.Where(item => !item.ParentOUId.HasValue);
