@@ -332,25 +332,83 @@ public sealed partial class CrmService(Db db, Records records, IHttpContextAcces
     public async ValueTask<DeferredStaffJob> GetDeferredStaffJobById(EntityId id) =>
         await records.ById<DeferredStaffJob>(id.Value) ?? throw new CrmError(ErrorCode.UnknownCode, "No such deferred staff job", Grpc.Core.StatusCode.NotFound);
 
-    public async ValueTask<DeferredStaffJob> UpdateDeferredStaffJob(UpdateDeferredStaffJobRequest request) => await records.Update(request.EntitySign, request.Entity);
+    /// <summary>Stores a job (a dismissal); one dated today is carried out at once.</summary>
+    public async ValueTask<DeferredStaffJob> UpdateDeferredStaffJob(UpdateDeferredStaffJobRequest request) =>
+        await CarryOutDue(await records.Update(request.EntitySign, request.Entity));
 
     /// <summary>
-    /// Stores an appointment with the official person it makes, under its own signature, built as
-    /// the client builds the one it signs (DeferredStaffJobEditCtx.ConfigureEntity).
+    /// Stores an appointment. The official person it makes, signed with it as the client builds it
+    /// (DeferredStaffJobEditCtx.ConfigureEntity), waits in its signature slot until the job is
+    /// carried out; one dated today is carried out at once.
     /// </summary>
     public async ValueTask<DeferredStaffJob> AddDeferredStaffJob(AddDeferredStaffJobRequest request)
     {
-        var job = request.Entity;
-        var person = new OfficialPerson
+        var sign = request.AltEntitySign;
+        return await CarryOutDue(await records.Update(request.EntitySign, request.Entity, async (connection, tx) =>
         {
-            OfficialPersonId = request.AltEntitySign.EntityId,
-            OfficialRoleId = job.OfficialRoleId.GetValueOrDefault(),
-            OrgPositionId = job.OrgPositionId.GetValueOrDefault(),
-            OrgUnitId = job.OrgUnitId,
-            PhysicalPersonId = job.PhysicalPersonId.GetValueOrDefault(),
-        };
-        person.Created = person.Updated = request.EntitySign.LockTime;
-        return await records.Update(request.EntitySign, job, (connection, tx) => records.Save(connection, tx, request.AltEntitySign, person));
+            await records.CheckLock(connection, tx, EntityMeta.Of(typeof(OfficialPerson)), sign, sign.EntityId);
+            await Db.Exec(connection, tx, "UPDATE dbo.EntitySign SET Signature = @signature, CertLinkId = @cert WHERE Id = @id",
+                ("signature", sign.Signature), ("cert", sign.CertLinkId), ("id", sign.EntitySignId));
+            await Db.Exec(connection, tx, "UPDATE dbo.DeferredStaffJob SET OfficialPersonSignId = @sign WHERE AppointmentJobId = @id",
+                ("sign", sign.EntitySignId), ("id", request.Entity.AppointmentJobId));
+        }));
+    }
+
+    private async Task<DeferredStaffJob> CarryOutDue(DeferredStaffJob job)
+    {
+        await CarryOutDueStaffJobs(db);
+        return (await records.ById<DeferredStaffJob>(job.AppointmentJobId!.Value))!;
+    }
+
+    /// <summary>The open jobs whose date has come are carried out at the start and every minute.</summary>
+    public static async Task CarryOutStaffJobsEachMinute(Db db)
+    {
+        using var timer = new PeriodicTimer(TimeSpan.FromMinutes(1));
+        do
+            await CarryOutDueStaffJobs(db);
+        while (await timer.WaitForNextTickAsync());
+    }
+
+    /// <summary>
+    /// Carries out the open jobs dated today or before, each in its own transaction: an appointment
+    /// stores the official person signed with it (created, as signed, when the job was) and names it
+    /// in the job, a dismissal ends the official person's post (deletes the record). A job carried
+    /// out gets status 2, one that can't be status 3 and the reason, both the time.
+    /// </summary>
+    public static async Task CarryOutDueStaffJobs(Db db)
+    {
+        await using var connection = await db.Open();
+        var due = await Db.Query<DeferredStaffJob>(connection, null,
+            "SELECT * FROM dbo.DeferredStaffJob WHERE StaffJobStatusId = 1 AND Deleted IS NULL AND InureDate < @tomorrow ORDER BY InureDate, AppointmentJobId",
+            ("tomorrow", Clock.Now.Date.AddDays(1)));
+        foreach (var job in due)
+        {
+            (string, object?)[] args = [("id", job.AppointmentJobId), ("person", job.OfficialPersonId), ("now", Clock.Now)];
+            try
+            {
+                await using var tx = await connection.BeginTransactionAsync();
+                // A job cancelled or carried out meanwhile (by a save and the minute's run at once) is left.
+                if (await Db.Exec(connection, tx, "UPDATE dbo.DeferredStaffJob SET StaffJobStatusId = 2, Completed = @now " +
+                        "WHERE AppointmentJobId = @id AND StaffJobStatusId = 1", args) == 0)
+                    continue;
+                if (job.StaffActionTypeId == 1 && await Db.Exec(connection, tx,
+                        "INSERT INTO dbo.OfficialPerson (OfficialPersonId, PhysicalPersonId, OrgUnitId, OrgPositionId, OfficialRoleId, IsRoleBoosted, Created, Updated, EntitySignId) " +
+                        "SELECT s.EntityId, j.PhysicalPersonId, j.OrgUnitId, j.OrgPositionId, j.OfficialRoleId, FALSE, j.Created, j.Created, s.Id " +
+                        "FROM dbo.DeferredStaffJob j JOIN dbo.EntitySign s ON s.Id = j.OfficialPersonSignId WHERE j.AppointmentJobId = @id", args) == 0)
+                    throw new CrmError(ErrorCode.UnknownCode, "The appointment holds no signed official person");
+                if (job.StaffActionTypeId == 1)
+                    await Db.Exec(connection, tx, "UPDATE dbo.DeferredStaffJob j JOIN dbo.EntitySign s ON s.Id = j.OfficialPersonSignId " +
+                        "SET j.OfficialPersonId = s.EntityId, s.Signed = j.Created WHERE j.AppointmentJobId = @id", args);
+                else if (await Db.Exec(connection, tx, "UPDATE dbo.OfficialPerson SET Deleted = @now WHERE OfficialPersonId = @person AND Deleted IS NULL", args) == 0)
+                    throw new CrmError(ErrorCode.UnknownCode, "The official person no longer holds the post");
+                await tx.CommitAsync();
+            }
+            catch (Exception e)
+            {
+                await Db.Exec(connection, null, "UPDATE dbo.DeferredStaffJob SET StaffJobStatusId = 3, Completed = @now, ErrorDescription = @error " +
+                    "WHERE AppointmentJobId = @id AND StaffJobStatusId = 1", [.. args, ("error", e.Message)]);
+            }
+        }
     }
 
     public async ValueTask<DeferredStaffJobStatus> GetDeferredStaffJobStatus(EntityId appointmentJobId)

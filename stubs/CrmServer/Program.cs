@@ -41,6 +41,7 @@ await using (var connection = await app.Services.GetRequiredService<Db>().Open()
     await Db.Exec(connection, null, await File.ReadAllTextAsync(Path.Combine(AppContext.BaseDirectory, "schema-upgrade.sql")));
 if (args.Length > 0 && args[0] == CertificateRegistration.Verb)
     return await CertificateRegistration.Run(args, app.Services.GetRequiredService<Db>());
+_ = CrmService.CarryOutStaffJobsEachMinute(app.Services.GetRequiredService<Db>());
 app.UseGrpcWeb(new GrpcWebOptions { DefaultEnabled = true });
 app.MapGrpcService<CrmService>();
 app.Run();

@@ -169,10 +169,9 @@ public sealed class Records(Db db, IHttpContextAccessor http)
     }
 
     /// <summary>
-    /// Checks the lock the signature was made under (unused, of this record, of this operator, not
-    /// older than TwoStepTransactTimeout seconds) and that the editor saw the current version
-    /// (SelectedStateId), moves the current version to the history and stores the new one with
-    /// its signature. The stand-in cannot check the vendor's signature itself: it requires one.
+    /// Checks the lock the signature was made under (see CheckLock) and that the editor saw the
+    /// current version (SelectedStateId), moves the current version to the history and stores the
+    /// new one with its signature.
     /// </summary>
     public async Task Save(MySqlConnection connection, MySqlTransaction tx, EntitySign sign, ModelEntity entity)
     {
@@ -181,17 +180,7 @@ public sealed class Records(Db db, IHttpContextAccessor http)
         if (meta.Id(entity) == null)
             meta.Key.Property.SetValue(entity, Mapper.To(sign.EntityId, meta.Key.Property.PropertyType));
         var id = meta.Id(entity)!.Value;
-        var now = Clock.Now;
-        var timeout = Convert.ToInt32(await Db.Scalar(connection, tx, "SELECT TwoStepTransactTimeout FROM dbo.ConfigOptions"));
-        var lockRow = await Db.Row(connection, tx, "SELECT * FROM dbo.EntitySign WHERE Id = @id FOR UPDATE", ("id", sign.EntitySignId));
-        if (lockRow == null || Convert.ToByte(lockRow["EntityTypeId"]) != (byte)meta.EntityType || Convert.ToInt64(lockRow["EntityId"]) != id
-            || sign.EntityId != id || Convert.ToInt64(lockRow["OperatorId"]) != Session.OperatorId || lockRow["Signed"] != null
-            || (DateTime)lockRow["LockTime"]! < now.AddSeconds(-timeout))
-            throw new CrmError(ErrorCode.TRANSACTION_TIMEOUT, "The record lock has expired, was used or belongs to another record; save again");
-        if (!meta.SignSkipped && (sign.Signature == null || sign.Signature.Length == 0))
-            throw new CrmError(ErrorCode.INVALID_SIGNATURE, "The record is not signed");
-
-        var lockTime = (DateTime)lockRow["LockTime"]!;
+        var lockTime = await CheckLock(connection, tx, meta, sign, id);
         if (entity.Updated == default)
             entity.Updated = lockTime;
         var current = await Db.Row(connection, tx, $"SELECT EntitySignId, Deleted FROM {meta.Table} WHERE {key} = @id FOR UPDATE", ("id", id));
@@ -223,6 +212,25 @@ public sealed class Records(Db db, IHttpContextAccessor http)
         await Db.Exec(connection, tx,
             "UPDATE dbo.EntitySign SET Signature = @signature, CertLinkId = @cert, SelectedStateId = @state, Signed = @signed WHERE Id = @id",
             ("signature", sign.Signature), ("cert", sign.CertLinkId), ("state", sign.SelectedStateId), ("signed", entity.Updated), ("id", sign.EntitySignId));
+    }
+
+    /// <summary>
+    /// Checks the lock a signature was made under (unused, of this record, of this operator, not
+    /// older than TwoStepTransactTimeout seconds) and returns its time. The stand-in cannot check
+    /// the vendor's signature itself: it requires one.
+    /// </summary>
+    public async Task<DateTime> CheckLock(MySqlConnection connection, MySqlTransaction tx, EntityMeta meta, EntitySign sign, long id)
+    {
+        var now = Clock.Now;
+        var timeout = Convert.ToInt32(await Db.Scalar(connection, tx, "SELECT TwoStepTransactTimeout FROM dbo.ConfigOptions"));
+        var lockRow = await Db.Row(connection, tx, "SELECT * FROM dbo.EntitySign WHERE Id = @id FOR UPDATE", ("id", sign.EntitySignId));
+        if (lockRow == null || Convert.ToByte(lockRow["EntityTypeId"]) != (byte)meta.EntityType || Convert.ToInt64(lockRow["EntityId"]) != id
+            || sign.EntityId != id || Convert.ToInt64(lockRow["OperatorId"]) != Session.OperatorId || lockRow["Signed"] != null
+            || (DateTime)lockRow["LockTime"]! < now.AddSeconds(-timeout))
+            throw new CrmError(ErrorCode.TRANSACTION_TIMEOUT, "The record lock has expired, was used or belongs to another record; save again");
+        if (!meta.SignSkipped && (sign.Signature == null || sign.Signature.Length == 0))
+            throw new CrmError(ErrorCode.INVALID_SIGNATURE, "The record is not signed");
+        return (DateTime)lockRow["LockTime"]!;
     }
 
     /// <summary>

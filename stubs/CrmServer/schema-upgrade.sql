@@ -536,3 +536,7 @@ CREATE TABLE IF NOT EXISTS MaintenanceJobSchedule (
   PRIMARY KEY (JobCode, ScheduleNum)
 );
 INSERT IGNORE INTO MaintenanceJobSchedule VALUES (1, 1, 4, 1, 1, 0, 0, 0, 20260101, 99991231, 20000, 235959);
+
+-- The stand-in's own: the signature slot of the official person an appointment makes, which is
+-- stored when the job is carried out (CrmService.CarryOutDueStaffJobs).
+ALTER TABLE DeferredStaffJob ADD COLUMN IF NOT EXISTS OfficialPersonSignId BIGINT NULL;

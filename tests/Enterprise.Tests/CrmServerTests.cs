@@ -36,7 +36,7 @@ public sealed class CrmServerCollection : ICollectionFixture<CrmServerFixture>
 public class CrmServerTests(CrmServerFixture server)
 {
     /// <summary>A test signer: SHA-256 over the extra data and the model's property values.</summary>
-    private sealed class TestSigner : IModelSignProvider
+    internal sealed class TestSigner : IModelSignProvider
     {
         public long? CertLinkId => null;
 
@@ -55,7 +55,7 @@ public class CrmServerTests(CrmServerFixture server)
     }
 
     /// <summary>The password login as LoginControllerPKI.ExecuteLoginByOTT makes it, on a new channel.</summary>
-    private async Task<IFlexiCRMService.OTTLoginResult> LogIn(string password)
+    internal async Task<IFlexiCRMService.OTTLoginResult> LogIn(string password)
     {
         ConfigureProxy(server.Address);
         var (userId, salt, oneTimeKey) = await Service.RequestOTTChallenge(CrmServerFixture.Login);
