@@ -383,7 +383,8 @@ public sealed partial class CrmService(Db db, Records records, IHttpContextAcces
             ("tomorrow", Clock.Now.Date.AddDays(1)));
         foreach (var job in due)
         {
-            (string, object?)[] args = [("id", job.AppointmentJobId), ("person", job.OfficialPersonId), ("now", Clock.Now)];
+            var now = Clock.Now;
+            (string, object?)[] args = [("id", job.AppointmentJobId), ("person", job.OfficialPersonId), ("now", now)];
             try
             {
                 await using var tx = await connection.BeginTransactionAsync();
@@ -397,8 +398,13 @@ public sealed partial class CrmService(Db db, Records records, IHttpContextAcces
                         "FROM dbo.DeferredStaffJob j JOIN dbo.EntitySign s ON s.Id = j.OfficialPersonSignId WHERE j.AppointmentJobId = @id", args) == 0)
                     throw new CrmError(ErrorCode.UnknownCode, "The appointment holds no signed official person");
                 if (job.StaffActionTypeId == 1)
-                    await Db.Exec(connection, tx, "UPDATE dbo.DeferredStaffJob j JOIN dbo.EntitySign s ON s.Id = j.OfficialPersonSignId " +
-                        "SET j.OfficialPersonId = s.EntityId, s.Signed = j.Created WHERE j.AppointmentJobId = @id", args);
+                {
+                    await Db.Exec(connection, tx, "UPDATE dbo.EntitySign s JOIN dbo.DeferredStaffJob j ON s.Id = j.OfficialPersonSignId " +
+                        "SET s.Signed = j.Created WHERE j.AppointmentJobId = @id", args);
+                    // The job naming its official person is a version the server makes; the signed one goes to the history.
+                    await Records.Restate(connection, tx, typeof(DeferredStaffJob), now,
+                        "OfficialPersonId = (SELECT s.EntityId FROM dbo.EntitySign s WHERE s.Id = OfficialPersonSignId)", "AppointmentJobId = @id", args[0]);
+                }
                 else if (await Db.Exec(connection, tx, "UPDATE dbo.OfficialPerson SET Deleted = @now WHERE OfficialPersonId = @person AND Deleted IS NULL", args) == 0)
                     throw new CrmError(ErrorCode.UnknownCode, "The official person no longer holds the post");
                 await tx.CommitAsync();

@@ -50,6 +50,7 @@ public class DeferredStaffJobTests(CrmServerFixture server)
         Assert.Single(await Posts(person));
         await Service.CancelDeferredStaffJob(ahead);
         await Save(new DeferredStaffJob { StaffActionTypeId = 2, OfficialPersonId = officialPersonId, InureDate = DateTime.Today });
+        await Service.DeletePhysicalPerson(person);
     }
 
     [Fact]
