@@ -392,13 +392,13 @@ public sealed partial class CrmService(Db db, Records records, IHttpContextAcces
                 if (await Db.Exec(connection, tx, "UPDATE dbo.DeferredStaffJob SET StaffJobStatusId = 2, Completed = @now " +
                         "WHERE AppointmentJobId = @id AND StaffJobStatusId = 1", args) == 0)
                     continue;
-                if (job.StaffActionTypeId == 1 && await Db.Exec(connection, tx,
-                        "INSERT INTO dbo.OfficialPerson (OfficialPersonId, PhysicalPersonId, OrgUnitId, OrgPositionId, OfficialRoleId, IsRoleBoosted, Created, Updated, EntitySignId) " +
-                        "SELECT s.EntityId, j.PhysicalPersonId, j.OrgUnitId, j.OrgPositionId, j.OfficialRoleId, FALSE, j.Created, j.Created, s.Id " +
-                        "FROM dbo.DeferredStaffJob j JOIN dbo.EntitySign s ON s.Id = j.OfficialPersonSignId WHERE j.AppointmentJobId = @id", args) == 0)
-                    throw new CrmError(ErrorCode.UnknownCode, "The appointment holds no signed official person");
                 if (job.StaffActionTypeId == 1)
                 {
+                    if (await Db.Exec(connection, tx,
+                            "INSERT INTO dbo.OfficialPerson (OfficialPersonId, PhysicalPersonId, OrgUnitId, OrgPositionId, OfficialRoleId, IsRoleBoosted, Created, Updated, EntitySignId) " +
+                            "SELECT s.EntityId, j.PhysicalPersonId, j.OrgUnitId, j.OrgPositionId, j.OfficialRoleId, FALSE, j.Created, j.Created, s.Id " +
+                            "FROM dbo.DeferredStaffJob j JOIN dbo.EntitySign s ON s.Id = j.OfficialPersonSignId WHERE j.AppointmentJobId = @id", args) == 0)
+                        throw new CrmError(ErrorCode.UnknownCode, "The appointment holds no signed official person");
                     await Db.Exec(connection, tx, "UPDATE dbo.EntitySign s JOIN dbo.DeferredStaffJob j ON s.Id = j.OfficialPersonSignId " +
                         "SET s.Signed = j.Created WHERE j.AppointmentJobId = @id", args);
                     // The job naming its official person is a version the server makes; the signed one goes to the history.
