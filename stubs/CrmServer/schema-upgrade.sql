@@ -570,3 +570,7 @@ INSERT IGNORE INTO LocalityCatalog (Id, ParentId, Code, LocalityName, DisplayNam
   (30, 29, '3220881001', 'Гора', 'с. Гора', 9, 1),
   (31, 29, '3220883201', 'Щасливе', 'с. Щасливе', 9, 2),
   (32, 26, '8036600000', 'Шевченківський', 'Шевченківський р-н', 10, 1);
+
+-- The stand-in's own: the signature slot of the official person an appointment makes, which is
+-- stored when the job is carried out (CrmService.CarryOutDueStaffJobs).
+ALTER TABLE DeferredStaffJob ADD COLUMN IF NOT EXISTS OfficialPersonSignId BIGINT NULL;
