@@ -96,7 +96,7 @@ public sealed class Records(Db db, IHttpContextAccessor http)
     /// <summary>
     /// The list view's query as it was just before @at (the audit mode's ActualOn): each table that
     /// keeps a history (each entity's table a view names) reads as its versions current then, a
-    /// later deletion not yet made.
+    /// later deletion not yet made (the columns its history table keeps too).
     /// </summary>
     private static async Task<string> ViewAsOf(MySqlConnection connection, string view)
     {
@@ -111,7 +111,7 @@ public sealed class Records(Db db, IHttpContextAccessor http)
         foreach (var meta in EntityMeta.All)
         {
             var name = meta.Type.Name;
-            var list = string.Join(", ", columns.Where(c => c.Table == name).Select(c => AsOf($"`{c.Column}`")));
+            var list = string.Join(", ", columns.Where(c => c.Table == name && columns.Contains((name + "_History", c.Column))).Select(c => AsOf($"`{c.Column}`")));
             var asOf = $"(SELECT {list} FROM {meta.Table} WHERE Updated < @at " +
                 $"UNION ALL SELECT {list} FROM {meta.History} WHERE Updated < @at AND Outdated >= @at)";
             sql = System.Text.RegularExpressions.Regex.Replace(sql.Replace($"`dbo`.`{name}`.", $"`{name}`."),
