@@ -36,7 +36,6 @@ public class MainForm : Form, IMainForm
         Text = "PKI FlexiCRM Client";
         Size = new Size(1024, 700);
         StartPosition = FormStartPosition.CenterScreen;
-        KeyPreview = true;
         Tabs = new TabControl { Dock = DockStyle.Fill, ImageList = new ImageList() };
         ViewTabHelper.InitializeTabImageList(Tabs.ImageList);
         Menu = new MenuStrip();
@@ -90,10 +89,16 @@ public class MainForm : Form, IMainForm
         LoadSelectedTab();
     }
 
-    protected override void OnKeyDown(KeyEventArgs e)
+    /// <summary>
+    /// The tab's hotkeys, before the focused control (the grid, the tab strip, a button) takes
+    /// them; a text box, such as the page number, keeps its own keys.
+    /// </summary>
+    protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
     {
-        base.OnKeyDown(e);
-        CurrentView?.ProcessHotKey(e);
+        var e = new KeyEventArgs(keyData);
+        if (FromHandle(msg.HWnd) is not TextBoxBase)
+            CurrentView?.ProcessHotKey(e);
+        return e.Handled || base.ProcessCmdKey(ref msg, keyData);
     }
 
     /// <summary>

@@ -18,7 +18,7 @@ namespace BaseLib
         /// box Checked (CheckState for a CheckState property), a date picker or number box its
         /// Value, a record picker its SelectedItem (DisplayText for a string property), anything
         /// else its Text. The source is updated as the control changes, so a dialog closed with
-        /// Enter still has the last typed value.
+        /// Enter still has the last typed or picked value.
         /// </summary>
         public static Binding AddBinding<T>(this Control control, T dataSource, Expression<Func<T, object>> property)
         {
@@ -30,6 +30,10 @@ namespace BaseLib
             if (valueType == typeof(string))
                 binding.NullValue = string.Empty;
             control.DataBindings.Add(binding);
+            // Mono's combo box raises no TextChanged when an item is picked, so the pick is written
+            // to the source here.
+            if (control is ComboBox comboBox)
+                comboBox.SelectedIndexChanged += (_, _) => binding.WriteValue();
             return binding;
         }
 

@@ -261,14 +261,18 @@ public sealed partial class CrmService(Db db, Records records, IHttpContextAcces
     }
 
     /// <summary>
-    /// Deletes the organization with its head unit; refused while it has other live units.
+    /// Deletes the organization with its head unit; refused while a live record names it: a unit
+    /// other than the head, a position, a role, a decree, or an official person of its units.
     /// </summary>
     public async ValueTask DeleteOrganization(EntityId id) =>
         await records.Delete<Organization>(id.Value, async (connection, tx, now) =>
         {
-            if (Convert.ToInt64(await Db.Scalar(connection, tx,
-                    "SELECT COUNT(*) FROM dbo.OrgUnit WHERE OrganizationId = @id AND ParentOUId IS NOT NULL AND Deleted IS NULL", ("id", id.Value))) > 0)
-                throw new CrmError(ErrorCode.CAN_NOT_DELETE_RECORD, "The organization still has units");
+            foreach (var (table, where) in new[] { ("OrgUnit", "OrganizationId = @id AND ParentOUId IS NOT NULL"),
+                ("OrgPosition", "OrganizationId = @id"), ("OrgRoleFilter", "OrganizationId = @id"), ("OrgDecree", "OrganizationId = @id"),
+                ("OfficialPerson", "OrgUnitId IN (SELECT OrgUnitId FROM dbo.OrgUnit WHERE OrganizationId = @id)") })
+                if (Convert.ToInt64(await Db.Scalar(connection, tx,
+                        $"SELECT COUNT(*) FROM dbo.{table} WHERE {where} AND Deleted IS NULL", ("id", id.Value))) > 0)
+                    throw new CrmError(ErrorCode.CAN_NOT_DELETE_RECORD, $"The organization is still used by {table}");
             await Db.Exec(connection, tx, "UPDATE dbo.OrgUnit SET Deleted = @now WHERE OrganizationId = @id AND Deleted IS NULL",
                 ("now", now), ("id", id.Value));
         });

@@ -98,9 +98,10 @@ namespace BaseLib.Navigate
         private void RetrieveRecords()
         {
             // The grid and cache are cleared first, so a failed fetch leaves an empty view rather
-            // than stale rows from the previous page.
+            // than stale rows from the previous page. The cache is a new list each time: Mono's grid
+            // keeps the row position it had in a list it was bound to before.
             _viewInterface.SetViewRecords(null);
-            _currentPageCache.Clear();
+            _currentPageCache = new List<TView>();
 
             TView[] records = null;
             if (_getPagedViewDelegate != null)

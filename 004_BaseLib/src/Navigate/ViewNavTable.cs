@@ -87,6 +87,8 @@ namespace BaseLib.Navigate
             EnableEditToolBar(false);
 
             this.labelAdded.Visible = false;
+            // Mono gives the page box's text box a width of one pixel, which shows no page number.
+            this.currPage.TextBox.MinimumSize = new Size(40, 0);
            
             // Left at one; the page size actually reported comes from the view settings in
             // RecordPerPage.
@@ -776,7 +778,7 @@ namespace BaseLib.Navigate
 
         public void NotifyRetrieveError(Exception exc)
         {
-            ShowNotifyMessage(true, NavigatorRes.MsgRetrieveError);
+            ShowNotifyMessage(true, string.Format(NavigatorRes.MsgRetrieveError, exc.GetType().Name, exc.Message));
         }
 
         public void AddCustomToolStripItem(ToolStripItem item, 
@@ -798,7 +800,7 @@ namespace BaseLib.Navigate
 		{
             if (id != null)
             {
-                this.labelAdded.Text = string.Format(NavigatorRes.LastCreatedItemFormat, id.Value);
+                this.labelAdded.Text = string.Format(NavigatorRes.LastCreatedItemFormat, id.Value, DateTime.Now.ToLongTimeString());
             }
 
             // A null id hides the label; otherwise it shows the id of the last created record.
