@@ -51,7 +51,10 @@ public class TabListTests
         }
     }
 
-    /// <summary>Runs the action on the UI thread with a supervisor's session, the server answered by the double.</summary>
+    /// <summary>
+    /// Runs the action on the UI thread with a supervisor's session, the server answered by the
+    /// double; the lookup lists cached from it are dropped after.
+    /// </summary>
     private static void InSession(OfficeServer server, Action action)
     {
         typeof(DataSetPager).GetProperty(nameof(DataSetPager.Service))!.SetValue(null, server.GetTransparentProxy());
@@ -68,6 +71,7 @@ public class TabListTests
                 failure = e;
             }
         }, TimeSpan.FromMinutes(1)));
+        typeof(CachedStorage).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static)!.SetValue(null, null);
         Assert.True(failure == null, failure?.ToString());
     }
 
