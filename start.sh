@@ -8,6 +8,11 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 bash stubs/CrmServer/start-mariadb.sh
+# CUPS with its PDF printer (cups-pdf), when installed: a print lands as a PDF file in ~/PDF.
+if command -v cupsd >/dev/null; then
+  pgrep -x cupsd >/dev/null || service cups start >/dev/null
+  lpstat -v PDF >/dev/null 2>&1 || lpadmin -p PDF -E -v cups-pdf:/ -m lsb/usr/cups-pdf/CUPS-PDF_opt.ppd 2>/dev/null
+fi
 up() { (exec 3<>"/dev/tcp/127.0.0.1/$1") 2>/dev/null; }
 # Starts stand-in $1 (a project under stubs/) unless port $2 answers; log: $TMPDIR/<name>.log.
 start_standin() {

@@ -257,7 +257,7 @@ public enum FlexiCRMErrorCode: long {
 	S_UPDATE_CLOUD_USER_DATA = ErrorCannotUpdateCloudUser,
 	S_BLOCK_CLOUD_USER = ErrorCannotChangeCloudUserStatus,
 	S_RESET_PASSWORD = ErrorCannotChangeCloudUserPassword,
-	RESET_PASSWORD = ErrorCannotChangeCloudUserPassword,
+	RESET_PASSWORD = InfoPasswordChangeOk,
 	S_PREPARE_SIEVE = ErrorCannotGetCloudUserStatus,
 	S_DELETE_VIRTOKEN = ErrorDeletingVirToken,
 	S_RESET_VIRTOKEN = ErrorResettingVirToken,

@@ -382,16 +382,20 @@ SELECT o.OrganizationId AS Id, o.Deleted, o.ShortName, o.OrgNum, o.HeadId,
   o.Created, o.Updated
 FROM Organization o;
 
--- KeysDeviceTypeName: no table ties a model to its type yet; OwnKeysDevice depends on the
--- session's operator, which a view cannot see (NULL for both).
+-- A model's type (KeysDeviceType): the flash drive is a file device, the others hardware.
+ALTER TABLE KeysDeviceModel ADD COLUMN IF NOT EXISTS KeysDeviceTypeId TINYINT UNSIGNED NULL;
+UPDATE KeysDeviceModel SET KeysDeviceTypeId = IF(KeysDeviceModelId = 1, 1, 2) WHERE KeysDeviceTypeId IS NULL;
+
+-- OwnKeysDevice depends on the session's operator, which a view cannot see (NULL).
 CREATE OR REPLACE VIEW vw_KeysDevice AS
 SELECT k.KeysDeviceId AS Id, k.Deleted, k.KeysDeviceModelId, m.Name AS KeysDeviceModelName, k.KeysDeviceStateId,
-  s.Name AS KeysDeviceStateName, CAST(NULL AS CHAR(64)) AS KeysDeviceTypeName, k.ProductRegNumber, k.SystemDevIdStr,
+  s.Name AS KeysDeviceStateName, t.Name AS KeysDeviceTypeName, k.ProductRegNumber, k.SystemDevIdStr,
   k.PhysicHolderId, NULLIF(CONCAT_WS(' ', pp.LastName, pp.FirstName, pp.MiddleName), '') AS PhysicFullName,
   pp.PassportSeriesNumber AS PassportSN, k.RAOfficeId, r.IDNumber AS RAIdNumber, CAST(NULL AS UNSIGNED) AS OwnKeysDevice,
   k.Issued, k.Created, k.Updated
 FROM KeysDevice k
   LEFT JOIN KeysDeviceModel m ON m.KeysDeviceModelId = k.KeysDeviceModelId
+  LEFT JOIN KeysDeviceType t ON t.KeysDeviceTypeId = m.KeysDeviceTypeId
   LEFT JOIN KeysDeviceState s ON s.KeysDeviceStateId = k.KeysDeviceStateId
   LEFT JOIN PhysicalPerson pp ON pp.PhysicalPersonId = k.PhysicHolderId
   LEFT JOIN RAOffice r ON r.RAOfficeId = k.RAOfficeId;

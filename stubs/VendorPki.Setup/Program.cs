@@ -1,6 +1,6 @@
 // Setup command of the vendor PKI SDK stand-in (stubs/VendorPki): creates the CA database
-// folder, the request template and an operator's key container for a first login, or a key
-// device of the stand-in's token store. Not vendor code.
+// folder, the request template and an operator's key container for a first login, a key
+// device of the stand-in's token store, or a subject's certificate. Not vendor code.
 using CipherLtd.PKI;
 using VendorPkiStandIn;
 
@@ -17,6 +17,10 @@ internal static class Program
       Creates the CA database in DIR (or opens it with --db-login/--db-password when it exists),
       writes DIR/request.tpl, issues an operator's certificate and writes its key container
       to PATH (a .p12 file, or #:SERIAL for a key device of the token store).
+  VendorPki.Setup --db DIR --subject PATH --password PWD [--db-login pki] [--db-password pki]
+      Issues the certificate of a subject's key container PATH (a .p12 file or #:SERIAL, with
+      the start certificate of the client's request) as the subject's own software gets it:
+      a new key, its certificate issued by the CA in DIR and registered in the container.
   VendorPki.Setup --device SERIAL [--pin PIN]
       Creates a key device (a folder of the token store, VENDORPKI_TOKENS or
       %LOCALAPPDATA%/VendorPkiStandIn/tokens).";
@@ -38,6 +42,8 @@ internal static class Program
         {
             if (options.ContainsKey("device"))
                 return CreateDevice(options);
+            if (options.ContainsKey("subject"))
+                return IssueSubjectCertificate(options);
             return CreateCaAndOperator(options);
         }
         catch (ArgumentException ex)
@@ -78,6 +84,18 @@ internal static class Program
         var device = StandInSetup.CreateDevice(Required(options, "device"), Optional(options, "pin", null));
         Console.WriteLine($"Key device:      {device.AgentTokenPath} (folder {device.Folder})");
         Console.WriteLine($"PIN:             {(device.HasPin ? "set" : "not set (set on first use)")}");
+        return 0;
+    }
+
+    private static int IssueSubjectCertificate(Dictionary<string, string> options)
+    {
+        var cert = StandInSetup.IssueSubjectCertificate(Path.GetFullPath(Required(options, "db")),
+            Optional(options, "db-login", "pki"), Optional(options, "db-password", "pki"),
+            Required(options, "subject"), Required(options, "password"));
+        Console.WriteLine($"Subject container: {Required(options, "subject")}");
+        Console.WriteLine($"  subject:       {cert.SubjectCommonName}");
+        Console.WriteLine($"  serial:        {cert.SerialNumber}");
+        Console.WriteLine($"  valid:         {cert.NotBeforeDateAsDateTime?.ToLocalTime():yyyy-MM-dd} .. {cert.NotAfterDateAsDateTime?.ToLocalTime():yyyy-MM-dd}");
         return 0;
     }
 

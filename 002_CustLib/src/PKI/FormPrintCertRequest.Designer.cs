@@ -126,7 +126,7 @@ partial class FormPrintCertRequest
             // lnkViewExternal
             // 
             lnkViewExternal.AutoSize = true;
-            lnkViewExternal.Dock = DockStyle.Fill;
+            lnkViewExternal.Anchor = AnchorStyles.None;
             lnkViewExternal.Location = new System.Drawing.Point(3, 250);
             lnkViewExternal.Name = "lnkViewExternal";
             lnkViewExternal.Size = new System.Drawing.Size(948, 15);
@@ -150,7 +150,7 @@ partial class FormPrintCertRequest
             // lnkInstallWebView
             // 
             lnkInstallWebView.AutoSize = true;
-            lnkInstallWebView.Dock = DockStyle.Fill;
+            lnkInstallWebView.Anchor = AnchorStyles.None;
             lnkInstallWebView.Location = new System.Drawing.Point(3, 235);
             lnkInstallWebView.Name = "lnkInstallWebView";
             lnkInstallWebView.Size = new System.Drawing.Size(948, 15);

@@ -116,7 +116,9 @@ public partial class FormPrintCertRequest : Form
         catch (Exception e)
         {
             ErrorCollector.WriteLog(e);
-            // The panel was added to Controls before the WebView, so it sits on top of it.
+            // The panel was added to Controls before the WebView, so it sits on top of it; the
+            // WebView is hidden too, as painting it needs the native component.
+            webView21.Visible = false;
             tblWebViewError.Visible = true;
             tblWebViewError.Enabled = true;
         }
@@ -141,7 +143,10 @@ public partial class FormPrintCertRequest : Form
     {
         if (pdfUri is not null)
         {
-            Process.Start(new ProcessStartInfo { FileName = pdfUri.AbsolutePath, UseShellExecute = true });
+            // Mono's shell execute opens no document (it stops before its xdg-open fallback).
+            Process.Start(Environment.OSVersion.Platform == PlatformID.Win32NT
+                ? new ProcessStartInfo { FileName = pdfUri.AbsolutePath, UseShellExecute = true }
+                : new ProcessStartInfo("xdg-open", "\"" + pdfUri.LocalPath + "\""));
             lnkViewExternal.LinkVisited = true;
         }
     }

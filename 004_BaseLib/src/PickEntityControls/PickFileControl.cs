@@ -99,7 +99,7 @@ namespace BaseLib.PickEntityControls
             Directory.CreateDirectory(dir);
             // The directory is recorded so that Dispose can remove it.
             _tempDirs.Add(dir);
-            var file = dir + @"\" + fileLink.Text;
+            var file = Path.Combine(dir, fileLink.Text);
             File.WriteAllBytes(file, FileContent);
             File.SetAttributes(file, FileAttributes.Temporary);
             try
@@ -108,10 +108,13 @@ namespace BaseLib.PickEntityControls
             }
             catch (Win32Exception ex)
             {
-                // Only this error code falls back to the shell's "Open with" dialog. Any other
-                // Win32 error is swallowed.
-                if (ex.ErrorCode == -2147467259)
+                // Only this error code falls back: to the shell's "Open with" dialog on Windows,
+                // to xdg-open elsewhere (Mono's shell execute stops before it). Any other Win32
+                // error is swallowed.
+                if (ex.ErrorCode == -2147467259 && Environment.OSVersion.Platform == PlatformID.Win32NT)
                     Process.Start("rundll32.exe", "shell32.dll, OpenAs_RunDLL " + file);
+                else if (ex.ErrorCode == -2147467259)
+                    Process.Start("xdg-open", "\"" + file + "\"");
             }
         }
 

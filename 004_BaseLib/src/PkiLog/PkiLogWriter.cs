@@ -26,10 +26,8 @@ namespace BaseLib.PkiLog
                     UserRequest = null,
                     Executed = executed ? DateTime.Now : null,
                     ActionResult = result
-                }, ContextMode.ViewOnly, VolatileStorage.Instance.LoginContext.SignProvider);
+                }, ContextMode.New, VolatileStorage.Instance.LoginContext.SignProvider);
 
-            // The record is saved through UpdateDataBase, though the context is created with
-            // ContextMode.ViewOnly.
             await editCtx.UpdateDataBase().ConfigureAwait(false);
             return editCtx.Entity;
         }

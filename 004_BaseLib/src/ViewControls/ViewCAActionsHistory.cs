@@ -25,15 +25,14 @@ namespace BaseLib.ViewControls
             _columnActionType = CreateBindedColumn<CAActionsHistoryView, byte>(x => x.CertActionTypeId, ViewRes.ViewCAAHistoryCertActionTypeName);
             _columnSerialNum = CreateBindedColumn<CAActionsHistoryView, byte[]>(x => x.CertSerialNum, ViewRes.ViewCAAHistoryCertSerialNum);
 
-            // The array order sets the column order on screen. The request and execution times
-            // are read from the columns of the same name of the history records.
+            // The array order sets the column order on screen.
             _columns = new DataGridViewColumn[] {
                 _columnActionType,
                 CreateBindedColumn<CAActionsHistoryView, byte>(x => x.CertActionReasonId, ViewRes.ViewCAAHistoryCertActionReasonName),
                 CreateBindedColumn<CAActionsHistoryView, int?>(x => x.ActionResult, ViewRes.ViewCAAHistoryActionResult),
                 _columnSerialNum,
-                CreateBindedColumn<CAActionsHistory, DateTime>(x => x.Requested, ViewRes.ViewCAAHistoryRequested),
-                CreateBindedColumn<CAActionsHistory, DateTime?>(x => x.Executed, ViewRes.ViewCAAHistoryExecuted) };
+                CreateBindedColumn<CAActionsHistoryView, DateTime>(x => x.Requested, ViewRes.ViewCAAHistoryRequested),
+                CreateBindedColumn<CAActionsHistoryView, DateTime?>(x => x.Executed, ViewRes.ViewCAAHistoryExecuted) };
 
             GridView.Columns.AddRange(_columns);
             GridView.CellFormatting += GridView_CellFormatting;

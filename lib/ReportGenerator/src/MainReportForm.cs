@@ -117,6 +117,8 @@ public class MainReportForm : Form
             return;
         try
         {
+            // Mono's preview leaves its own controller on the document, which would print to the preview.
+            _document.PrintController = new StandardPrintController();
             _document.Print();
         }
         catch (Exception ex) when (ex is InvalidPrinterException || ex is Win32Exception)

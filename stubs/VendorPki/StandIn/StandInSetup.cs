@@ -1,5 +1,6 @@
 // Stand-in for the crypto vendor's PKI SDK: what the stand-in's setup command does (not vendor
-// code): a CA database, a request template, operators' containers, key devices.
+// code): a CA database, a request template, operators' containers, key devices, subjects'
+// certificates.
 using CipherLtd.PKI;
 using Org.BouncyCastle.X509;
 
@@ -36,6 +37,30 @@ internal static class StandInSetup
         if (!string.IsNullOrEmpty(pin) && !device.HasPin)
             device.SetPin(pin);
         return device;
+    }
+
+    /// <summary>
+    /// Gets a subject's key container (with the start certificate of the client's request) its
+    /// certificate as the subject's own software does: a key change (ChangeCtxKeysDB), then the
+    /// registration of the certificate the CA issued for the new key (CheckRegisterNewCert).
+    /// </summary>
+    public static TCiXObjectRec IssueSubjectCertificate(string dbFolder, string login, string dbPassword,
+        string containerPath, string password)
+    {
+        using var ctx = new CiXCtx();
+        var rec = new TCiXObjectRec();
+        Check(ctx.Load(containerPath, password), "Load");
+        Check(ctx.OpenDatabase(dbFolder, "", login, dbPassword), "OpenDatabase");
+        Check(ctx.ChangeCtxKeysDB(), "ChangeCtxKeysDB");
+        Check(ctx.CheckRegisterNewCert(), "CheckRegisterNewCert");
+        Check(ctx.GetX509ObjectDescriptor(CiXObjType.CIX_CERTIFICATE_OBJ, ref rec), "GetX509ObjectDescriptor");
+        return rec;
+    }
+
+    private static void Check(CiXResult result, string operation)
+    {
+        if (!result.IsSuccessful)
+            throw new InvalidOperationException(new CiXException(result, operation).Message);
     }
 
     /// <summary>

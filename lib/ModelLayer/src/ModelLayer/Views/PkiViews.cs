@@ -143,4 +143,10 @@ public class CAActionsHistoryView : ModelView<long>
 
     [Bind("CertSerialNum", SqlDbType.VarBinary)]
     public byte[] CertSerialNum { get; set; }
+
+    [Bind("Requested", SqlDbType.DateTime)]
+    public DateTime Requested { get; set; }
+
+    [Bind("Executed", SqlDbType.DateTime)]
+    public DateTime? Executed { get; set; }
 }
