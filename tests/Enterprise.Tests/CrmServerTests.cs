@@ -69,6 +69,9 @@ public class CrmServerTests(CrmServerFixture server)
         return await Service.LoginByOneTimeToken(new IFlexiCRMService.OTTLoginRequest(userId!.Value, random, digest));
     }
 
+    /// <summary>The admin's password login, for the other test classes of the collection.</summary>
+    internal static Task LogInAdmin(CrmServerFixture server) => new CrmServerTests(server).LogIn(CrmServerFixture.Password);
+
     [Fact]
     public async Task PasswordLoginOpensSession()
     {
