@@ -570,6 +570,11 @@ INSERT IGNORE INTO LocalityCatalog (Id, ParentId, Code, LocalityName, DisplayNam
   (30, 29, '3220881001', 'Гора', 'с. Гора', 9, 1),
   (31, 29, '3220883201', 'Щасливе', 'с. Щасливе', 9, 2),
   (32, 26, '8036600000', 'Шевченківський', 'Шевченківський р-н', 10, 1);
+-- The cities of special status lie under a region-level entry of their own, which names the province
+-- (Область) of their addresses, as the picker and the import wizard fill it.
+INSERT IGNORE INTO LocalityCatalog (Id, LocalityName, DisplayName, UkrLocalityTypeId, InsideParentNum) VALUES
+  (33, 'м. Київ', 'м. Київ', 3, 26), (34, 'м. Севастополь', 'м. Севастополь', 3, 27);
+UPDATE LocalityCatalog SET ParentId = ELT(Id - 25, 33, 34), InsideParentNum = 1 WHERE Id IN (26, 27) AND ParentId IS NULL;
 
 -- The stand-in's own: the signature slot of the official person an appointment makes, which is
 -- stored when the job is carried out (CrmService.CarryOutDueStaffJobs).

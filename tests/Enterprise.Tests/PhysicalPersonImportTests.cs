@@ -21,7 +21,7 @@ namespace Enterprise.Tests;
 /// an appointment.
 /// </summary>
 [Collection(CrmServerCollection.Name)]
-public class PhysicalPersonImportTests(CrmServerFixture server, LoginFixture pki, CipherServicesFixture services)
+public partial class PhysicalPersonImportTests(CrmServerFixture server, LoginFixture pki, CipherServicesFixture services)
     : IClassFixture<LoginFixture>, IClassFixture<CipherServicesFixture>
 {
     /// <summary>The admin's certificate login and signer, as LoginControllerPKI makes them, made the program's session.</summary>
