@@ -18,10 +18,10 @@ namespace Enterprise.Tests;
 /// <summary>
 /// Physical persons on the first data of the server stand-in: the card of a new person, the
 /// address picker over the locality catalog and the import wizard's file with a locality code and
-/// an appointment.
+/// an appointment; a city of special status imported as the picker fills it.
 /// </summary>
 [Collection(CrmServerCollection.Name)]
-public partial class PhysicalPersonImportTests(CrmServerFixture server, LoginFixture pki, CipherServicesFixture services)
+public class PhysicalPersonImportTests(CrmServerFixture server, LoginFixture pki, CipherServicesFixture services)
     : IClassFixture<LoginFixture>, IClassFixture<CipherServicesFixture>
 {
     /// <summary>The admin's certificate login and signer, as LoginControllerPKI makes them, made the program's session.</summary>
@@ -152,5 +152,24 @@ public partial class PhysicalPersonImportTests(CrmServerFixture server, LoginFix
     {
         await LogIn();
         Assert.Equal(0, (await DataSetPager.Service.GetLocalityCatalogByCode(new AlphaNumCode("0000000000"))).Id);
+    }
+
+    [Fact]
+    public async Task WizardFillsKyivAsThePickerDoes()
+    {
+        await LogIn();
+        var file = Path.Combine(pki.Folder, "kyiv-" + Guid.NewGuid().ToString("N") + ".xml");
+        File.WriteAllText(file, """
+            <PhyPersonRecord><Version>1</Version>
+              <PhysicalPerson><LastName>Ярошенко</LastName><FirstName>Євгенія</FirstName><PassportLocality>8000000000</PassportLocality>
+                <ResidenceSameAsRegistration>true</ResidenceSameAsRegistration></PhysicalPerson>
+            </PhyPersonRecord>
+            """);
+        var person = new PhysicalPerson();
+        await ImportWizardBase.CreateWizardForVersion(1, file).ImportPhysicalPerson(person);
+
+        var picked = Picked(26);
+        Assert.Equal((picked.province, picked.district, picked.locality, picked.type),
+            (person.PassportProvince, person.PassportDistrict, person.PassportLocality, person.PassportLocalityTypeId));
     }
 }
