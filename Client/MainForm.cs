@@ -60,8 +60,9 @@ public class MainForm : Form, IMainForm
         // A job's form (info, schedule, enabling, a run now) for each job the server lists.
         maintenanceJobsItem.DropDownOpening += (_, _) =>
         {
+            var jobs = MaintenanceJobs().Where(j => !j.IsRootNode).ToArray();
             maintenanceJobsItem.DropDownItems.Clear();
-            foreach (var job in MaintenanceJobs().Where(j => !j.IsRootNode))
+            foreach (var job in jobs)
                 maintenanceJobsItem.DropDownItems.Add(job.FullDisplayName + "...", null, (_, _) => new MaintenanceJobForm(job).ShowDialog(this));
         };
         maintenanceJobsItem.DropDownItems.Add(""); // so that the item opens a drop-down at all
