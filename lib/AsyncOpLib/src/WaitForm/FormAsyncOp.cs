@@ -162,8 +162,13 @@ public class FormAsyncOp : Form
 
     private void Finish()
     {
-        if (Detach())
-            Close();
+        if (!Detach())
+            return;
+        // A result ends the modal loop even when another modal window was opened over this one
+        // meanwhile (Mono ignores a Close of a window under another modal one).
+        if (DialogResult == DialogResult.None)
+            DialogResult = DialogResult.OK;
+        Close();
     }
 
     /// <summary>Marks the work as over for this window; false when it already was.</summary>
