@@ -107,6 +107,17 @@ public class MainForm : Form, IMainForm
     }
 
     /// <summary>
+    /// A session whose password has expired or was reset asks for a new password at once, then
+    /// logs in again with it.
+    /// </summary>
+    protected override void OnShown(EventArgs e)
+    {
+        base.OnShown(e);
+        if ((LoginContext.PwdChangeOnly || LoginContext.PwdWasReset) && ChangeOperatorPwdForm.ChangeCurrentOperatorPassword())
+            ReloginInitiator.InitiateRelogin(ReloginReason.Manual);
+    }
+
+    /// <summary>
     /// The tab's hotkeys, before the focused control (the grid, the tab strip, a button) takes
     /// them; a text box, such as the page number, keeps its own keys.
     /// </summary>

@@ -344,7 +344,10 @@ public class ScanPdf : UserControl
                 GeneratePdf(memory);
             }
             if (!string.IsNullOrEmpty(_generatedPdfFileName))
-                Process.Start(new ProcessStartInfo(_generatedPdfFileName) { UseShellExecute = true });
+                // Mono's shell execute opens no document (it stops before its xdg-open fallback).
+                Process.Start(Environment.OSVersion.Platform == PlatformID.Win32NT
+                    ? new ProcessStartInfo(_generatedPdfFileName) { UseShellExecute = true }
+                    : new ProcessStartInfo("xdg-open", "\"" + _generatedPdfFileName + "\""));
         }
         catch (Exception ex) when (ex is Win32Exception || ex is IOException || ex is InvalidOperationException)
         {

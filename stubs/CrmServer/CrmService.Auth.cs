@@ -34,8 +34,9 @@ public sealed partial class CrmService
     /// <summary>
     /// Step 1 of the certificate login: the certificate presented must be the one registered for
     /// an operator (CertLink.Certificate of the operator's current or next certificate link, not
-    /// revoked) and valid now. Answers with a one-time challenge (the password salt goes with it)
-    /// and whether the operator is a robot.
+    /// revoked; a link activated without the certificate's bytes is matched by its serial) and
+    /// valid now. Answers with a one-time challenge (the password salt goes with it) and whether
+    /// the operator is a robot.
     /// </summary>
     public async ValueTask<AuthStep1Result> AuthServerStep1(AuthStepRequest request)
     {
@@ -66,7 +67,7 @@ public sealed partial class CrmService
             throw new CrmError(ErrorCode.FAILED_CHALLENGE_RESPONSE_AUTH, "The certificate is not an operator's", Grpc.Core.StatusCode.Unauthenticated);
         if (link["Revoked"] is DateTime)
             throw new CrmError(ErrorCode.AUTH_OPERATOR_CERT_REVOKED, "The operator's certificate is revoked", Grpc.Core.StatusCode.Unauthenticated);
-        if (link["Certificate"] is not byte[] registered || !registered.AsSpan().SequenceEqual(fields[0]))
+        if (link["Certificate"] is byte[] registered && !registered.AsSpan().SequenceEqual(fields[0]))
             throw new CrmError(ErrorCode.AUTH_OPERATOR_CERT_INVALID, "The certificate is not the one registered for the operator", Grpc.Core.StatusCode.Unauthenticated);
 
         var options = await GetConfigOptions();

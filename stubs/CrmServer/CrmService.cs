@@ -210,7 +210,8 @@ public sealed partial class CrmService(Db db, Records records, IHttpContextAcces
     public async ValueTask<Ref<RAOffice>> GetRAOfficeById(EntityId id) => new(await records.ById<RAOffice>(id.Value));
     public async ValueTask<RAOffice> UpdateRAOffice(UpdateRAOfficeRequest request) => await records.Update(request.EntitySign, request.Entity);
     public async ValueTask DeleteRAOffice(EntityId id) =>
-        await records.DeleteIfUnused<RAOffice>(id.Value, "Operator.RAOfficeId", "KeysDevice.RAOfficeId");
+        await records.DeleteIfUnused<RAOffice>(id.Value, "Operator.RAOfficeId", "KeysDevice.RAOfficeId", "Organization.RAOfficeId",
+            "PhysicalPerson.RAOfficeId", "OrgUnit.OrgUnitId IN (SELECT OrgUnitId FROM dbo.OrgUnitRAOffice WHERE RAOfficeId = @id)");
 
     public async ValueTask<PagedResult<PhysicalPersonView>> GetPhysicalPersonViewPaged(FilterPaged filterPaged) => await records.Paged<PhysicalPersonView>(filterPaged);
     public async ValueTask<Ref<PhysicalPerson>> GetPhysicalPersonById(EntityId id) => new(await records.ById<PhysicalPerson>(id.Value));

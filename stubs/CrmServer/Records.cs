@@ -306,7 +306,7 @@ public sealed class Records(Db db, IHttpContextAccessor http)
 
     /// <summary>
     /// Marks the record deleted; refused while a live row of another table refers to it
-    /// (<paramref name="usedBy"/>: "Table.Column" each).
+    /// (<paramref name="usedBy"/>: "Table.Column" each, or "Table.condition" on @id).
     /// </summary>
     public Task DeleteIfUnused<T>(long id, params string[] usedBy) where T : ModelEntity =>
         Delete<T>(id, async (connection, tx, now) =>
@@ -315,7 +315,7 @@ public sealed class Records(Db db, IHttpContextAccessor http)
             {
                 var (table, column) = (reference[..reference.IndexOf('.')], reference[(reference.IndexOf('.') + 1)..]);
                 if (Convert.ToInt64(await Db.Scalar(connection, tx,
-                        $"SELECT COUNT(*) FROM dbo.{table} WHERE {column} = @id AND Deleted IS NULL", ("id", id))) > 0)
+                        $"SELECT COUNT(*) FROM dbo.{table} WHERE {(column.Contains("@id") ? column : column + " = @id")} AND Deleted IS NULL", ("id", id))) > 0)
                     throw new CrmError(ErrorCode.CAN_NOT_DELETE_RECORD, $"The record is still used by {table}");
             }
         });

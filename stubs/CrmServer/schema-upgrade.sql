@@ -299,7 +299,7 @@ CREATE OR REPLACE VIEW vw_PhysicalPerson AS
 SELECT pp.PhysicalPersonId AS Id, pp.Deleted, pp.LastName, pp.FirstName, pp.MiddleName, pp.Gender, pp.DateOfBirth,
   pp.DRFO, pp.DemographicUniqueRecNo, pp.PassportSeriesNumber, pp.PassportIssueDate, c.Alpha2 AS PassportCountryCode,
   pp.PhoneHome, pp.PhoneMobile, pp.RAOfficeId, pp.Created, pp.Updated
-FROM PhysicalPerson pp LEFT JOIN Country c ON c.CountryID = pp.PassportCountryId;
+FROM PhysicalPerson pp LEFT JOIN Country c ON c.CountryID = pp.CitizenshipId;
 
 CREATE OR REPLACE VIEW vw_RAOffice AS
 SELECT r.RAOfficeId AS Id, r.Deleted, r.OfficeName, r.Province, r.Locality AS LocalityName, r.OwnClientsOnly,

@@ -81,9 +81,7 @@ namespace BaseLib.ListItems
 		/// <param name="territory"></param>
 		public void AddOrEnableTerritory(LocalityCatalogView territory)
 		{
-			// The lookup goes by InsideParentNum against the territory's Id, not by Id as
-			// AddNewTerritory does.
-			var item = _enabledTerritoryList.Find(t => t.AssignedItem.InsideParentNum == territory.Id);
+			var item = _enabledTerritoryList.Find(t => t.AssignedItem.Id == territory.Id);
 
 			if (item == null)
 			{

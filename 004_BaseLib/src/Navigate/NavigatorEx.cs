@@ -124,7 +124,7 @@ namespace BaseLib.Navigate
                 {
                     // NavigatorIndex is the 1-based row number across all pages, e.g. page 2 with
                     // 25 per page gives 51 for the first row.
-                    records[i].NavigatorIndex = _currentPage * _recordPerPage + i + 1;
+                    records[i].NavigatorIndex = pagedParam.CurentPage * _recordPerPage + i + 1;
                 }
             }
             else if (_getNonPagedViewDelegate != null)

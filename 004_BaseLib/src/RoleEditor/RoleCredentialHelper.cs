@@ -74,8 +74,6 @@ namespace BaseLib.RoleEditor
         {
             RoleCredentialPair[] arg = ReadFromServer();
             bool isReadOnly = !VolatileStorage.Instance.LoginContext.CurrentOperator.Supervisor;
-            // This overrides the supervisor check, so the editor always opens read-only.
-            isReadOnly = true;
             FormRoleEditor editor = new FormRoleEditor(arg.ToArray(), isReadOnly);
             if (editor.ShowDialog(Util.MainForm) == DialogResult.OK)
             {
