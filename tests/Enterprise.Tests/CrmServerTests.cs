@@ -5,6 +5,7 @@ using Grpc.Core;
 using ModelLayer;
 using ModelSignProvider;
 using ProxyService;
+using ProxyService.CRMWebService;
 using ProxyService.EditContext;
 using Xunit;
 using static ProxyService.DataSetPager;
@@ -121,6 +122,31 @@ public class CrmServerTests(CrmServerFixture server)
 
         await Service.DeleteOrganization(id);
         Assert.Empty((await Service.GetOrganizationViewPaged(byName)).Result);
+    }
+
+    [Fact]
+    public async Task RAOfficeOfAnOrgUnitIsDeletedOnlyAfterTheUnitDropsIt()
+    {
+        await LogIn(CrmServerFixture.Password);
+        var signer = new TestSigner();
+        var name = "Unit office " + Guid.NewGuid().ToString("N").Substring(0, 8);
+        var organization = new OrganizationEditCtx(
+            new Organization { ShortName = name, FullName = name, OrgNum = 1, MaxOULevel = 3, CountryId = 804, Locality = "Київ" },
+            ContextMode.New, signer);
+        await organization.UpdateDataBase();
+        var office = new RAOfficeEditCtx(new RAOffice { OfficeName = name, IDNumber = 77, CountryId = 804, Locality = "Київ" }, ContextMode.New, signer);
+        await office.UpdateDataBase();
+        var officeId = office.Entity.RAOfficeId!.Value;
+        var (units, _) = await Service.GetOrgUnitViewPaged(new FilterPaged(
+            new Filter { WhereClause = $" vw.OrganizationId = {organization.Entity.OrganizationId}" }, new Paged { PageSize = 1 }));
+        var unit = new OrgUnit { OrgUnitId = Assert.Single(units).Id };
+        await unit.AddRAOffice(officeId);
+
+        var refused = await Assert.ThrowsAsync<RpcException>(() => Service.DeleteRAOffice(officeId).AsTask());
+        Assert.Equal(WSErrorCode.CAN_NOT_DELETE_RECORD, WSErrorDecoder.ExtractCode(refused));
+        await unit.DeleteRAOffice(officeId);
+        await Service.DeleteRAOffice(officeId);
+        await Service.DeleteOrganization(organization.Entity.OrganizationId!.Value);
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using System.Reflection;
+using System.Security.Cryptography.X509Certificates;
 using CustLib;
 using CustLib.PKI;
 using CustLib.PKISettings;
@@ -24,15 +25,18 @@ public sealed class LoginFixture : IDisposable
     public string CaDatabase => Path.Combine(Folder, "ca");
     public string AdminContainer => Path.Combine(Folder, "admin.p12");
 
+    /// <summary>A second certificate of the admin's, registered on the server by no command.</summary>
+    public string SecondContainer => Path.Combine(Folder, "second.p12");
+
     public LoginFixture()
     {
         Directory.CreateDirectory(Folder);
-        int setup = AppDomain.CurrentDomain.ExecuteAssembly(DllPath("VendorPkiSetupExe"), new[]
-        {
-            "--db", CaDatabase, "--container", AdminContainer, "--password", ContainerPassword,
-            "--name", "Admin Operator", "--email", "admin@example.org",
-        });
-        Assert.Equal(0, setup);
+        foreach (var container in new[] { AdminContainer, SecondContainer })
+            Assert.Equal(0, AppDomain.CurrentDomain.ExecuteAssembly(DllPath("VendorPkiSetupExe"), new[]
+            {
+                "--db", CaDatabase, "--container", container, "--password", ContainerPassword,
+                "--name", "Admin Operator", "--email", "admin@example.org",
+            }));
 
         var server = DllPath("CrmServerDll");
         using var register = Process.Start(new ProcessStartInfo("dotnet",
@@ -210,11 +214,11 @@ public class LoginTests(CrmServerFixture server, LoginFixture pki, CipherService
     private static string Describe(LoginRun run) =>
         $"logon form shown {run.LogonShown} times; errors: [{string.Join(" | ", run.Errors)}]; other dialogs: [{string.Join(" | ", run.UnexpectedDialogs)}]";
 
-    private LogonStep Fill(string login, string password, string containerPassword = LoginFixture.ContainerPassword) => form =>
+    private LogonStep Fill(string login, string password, string containerPassword = LoginFixture.ContainerPassword, string? container = null) => form =>
     {
         form.LogonName = login;
         form.LogonPassword = password;
-        form.NCTXPath = pki.AdminContainer;
+        form.NCTXPath = container ?? pki.AdminContainer;
         form.NCTXPassword = containerPassword;
         return true;
     };
@@ -276,6 +280,43 @@ public class LoginTests(CrmServerFixture server, LoginFixture pki, CipherService
         Assert.Empty(run.Errors);
         Assert.NotNull(run.Result!.CurrentOperator.CertLinkId);
         Assert.Equal(run.Result.CurrentOperator.CertLinkId, run.Result.SignProvider.CertLinkId);
+    }
+
+    [Fact]
+    public void CertificateOfALinkActivatedByItsSerialLogsIn()
+    {
+        // As the operators tab's activation links a certificate: by its serial, without its bytes.
+        CrmServerTests.LogInAdmin(server).Wait();
+        var signer = new CrmServerTests.TestSigner();
+        var (operatorId, currentLink) = ProxyService.DataSetPager.Service.GetCurrentOperatorId().AsTask().Result;
+        var link = new CertLinkHelper(new X509Certificate2(pki.SecondContainer, LoginFixture.ContainerPassword).SerialNumber);
+        link.EditTransaction(ctx =>
+        {
+            (ctx.Entity.PkiEntityId, ctx.Entity.IsOperatorCert, ctx.Entity.Issued) = (operatorId!.Value, true, DateTime.Now);
+            return default;
+        }, signer).AsTask().Wait();
+        SetCertLink(operatorId!.Value, link.CertLinkRecord.CertLinkId, signer);
+        try
+        {
+            var run = Login(Fill("", CrmServerFixture.Password, container: pki.SecondContainer));
+
+            AssertLoggedOnAsAdmin(run);
+            Assert.Equal(link.CertLinkRecord.CertLinkId, run.Result!.CurrentOperator.CertLinkId);
+        }
+        finally
+        {
+            // Back to the registered certificate for the other logins.
+            CrmServerTests.LogInAdmin(server).Wait();
+            SetCertLink(operatorId.Value, currentLink, signer);
+        }
+    }
+
+    private static void SetCertLink(long operatorId, long? certLinkId, ModelSignProvider.IModelSignProvider signer)
+    {
+        var edit = new ProxyService.EditContext.OperatorEditCtx((ModelLayer.Operator)ProxyService.DataSetPager.Service.GetOperatorById(operatorId).AsTask().Result,
+            ProxyService.EditContext.ContextMode.Edit, signer);
+        edit.Entity.CertLinkId = certLinkId;
+        edit.UpdateDataBase().AsTask().Wait();
     }
 
     [Fact]

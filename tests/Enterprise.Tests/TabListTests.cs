@@ -33,8 +33,7 @@ public class TabListTests
             var call = (IMethodCallMessage)msg;
             object result = call.MethodName switch
             {
-                nameof(IFlexiCRMService.GetRAOfficeViewPaged) => new ValueTask<PagedResult<RAOfficeView>>(
-                    new PagedResult<RAOfficeView>(Offices.ToArray(), new Paged { TotalRow = Offices.Count })),
+                nameof(IFlexiCRMService.GetRAOfficeViewPaged) => Page(((FilterPaged)call.Args[0]).Paged),
                 nameof(IFlexiCRMService.DeleteRAOffice) => Delete((EntityId)call.Args[0]),
                 // What the cached storage reads at its start: empty lookup lists, no settings.
                 _ when ((MethodInfo)call.MethodBase).ReturnType.GetGenericArguments() is [{ IsArray: true } list] =>
@@ -42,6 +41,14 @@ public class TabListTests
                 _ => Activator.CreateInstance(((MethodInfo)call.MethodBase).ReturnType),
             };
             return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+        }
+
+        /// <summary>The page asked for, or the last one when it lies past the end, as the server answers.</summary>
+        private ValueTask<PagedResult<RAOfficeView>> Page(Paged asked)
+        {
+            var page = Math.Min(asked.CurentPage, Math.Max(Offices.Count - 1, 0) / asked.PageSize);
+            return new(new PagedResult<RAOfficeView>(Offices.Skip(page * asked.PageSize).Take(asked.PageSize).ToArray(),
+                new Paged { CurentPage = page, PageSize = asked.PageSize, TotalRow = Offices.Count }));
         }
 
         private ValueTask Delete(EntityId id)
@@ -119,6 +126,42 @@ public class TabListTests
 
         Assert.Equal(new[] { "Центральний" }, shown);
         Assert.False(banner, "The list shows the retrieval error");
+    }
+
+    [Fact]
+    public void RowsAreNumberedFromOneAfterTheOnlyRowOfTheLastPageIsDeleted()
+    {
+        var server = new OfficeServer();
+        for (var id = 1; id <= 4; id++)
+            server.Offices.Add(new RAOfficeView { Id = id, OfficeName = "Офіс " + id });
+        var numbers = new List<int>();
+        var pageSize = VolatileStorage.Instance.ViewSettings.PageSize;
+        VolatileStorage.Instance.ViewSettings.PageSize = 3;
+        try
+        {
+            InSession(server, () =>
+            {
+                using var form = new Form();
+                var view = new ViewRAOffice { Dock = DockStyle.Fill };
+                form.Controls.Add(view);
+                form.Show();
+                view.Navigator.Refresh();
+                view.Navigator.LastPage();
+                var grid = Find<DataGridView>(view, "gridView");
+                grid.CurrentCell = grid.Rows[0].Cells[1];
+
+                view.Navigator.RemoveRecord().AsTask().Wait();
+                view.Navigator.Refresh();
+
+                numbers.AddRange(grid.Rows.Cast<DataGridViewRow>().Select(r => ((RAOfficeView)r.DataBoundItem).NavigatorIndex));
+            });
+        }
+        finally
+        {
+            VolatileStorage.Instance.ViewSettings.PageSize = pageSize;
+        }
+
+        Assert.Equal(new[] { 1, 2, 3 }, numbers);
     }
 
     [Fact]
