@@ -85,8 +85,9 @@ namespace BaseLib.ListItems
 		private void AddItem(OrgUnitRAOfficeListItem item)
 		{
 			// The checkbox state and the internal list are added together to keep their indices
-			// aligned.
-			_listBox.Items.Add(item, item.IsEnabled);
+			// aligned. The tick is set after the row is added: Mono paints a row added by
+			// Items.Add(item, true) before it stores the tick.
+			_listBox.SetItemChecked(_listBox.Items.Add(item), item.IsEnabled);
 			_enabledOffices.Add(item);
 		}
 	}

@@ -56,7 +56,9 @@ namespace BaseLib.ListItems
 		/// <param name="item"></param>
 		private void AddItem(LocalitySupervisorOUListItem item)
 		{
-			_listBox.Items.Add(item, item.IsEnabled);
+			// The tick is set after the row is added: Mono paints a row added by
+			// Items.Add(item, true) before it stores the tick.
+			_listBox.SetItemChecked(_listBox.Items.Add(item), item.IsEnabled);
 			_enabledTerritoryList.Add(item);
 		}
 
