@@ -95,17 +95,23 @@ public class CrmServerTests(CrmServerFixture server)
         Assert.Equal(WSErrorCode.SESSION_EXPIRED, WSErrorDecoder.ExtractCode(noSession));
     }
 
-    [Fact]
-    public async Task OrganizationIsSignedFoundEditedAndDeleted()
+    /// <summary>The admin's login, then a new organization of a unique name saved as its card saves it.</summary>
+    private async Task<(long Id, string Name)> LogInAndSaveOrganization(string namePrefix, TestSigner signer)
     {
         await LogIn(CrmServerFixture.Password);
-        var signer = new TestSigner();
-        var name = "Test organization " + Guid.NewGuid().ToString("N").Substring(0, 8);
+        var name = namePrefix + Guid.NewGuid().ToString("N").Substring(0, 8);
         var created = new OrganizationEditCtx(
             new Organization { ShortName = name, FullName = name, OrgNum = 1, MaxOULevel = 3, CountryId = 804, Locality = "Київ" },
             ContextMode.New, signer);
         await created.UpdateDataBase();
-        var id = created.Entity.OrganizationId!.Value;
+        return (created.Entity.OrganizationId!.Value, name);
+    }
+
+    [Fact]
+    public async Task OrganizationIsSignedFoundEditedAndDeleted()
+    {
+        var signer = new TestSigner();
+        var (id, name) = await LogInAndSaveOrganization("Test organization ", signer);
 
         var byName = new FilterPaged(new Filter { WhereClause = $" vw.ShortName LIKE '{name}%'", OrderByClause = " vw.Id DESC" }, new Paged { PageSize = 10 });
         var (rows, paged) = await Service.GetOrganizationViewPaged(byName);
@@ -127,18 +133,13 @@ public class CrmServerTests(CrmServerFixture server)
     [Fact]
     public async Task RAOfficeOfAnOrgUnitIsDeletedOnlyAfterTheUnitDropsIt()
     {
-        await LogIn(CrmServerFixture.Password);
         var signer = new TestSigner();
-        var name = "Unit office " + Guid.NewGuid().ToString("N").Substring(0, 8);
-        var organization = new OrganizationEditCtx(
-            new Organization { ShortName = name, FullName = name, OrgNum = 1, MaxOULevel = 3, CountryId = 804, Locality = "Київ" },
-            ContextMode.New, signer);
-        await organization.UpdateDataBase();
+        var (organizationId, name) = await LogInAndSaveOrganization("Unit office ", signer);
         var office = new RAOfficeEditCtx(new RAOffice { OfficeName = name, IDNumber = 77, CountryId = 804, Locality = "Київ" }, ContextMode.New, signer);
         await office.UpdateDataBase();
         var officeId = office.Entity.RAOfficeId!.Value;
         var (units, _) = await Service.GetOrgUnitViewPaged(new FilterPaged(
-            new Filter { WhereClause = $" vw.OrganizationId = {organization.Entity.OrganizationId}" }, new Paged { PageSize = 1 }));
+            new Filter { WhereClause = $" vw.OrganizationId = {organizationId}" }, new Paged { PageSize = 1 }));
         var unit = new OrgUnit { OrgUnitId = Assert.Single(units).Id };
         await unit.AddRAOffice(officeId);
 
@@ -146,7 +147,7 @@ public class CrmServerTests(CrmServerFixture server)
         Assert.Equal(WSErrorCode.CAN_NOT_DELETE_RECORD, WSErrorDecoder.ExtractCode(refused));
         await unit.DeleteRAOffice(officeId);
         await Service.DeleteRAOffice(officeId);
-        await Service.DeleteOrganization(organization.Entity.OrganizationId!.Value);
+        await Service.DeleteOrganization(organizationId);
     }
 
     [Fact]

@@ -85,6 +85,28 @@ public class TabListTests
     private static T Find<T>(Control parent, string name) where T : Control =>
         parent.Controls.Find(name, true).OfType<T>().Single();
 
+    /// <summary>
+    /// The RA offices' list on a form: after <paramref name="turn"/>, the row is selected, deleted as
+    /// the Delete button deletes it and the list reloaded; <paramref name="read"/> gets the rows shown.
+    /// </summary>
+    private static void DeleteSelectedRow(OfficeServer server, int row, Action<ViewRAOffice> turn, Action<ViewRAOffice, RAOfficeView[]> read) =>
+        InSession(server, () =>
+        {
+            using var form = new Form();
+            var view = new ViewRAOffice { Dock = DockStyle.Fill };
+            form.Controls.Add(view);
+            form.Show();
+            view.Navigator.Refresh();
+            turn(view);
+            var grid = Find<DataGridView>(view, "gridView");
+            grid.CurrentCell = grid.Rows[row].Cells[1];
+
+            view.Navigator.RemoveRecord().AsTask().Wait();
+            view.Navigator.Refresh();
+
+            read(view, grid.Rows.Cast<DataGridViewRow>().Select(r => (RAOfficeView)r.DataBoundItem).ToArray());
+        });
+
     [Fact]
     public void ASavedRecordShowsTheCreatedLink()
     {
@@ -107,20 +129,9 @@ public class TabListTests
         server.Offices.Add(new RAOfficeView { Id = 2, OfficeName = "Левобережний" });
         var shown = new List<string>();
         var banner = true;
-        InSession(server, () =>
+        DeleteSelectedRow(server, 1, _ => { }, (view, rows) =>
         {
-            using var form = new Form();
-            var view = new ViewRAOffice { Dock = DockStyle.Fill };
-            form.Controls.Add(view);
-            form.Show();
-            view.Navigator.Refresh();
-            var grid = Find<DataGridView>(view, "gridView");
-            grid.CurrentCell = grid.Rows[1].Cells[1];
-
-            view.Navigator.RemoveRecord().AsTask().Wait();
-            view.Navigator.Refresh();
-
-            shown.AddRange(grid.Rows.Cast<DataGridViewRow>().Select(r => ((RAOfficeView)r.DataBoundItem).OfficeName));
+            shown.AddRange(rows.Select(r => r.OfficeName));
             banner = Find<Label>(view, "labelNotify").Visible;
         });
 
@@ -139,22 +150,7 @@ public class TabListTests
         VolatileStorage.Instance.ViewSettings.PageSize = 3;
         try
         {
-            InSession(server, () =>
-            {
-                using var form = new Form();
-                var view = new ViewRAOffice { Dock = DockStyle.Fill };
-                form.Controls.Add(view);
-                form.Show();
-                view.Navigator.Refresh();
-                view.Navigator.LastPage();
-                var grid = Find<DataGridView>(view, "gridView");
-                grid.CurrentCell = grid.Rows[0].Cells[1];
-
-                view.Navigator.RemoveRecord().AsTask().Wait();
-                view.Navigator.Refresh();
-
-                numbers.AddRange(grid.Rows.Cast<DataGridViewRow>().Select(r => ((RAOfficeView)r.DataBoundItem).NavigatorIndex));
-            });
+            DeleteSelectedRow(server, 0, view => view.Navigator.LastPage(), (_, rows) => numbers.AddRange(rows.Select(r => r.NavigatorIndex)));
         }
         finally
         {
