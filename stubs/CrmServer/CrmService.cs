@@ -279,12 +279,9 @@ public sealed partial class CrmService(Db db, Records records, IHttpContextAcces
     public async ValueTask DeleteOrganization(EntityId id) =>
         await records.Delete<Organization>(id.Value, async (connection, tx, now) =>
         {
-            foreach (var (table, where) in new[] { ("OrgUnit", "OrganizationId = @id AND ParentOUId IS NOT NULL"),
-                ("OrgPosition", "OrganizationId = @id"), ("OrgRoleFilter", "OrganizationId = @id"), ("OrgDecree", "OrganizationId = @id"),
-                ("OfficialPerson", "OrgUnitId IN (SELECT OrgUnitId FROM dbo.OrgUnit WHERE OrganizationId = @id)") })
-                if (Convert.ToInt64(await Db.Scalar(connection, tx,
-                        $"SELECT COUNT(*) FROM dbo.{table} WHERE {where} AND Deleted IS NULL", ("id", id.Value))) > 0)
-                    throw new CrmError(ErrorCode.CAN_NOT_DELETE_RECORD, $"The organization is still used by {table}");
+            await Records.RefuseIfUsed(connection, tx, id.Value, "OrgUnit.OrganizationId = @id AND ParentOUId IS NOT NULL",
+                "OrgPosition.OrganizationId", "OrgRoleFilter.OrganizationId", "OrgDecree.OrganizationId",
+                "OfficialPerson.OrgUnitId IN (SELECT OrgUnitId FROM dbo.OrgUnit WHERE OrganizationId = @id)");
             await Db.Exec(connection, tx, "UPDATE dbo.OrgUnit SET Deleted = @now WHERE OrganizationId = @id AND Deleted IS NULL",
                 ("now", now), ("id", id.Value));
         });

@@ -309,16 +309,22 @@ public sealed class Records(Db db, IHttpContextAccessor http)
     /// (<paramref name="usedBy"/>: "Table.Column" each, or "Table.condition" on @id).
     /// </summary>
     public Task DeleteIfUnused<T>(long id, params string[] usedBy) where T : ModelEntity =>
-        Delete<T>(id, async (connection, tx, now) =>
+        Delete<T>(id, (connection, tx, _) => RefuseIfUsed(connection, tx, id, usedBy));
+
+    /// <summary>
+    /// Refuses (CAN_NOT_DELETE_RECORD) while a live row of another table refers to the record
+    /// <paramref name="id"/> (<paramref name="usedBy"/>: "Table.Column" each, or "Table.condition" on @id).
+    /// </summary>
+    public static async Task RefuseIfUsed(MySqlConnection connection, MySqlTransaction tx, long id, params string[] usedBy)
+    {
+        foreach (var reference in usedBy)
         {
-            foreach (var reference in usedBy)
-            {
-                var (table, column) = (reference[..reference.IndexOf('.')], reference[(reference.IndexOf('.') + 1)..]);
-                if (Convert.ToInt64(await Db.Scalar(connection, tx,
-                        $"SELECT COUNT(*) FROM dbo.{table} WHERE {(column.Contains("@id") ? column : column + " = @id")} AND Deleted IS NULL", ("id", id))) > 0)
-                    throw new CrmError(ErrorCode.CAN_NOT_DELETE_RECORD, $"The record is still used by {table}");
-            }
-        });
+            var (table, column) = (reference[..reference.IndexOf('.')], reference[(reference.IndexOf('.') + 1)..]);
+            if (Convert.ToInt64(await Db.Scalar(connection, tx,
+                    $"SELECT COUNT(*) FROM dbo.{table} WHERE {(column.Contains("@id") ? column : column + " = @id")} AND Deleted IS NULL", ("id", id))) > 0)
+                throw new CrmError(ErrorCode.CAN_NOT_DELETE_RECORD, $"The record is still used by {table}");
+        }
+    }
 
     /// <summary>
     /// The signature of the record's current version, or of the version signed at
