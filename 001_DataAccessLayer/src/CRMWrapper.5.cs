@@ -404,9 +404,9 @@ namespace DataAccessLayer
                     }
             ).ConfigureAwait(false);
 
-            // The result is cast only when the output is not null. A DBNull output is a non-null
-            // object, so it reaches the cast.
-            return (byte?)(res.Value != null ? (byte?)res.Value : null);
+            // The result is cast only when the output is neither null nor DBNull; otherwise null
+            // is returned.
+            return (byte?)(res.Value != null && !(res.Value is DBNull) ? (byte?)res.Value : null);
         }
 
         /// <summary>
@@ -492,7 +492,7 @@ namespace DataAccessLayer
             ).ConfigureAwait(false);
 
             // This is the same conversion as in GetOULevel, so the same DBNull behaviour applies.
-            return (byte?)(res.Value != null ? (byte?)res.Value : null);
+            return (byte?)(res.Value != null && !(res.Value is DBNull) ? (byte?)res.Value : null);
         }
         #endregion
 
