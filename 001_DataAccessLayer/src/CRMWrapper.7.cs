@@ -197,7 +197,7 @@ namespace DataAccessLayer
 				new SqlParameter("NoConnect", SqlDbType.Bit) { Direction = ParameterDirection.Output},
 				new SqlParameter("FirstSucceeded", SqlDbType.DateTime) { Direction = ParameterDirection.Output},
 				new SqlParameter("RepeatAfter", SqlDbType.TinyInt) { Direction = ParameterDirection.Output},
-				new SqlParameter("PersonData", SqlDbType.NVarChar) { Direction = ParameterDirection.Output},
+				new SqlParameter("PersonData", SqlDbType.NVarChar, -1) { Direction = ParameterDirection.Output},
 			};
 			// выполняем запрос
 			DataSet inData = await SQLHelper.ExecuteDataSetAsync(_connectionString, "sp_GetOperatorStatus", SqlParameters).ConfigureAwait(false);
