@@ -141,11 +141,11 @@ public partial class CRMWrapper
     };
     await SQLHelper.ExecuteDataSetAsync(_connectionString,"sp_ObtainRecordIdsForSign",
       paramSessionId,paramEntityTypeId,paramExArg,paramEntitySignId,paramRecordId,paramLockTime,paramExId).ConfigureAwait(false);
-    // These direct casts expect a null reference for NULL. A DBNull result throws
-    // InvalidCastException, unlike the explicit DBNull check used for ExId below.
-    systemParams.EntitySignId = (long?)paramEntitySignId.Value;
-    systemParams.RecordId = (long?)paramRecordId.Value;
-    systemParams.LockTime = (DateTime?)paramLockTime.Value;
+    // These type checks map a NULL (DBNull) result to null, like the explicit DBNull check used
+    // for ExId below.
+    systemParams.EntitySignId = paramEntitySignId.Value is long ? (long)paramEntitySignId.Value : null;
+    systemParams.RecordId = paramRecordId.Value is long ? (long)paramRecordId.Value : null;
+    systemParams.LockTime = paramLockTime.Value is DateTime ? (DateTime)paramLockTime.Value : null;
     systemParams.ExId = paramExId.Value == DBNull.Value ? null : (long)paramExId.Value;
     return systemParams;
   }
