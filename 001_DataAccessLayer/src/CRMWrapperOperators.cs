@@ -54,10 +54,8 @@ public partial class CRMWrapper
 		SqlParameter authChallenge = new SqlParameter("@AuthChallenge", SqlDbType.VarBinary, 32) { Direction = ParameterDirection.Output };
 
 		await SQLHelper.ExecuteDataSetAsync(_connectionString, "sp_CheckOperByOTTLogin", logonNameParam, operatorId, isRobot, genChallengeParam, passwordSalt, authChallenge).ConfigureAwait(false);
-		// The operator id cast to long? gives null only for a CLR null; a DBNull for an unknown
-		// login throws InvalidCastException. The null-coalescing on IsRobot likewise does not
-		// cover DBNull.
-		return ((long?)operatorId.Value, (bool)(isRobot.Value ?? false), passwordSalt.Value as byte[], authChallenge.Value as byte[]);
+		// A DBNull operator id for an unknown login gives null; a DBNull IsRobot gives false.
+		return (operatorId.Value as long?, (isRobot.Value as bool?) ?? false, passwordSalt.Value as byte[], authChallenge.Value as byte[]);
 	}
 	#endregion
 
@@ -90,7 +88,7 @@ public partial class CRMWrapper
 			.ConfigureAwait(false);
 
 		// IsNextCert and IsRobot are cast directly, so the procedure must always set them.
-		return (((long?)operatorId.Value), (bool)isNextCert.Value, passwordSalt.Value as byte[], authChallenge.Value as byte[], (bool)isRobot.Value);
+		return (operatorId.Value as long?, (bool)isNextCert.Value, passwordSalt.Value as byte[], authChallenge.Value as byte[], (bool)isRobot.Value);
 	}
 	/// <summary>
 	/// Resolves the session to an operator and certificate link; either id is null when the
