@@ -43,12 +43,16 @@ namespace DataAccessLayer
         {
             var fieldName = mi.Member.Name;
 
-            var bindAttr = BindAttribute.GetBindAttribute(mi.Member.GetType());
+            var bindAttr = BindAttribute.GetBindAttribute(mi.Member);
             SqlParameter result = new SqlParameter(bindAttr.FieldName, bindAttr.DbType);
 
             var fieldInfos = mi.Member.ReflectedType.GetProperties(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
             for (int i = 0; i < fieldInfos.Length; i++)
             {
+                if (fieldInfos[i].Name != fieldName)
+                {
+                    continue;
+                }
                 object data = fieldInfos[i].GetValue(mi.Instance);
                 result.Value = data;
                 break;
@@ -148,11 +152,11 @@ namespace DataAccessLayer
             foreach (var field in typeof(T).GetProperties(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance))
             {
                 var bindAttr = field.GetAttribute<BindAttribute>();
-                if (bindAttr.ParameterDirection == System.Data.ParameterDirection.InputOutput)
+                if (bindAttr != null && bindAttr.ParameterDirection == System.Data.ParameterDirection.InputOutput)
                 {
-                    // Values are looked up by the attribute's FieldName, so the dictionary must be
+                    // Values are looked up by the property name, so the dictionary must be
                     // keyed by that name.
-                    object value = (sqlParams[bindAttr.FieldName] != null) ? sqlParams[bindAttr.FieldName].Value : null;
+                    object value = (sqlParams[field.Name] != null) ? sqlParams[field.Name].Value : null;
                     field.SetValue(entity, value);
                 }
             }
