@@ -75,7 +75,7 @@ namespace CustLib.CertExtZENROTRA
 					|| type == UkrLocalityTypeConst.AutonomousRepublicOfCrimea)
 					territoryId.province = item.InsideParentNum;
 				else if (type == UkrLocalityTypeConst.District)
-					territoryId.province = item.InsideParentNum;
+					territoryId.districtOrCity = item.InsideParentNum;
 				else if (type == UkrLocalityTypeConst.UrbanAgglomeration)
 					territoryId.province = item.InsideParentNum;
 				else if (type == UkrLocalityTypeConst.City)
