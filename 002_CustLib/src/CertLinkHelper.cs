@@ -153,7 +153,7 @@ namespace CustLib
 				linkEntity.CertValidFrom = certInfo.CertValidFrom;
 				linkEntity.KeyValidFrom = certInfo.KeyValidFrom;
 				linkEntity.CertValidBefore = certInfo.CertValidBefore;
-				linkEntity.KeyValidBefore = certInfo.CertValidBefore;
+				linkEntity.KeyValidBefore = certInfo.KeyValidBefore;
 				linkEntity.Revoked = certInfo.RevokeDate;
 				linkEntity.Blocked = certInfo.BlockDate;
 				// Discard the original value if the field is not set (to ensure that in case on-line
