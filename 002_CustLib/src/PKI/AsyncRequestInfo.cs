@@ -221,19 +221,22 @@ namespace CustLib.PKI
 				csrFilter.ExternalUserID = certRecord.ExternalUserID;
 				CiXResult cixResult = adminCtx.EnumDBX509Objects(csrFilter, out csrRecords);
 				// The revoke date starts at the certificate's NotBefore and is moved to the
-				// earliest later NotBefore among non-start signed CSRs. Because the comparison
-				// needs a date below the starting value and above NotBefore at once, no CSR can
-				// match.
+				// earliest later NotBefore among non-start signed CSRs.
 				if (cixResult.IsSuccessful && csrRecords.Length != 0)
 				{
 					result.RevokeDate = certRecord.NotBeforeDateAsDateTime;
+					DateTime? earliestLater = null;
 					for (int i = 0; i < csrRecords.Length; i++)
 					{
 						TCiXObjectRec value = csrRecords[i];
-						if (!value.Flags.HasFlag(CixFlags.Start) && value.NotBeforeDateAsDateTime > certRecord.NotBeforeDateAsDateTime && value.NotBeforeDateAsDateTime < result.RevokeDate)
+						if (!value.Flags.HasFlag(CixFlags.Start) && value.NotBeforeDateAsDateTime > certRecord.NotBeforeDateAsDateTime && (!earliestLater.HasValue || value.NotBeforeDateAsDateTime < earliestLater.Value))
 						{
-							result.RevokeDate = value.NotBeforeDateAsDateTime;
+							earliestLater = value.NotBeforeDateAsDateTime;
 						}
+					}
+					if (earliestLater.HasValue)
+					{
+						result.RevokeDate = earliestLater.Value;
 					}
 				}
 				else
