@@ -62,6 +62,8 @@ namespace ErrorLib
                     causeBy
                 ) 
         {
+            Facility = facility;
+            ErrorCode = errorCode;
         }
     }
 }
