@@ -759,14 +759,14 @@ namespace BaseLib.CertInfoControl
 					ctx.Entity.PkiEntityId = this._pkiEndEntity.PkiEndEntityId.Value;
 					// The digital signature certificate takes precedence over key agreement. When
 					// neither has a certificate, the link is marked revoked at the current time.
-					if (statusDigitalSignature.HasCertificate)
+					if (statusDigitalSignature?.HasCertificate == true)
 					{
 						CertLinkHelper.UpdateFields(
 							ctx.Entity, statusDigitalSignature);
 					}
 					else
 					{
-						if (statusKeyAgreement.HasCertificate)
+						if (statusKeyAgreement?.HasCertificate == true)
 						{
 							CertLinkHelper.UpdateFields(
 								ctx.Entity, statusKeyAgreement);
