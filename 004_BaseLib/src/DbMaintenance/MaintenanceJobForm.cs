@@ -211,7 +211,7 @@ namespace BaseLib.DbMaintenance
             // start–end window.
             if (1 == scheduleEntry.FreqSubdayType)
                 sb.Append(" в " + BCDTime.GetTimeString(scheduleEntry.ActiveStartTime));
-            else
+            else if (0 != scheduleEntry.FreqSubdayType)
             {
                 int n3 = log2exact(scheduleEntry.FreqSubdayType, 8);
                 if (1 == scheduleEntry.FreqSubdayInterval)
