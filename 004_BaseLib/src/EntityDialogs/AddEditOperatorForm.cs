@@ -294,9 +294,10 @@ namespace BaseLib.EntityDialogs
 
         private void pickPhysicalPersonControl_ItemSelectionChanged(object sender, EventArgs e)
         {
-            // Assumes a non-null selection with an id. The control becomes read-only once a person
-            // is linked.
-            EditCtx.Entity.PhysicalPersonId = this.pickPhysicalPersonControl.SelectedItem.PhysicalPersonId.Value;
+            // A cleared selection is ignored, so the entity keeps its previous PhysicalPersonId.
+            // The control becomes read-only once a person is linked.
+            if (this.pickPhysicalPersonControl.SelectedItem != null)
+                EditCtx.Entity.PhysicalPersonId = this.pickPhysicalPersonControl.SelectedItem.PhysicalPersonId.Value;
         }
 
         public string? UserPassword
