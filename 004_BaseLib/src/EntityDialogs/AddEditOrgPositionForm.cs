@@ -113,7 +113,10 @@ namespace BaseLib.EntityDialogs
             edtCreateDecreeId.ReadOnly = false;
             //At the organization changes check organization decree too.
             if (edtCreateDecreeId.SelectedItem != null && edtCreateDecreeId.SelectedItem.OrganizationId != EditCtx.Entity.OrganizationId)
+            {
                 edtCreateDecreeId.SelectedItem = null;
+                EditCtx.Entity.CreateDecreeId = null;
+            }
         }
 
         private void edtPositionName_KeyPress(object sender, KeyPressEventArgs e)
