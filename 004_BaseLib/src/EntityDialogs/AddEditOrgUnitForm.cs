@@ -203,6 +203,10 @@ namespace BaseLib.EntityDialogs
                 pickHead.SelectedItem = await EditCtx.Entity.GetHeadIdValue();
                 pickCreateDecreeId.SelectedItem = await EditCtx.Entity.GetCreateDecreeIdValue();
                 pickReportingTerritory.SelectedItem = await EditCtx.Entity.GetReportingTerritoryIdValue();
+
+                // The steps above may unlock controls that the constructor locked, so the locks
+                // are applied again once the pickers are filled.
+                ReapplyModifyLocks();
             });
 
             // IsNotEntered must be set before the binding, so a fake stored address shows as "not
@@ -279,6 +283,35 @@ namespace BaseLib.EntityDialogs
                     checkIsReorganizing.Enabled = true;
                     pickHead.ReadOnly = false;
                 }                
+            }
+        }
+
+        /// <summary>
+        /// Restores the Modify-mode locks for obsolete organizations and reorganising units after
+        /// the pickers have been filled.
+        /// </summary>
+        private void ReapplyModifyLocks()
+        {
+            if (EditCtx.EditMode != ContextMode.Modify)
+                return;
+            bool supervisor = VolatileStorage.Instance.LoginContext.CurrentOperator.Supervisor;
+            if (!supervisor && IsObsoleteOrgnanization(EditCtx.Entity.OrganizationId))
+            {
+                comboOrgSubType.Enabled = false;
+                edtZenrotraProvince.Enabled = false;
+                edtZenrotraDistrict.Enabled = false;
+                checkIsSubDivision.Enabled = false;
+            }
+            if (EditCtx.Entity.IsReorganizing)
+            {
+                pickParentOU.ReadOnly = true;
+                pickHead.ReadOnly = !supervisor;
+                pickCreateDecreeId.ReadOnly = true;
+                edtZenrotraDistrict.ReadOnly = true;
+                edtZenrotraProvince.ReadOnly = true;
+                checkIsSubDivision.Enabled = false;
+                comboOrgSubType.Enabled = false;
+                checkEgrpou.Enabled = false;
             }
         }
 
