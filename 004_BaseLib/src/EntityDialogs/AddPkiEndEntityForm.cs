@@ -118,9 +118,9 @@ namespace BaseLib.EntityDialogs
 
 			EnableKeysDeviceInterface();
 
-			// Runs even when selectedItem is null, so GetBaseEntityIdValue is called on null here;
+			// Skipped when selectedItem is null;
 			// the device filter is only set when the base entity resolves to an OfficialPerson.
-			if (await selectedItem.GetBaseEntityIdValue() is OfficialPerson customer)
+			if (selectedItem != null && await selectedItem.GetBaseEntityIdValue() is OfficialPerson customer)
 				pickKeysDevice.FilterPhysicalPerson = await customer.GetPhysicalPersonValue();
         }
 
