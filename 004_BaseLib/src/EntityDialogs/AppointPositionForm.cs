@@ -34,8 +34,8 @@ namespace BaseLib.EntityDialogs
         }
 
         /// <summary>
-        /// Async void handler: after the await below, later selections may already have changed the
-        /// controls, so a slow role load can finish after a newer organization was chosen.
+        /// Async void handler: a role load that finishes after a newer organization was chosen is
+        /// dropped, so only the organization shown fills the controls.
         /// </summary>
         private async void pickOrganizationControl1_ItemSelectionChanged(object sender, EventArgs e)
         {
@@ -49,6 +49,10 @@ namespace BaseLib.EntityDialogs
                 var curRole = edtRole.SelectedItem as OfficialRoleListItem;
                 
                 var roles = await organization.GetAvailableRoles();
+                if (pickOrganizationCtrl.SelectedItem?.OrganizationId != organizationId)
+                {
+                    return;
+                }
                 OfficialRoleListItem.CreateComboBoxList(
                     edtRole, 
                     roles, 
@@ -56,14 +60,15 @@ namespace BaseLib.EntityDialogs
                 );
                 
                 // Each picker is narrowed to the organization first, then a selection from another
-                // organization is cleared; clearing does not reset the matching Id already copied
-                // into the entity.
+                // organization is cleared together with the matching Id already copied into the
+                // entity.
                 pickOrgPositionCtrl.FilterOrganizationId = organizationId;
                 if (pickOrgPositionCtrl.SelectedItem != null)
                 {
                     if (pickOrgPositionCtrl.SelectedItem.OrganizationId != organizationId)
                     {
                         pickOrgPositionCtrl.SelectedItem = null;
+                        EditCtx.Entity.OrgPositionId = null;
                     }
                 }
 
@@ -73,6 +78,7 @@ namespace BaseLib.EntityDialogs
                     if (pickOrgUnitCtrl.SelectedItem.OrganizationId != organizationId)
                     {
                         pickOrgUnitCtrl.SelectedItem = null;
+                        EditCtx.Entity.OrgUnitId = null;
                     }
                 }
                 
@@ -82,6 +88,7 @@ namespace BaseLib.EntityDialogs
                     if (pickOrgDecreeCtrl.SelectedItem.OrganizationId != organizationId)
                     {
                         pickOrgDecreeCtrl.SelectedItem = null;
+                        EditCtx.Entity.OrgDecreeId = null;
                     }
                 }
 
@@ -150,6 +157,10 @@ namespace BaseLib.EntityDialogs
             {
                 var item = edtRole.SelectedItem as OfficialRoleListItem;
                 EditCtx.Entity.OfficialRoleId = item.AssignedItem.OfficialRoleId;
+            }
+            else
+            {
+                EditCtx.Entity.OfficialRoleId = null;
             }
         }
     }
