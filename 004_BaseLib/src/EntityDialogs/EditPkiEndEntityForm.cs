@@ -559,7 +559,7 @@ namespace BaseLib.EntityDialogs
 
                         // The new token is appended to the token list returned with the owner, so
                         // the grid shows both without a second GetVirTokenOwner round trip.
-                        var tokens = Enumerable.Append(result.VirTokenOwner.VirTokens, virToken).ToArray();
+                        var tokens = Enumerable.Append(result.VirTokenOwner.VirTokens ?? Array.Empty<VirToken>(), virToken).ToArray();
                         result.VirTokenOwner.VirTokens = tokens;
                     }
                 });
@@ -877,7 +877,7 @@ namespace BaseLib.EntityDialogs
                     // Grows the cached token array by one and stores the new token in the last
                     // slot. For example, 0 tokens become 1, which disables the create button again
                     // on the next UpdateVirTokenButtons call.
-                    var tokens = displayedTokenOwner.VirTokens;
+                    var tokens = displayedTokenOwner.VirTokens ?? Array.Empty<VirToken>();
                     Array.Resize(ref tokens, tokens.Length + 1);
                     tokens[tokens.Length - 1] = virToken;
                     displayedTokenOwner.VirTokens = tokens;
