@@ -74,7 +74,7 @@ namespace BaseLib.EntityDialogs
                         i++;
 
                         // значения на сколько в ширину сместится поиск в строке
-                        col += tmp.Left + tmp.Width;
+                        col = tmp.Left + tmp.Width;
 
                         // первый элемент столбца
                         if (flag)
