@@ -47,17 +47,17 @@ namespace BaseLib.FindFilters
                     // Conditions are joined with _and_const only when something is already
                     // present, so the clause never starts with a connector.
                     if (whereClause.Length > 0) whereClause.Append(_and_const);
-                    // Builds a day window from 00:00 to 23:59, e.g. 2024-3-5 00:00 to 2024-3-5
-                    // 23:59; rows timed within the last minute of the day fall outside it.
-                    whereClause.AppendFormat("Executed >= CAST('{0}-{1}-{2} 00:00' AS datetime) AND Executed <= CAST('{0}-{1}-{2} 23:59' AS datetime)",
-                        SearchByExecutedWoTime.Year, SearchByExecutedWoTime.Month, SearchByExecutedWoTime.Day);
+                    // Builds a day window from 00:00 up to, but not including, 00:00 of the next day,
+                    // e.g. 2024-3-5 00:00 to 2024-3-6 00:00; every row timed on that day falls inside it.
+                    whereClause.AppendFormat("Executed >= CAST('{0}-{1}-{2} 00:00' AS datetime) AND Executed < CAST('{3:yyyy-M-d} 00:00' AS datetime)",
+                        SearchByExecutedWoTime.Year, SearchByExecutedWoTime.Month, SearchByExecutedWoTime.Day, SearchByExecutedWoTime.AddDays(1));
                 }
                 
                 if (IsSearchByRequestedWoTime)
                 {
                     if (whereClause.Length > 0) whereClause.Append(_and_const);
-                    whereClause.AppendFormat("Requested >= CAST('{0}-{1}-{2} 00:00' AS datetime) AND Requested <= CAST('{0}-{1}-{2} 23:59' AS datetime)",
-                        SearchByRequestedWoTime.Year, SearchByRequestedWoTime.Month, SearchByRequestedWoTime.Day);
+                    whereClause.AppendFormat("Requested >= CAST('{0}-{1}-{2} 00:00' AS datetime) AND Requested < CAST('{3:yyyy-M-d} 00:00' AS datetime)",
+                        SearchByRequestedWoTime.Year, SearchByRequestedWoTime.Month, SearchByRequestedWoTime.Day, SearchByRequestedWoTime.AddDays(1));
                 }
 
                 // The base clause is replaced only when there is text, so an empty filter keeps
