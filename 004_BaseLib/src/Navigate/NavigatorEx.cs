@@ -360,6 +360,7 @@ namespace BaseLib.Navigate
                         {
                             editCtx = QueryItemEditContext(editCtx.EntityModel, ContextMode.Edit,
                                 VolatileStorage.Instance.LoginContext.SignProvider);
+                            if (editCtx == null) { RecordNotFound(); break; }
                         }
                         else
                         {
@@ -384,6 +385,7 @@ namespace BaseLib.Navigate
                         // other operator's changes.
                         editCtx = QueryItemEditContext(editCtx.EntityModel, ContextMode.Edit,
                             VolatileStorage.Instance.LoginContext.SignProvider);
+                        if (editCtx == null) { RecordNotFound(); break; }
                         bRetryDialogShown = true;
                         warningForm.OwnButtonEnabled = true;
                     }
