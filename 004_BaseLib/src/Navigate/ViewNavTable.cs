@@ -124,8 +124,8 @@ namespace BaseLib.Navigate
                         x => x.Deleted, ViewRes.ColumnDeleted) : null;
 
                     // The toolbar visibility is captured here, before the first audit mode call
-                    // hides the buttons and before the rights checks below, so leaving audit mode
-                    // restores the visibility set up to this point.
+                    // hides the buttons; the rights checks below clear it where rights are
+                    // missing, so leaving audit mode restores only what the rights allow.
                     this.addButtonVisible = this.ButtonAddItem.Available;
                     this.deleteButtonVisible = this.ButtonDeleteItem.Available;
                     this.editButtonVisible = this.ButtonEditItem.Available;
@@ -155,10 +155,13 @@ namespace BaseLib.Navigate
                 {
                     this.buttonAddItem.Visible = false;
                     this.buttonDeleteItem.Visible = false;
+                    this.addButtonVisible = false;
+                    this.deleteButtonVisible = false;
                 }
                 if (!_navigator.IsAllowToEdit(CurrentCredential))
                 {
                     this.buttonEditItem.Visible = false;
+                    this.editButtonVisible = false;
                 }
 
                 var colSettings = VolatileStorage.Instance.СolSettings.ColSettings;
@@ -554,9 +557,11 @@ namespace BaseLib.Navigate
             if (MessageBox.Show(this._navigator.FormatMessage(NavOperationType.Delete), 
                 NavigatorRes.WarningTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
             {
-                this.WrapOperation(this._navigator.RemoveRecord, FlexiCRMErrorCode.DeleteRecordError);
-                // The refresh follows the removal attempt whether or not it succeeded.
-                this._navigator.Refresh();
+                // The refresh follows only a successful removal.
+                if (this.WrapOperation(this._navigator.RemoveRecord, FlexiCRMErrorCode.DeleteRecordError))
+                {
+                    this._navigator.Refresh();
+                }
             }
         }
 
