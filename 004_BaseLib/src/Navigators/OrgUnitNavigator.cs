@@ -77,9 +77,9 @@ namespace BaseLib.Navigators
                 {
                     if (entityForm.ShowDialog(_viewInterface as IWin32Window) == DialogResult.OK)
                     {
-                        // The subdivision checkbox is enabled only when the selected row has no
-                        // child units; this runs after the dialog closes.
-                        entityForm.checkIsSubDivision.Enabled = (SelectedItem.OrgUnitChildCount == 0);
+                        // The subdivision checkbox is enabled only when no row is selected or the
+                        // selected row has no child units; this runs after the dialog closes.
+                        entityForm.checkIsSubDivision.Enabled = (SelectedItem == null || SelectedItem.OrgUnitChildCount == 0);
 
                         OrgUnitEditCtx context = entityForm.EditCtx;
                         // Assignments need the unit's id, so an insert is saved first, the
