@@ -667,7 +667,7 @@ namespace BaseLib.EntityDialogs
                         MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                     if (msgResult == DialogResult.Yes)
                     {
-                        Navigators.PkiEndEntityNavigator.AddRecordInternal(EditCtx.Entity.OfficialPersonId, PkiEndEntityTypeConst.PhysicalPerson, this);
+                        Navigators.PkiEndEntityNavigator.AddRecordInternal(EditCtx.Entity.OfficialPersonId, PkiEndEntityTypeConst.OfficialPerson, this);
                     }
                 }
                 else

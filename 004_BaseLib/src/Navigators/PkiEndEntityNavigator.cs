@@ -171,7 +171,7 @@ namespace BaseLib.Navigators
             if (baseEntityId != null)
             {
                 pkiEndEntity.BaseEntityId = baseEntityId.Value;
-                pkiEndEntity.EndEntityTypeId = (byte)PkiEndEntityTypeId.Unknown;
+                pkiEndEntity.EndEntityTypeId = (byte)type;
             }
             var keysDevice = KeysDeviceNavigator.InitializeNewRecordInternal();
             PkiEndEntityEditCtx tempEditCtx = new PkiEndEntityEditCtx(pkiEndEntity, ContextMode.AddNew,
@@ -224,16 +224,15 @@ namespace BaseLib.Navigators
                             if (makeRelated)
                             {
                                 // Была сформирована новая запись, которая должна быть внесена в базу данных
+                                // The holder is saved inside the task below, so the separate save
+                                // of the holder is skipped.
+                                pkiEndEntityAdded = true;
                      #pragma warning disable VSTHRD101, VSTHRD110
                                 SimpleAsync.Execute(async () =>
                                 {
                                     await ctxKeysDevice.UpdateDataBase().ConfigureAwait(false);
                                     ctx.Entity.KeysDeviceId = ctxKeysDevice.Entity.KeysDeviceId;
                                     await ctx.UpdateDataBase().ConfigureAwait(false);
-                                    // This flag is set inside a background task and is read right
-                                    // after it is started, so the check below may still see false
-                                    // and issue a second save of the holder.
-                                    pkiEndEntityAdded = true;
                                 });
                      #pragma warning restore VSTHRD101, VSTHRD110
                             }
