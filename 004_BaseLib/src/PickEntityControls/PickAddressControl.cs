@@ -311,9 +311,9 @@ public class PickAddressControl : UserControl, IValidator
                     WriteBindedProperty(edtProvince);
                     break;
                 case UkrLocalityTypeConst.RAYON:
-                    edtProvince.Text = node.LocalityName;
-                    SetReadOnly(edtProvince, true);
-                    WriteBindedProperty(edtProvince);
+                    edtDistrict.Text = node.LocalityName;
+                    SetReadOnly(edtDistrict, true);
+                    WriteBindedProperty(edtDistrict);
                     break;
                 case UkrLocalityTypeConst.RAYON_V_MISTI:
                     // A district of the region is not a district of a city. It is locked so it
