@@ -47,6 +47,7 @@ namespace BaseLib.PickEntityControls
         #region Fields (1)
 
         private EntityType _selectedItem;
+        private int _selectionVersion;
 
         #endregion Fields
 
@@ -58,9 +59,14 @@ namespace BaseLib.PickEntityControls
         private async void SetSelectedEntityInternal(EntityType entity)
         {
             _selectedItem = entity;
+            var version = ++_selectionVersion;
             if (entity != null)
             {
                 var displayName = await EntityToDisplay(entity);
+                if (version != _selectionVersion)
+                {
+                    return;
+                }
                 DisplayText = displayName;
                 // A selected item counts as valid, and clearing the selection marks the control
                 // invalid.
