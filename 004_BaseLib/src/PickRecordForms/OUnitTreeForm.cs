@@ -82,6 +82,10 @@ namespace BaseLib.PickRecordForms
 					allElements.All(item => item.OrgUnitId != firstLevel.ParentOUId))
 				{
 					var node = CreateTreeNode(rootNode, firstLevel);
+					if (SelectedItem != null && SelectedItem.OrgUnitId == firstLevel.OrgUnitId)
+					{
+						selectedNode = node;
+					}
 					TreeNode subnode = BuildSubTree(node, allElements);
 					// A match under a reorganising top-level unit is not selected.
 					if (subnode != null && !firstLevel.IsReorganizing)
