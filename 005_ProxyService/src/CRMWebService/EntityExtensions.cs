@@ -368,11 +368,11 @@ namespace ProxyService.CRMWebService {
         }
 
         /// <summary>
-        /// The stream is disposed on return. GDI+ may need the source stream for the image's
-        /// lifetime, so callers should clone the image or keep it short-lived if that matters.
+        /// The stream is not disposed here. GDI+ may need the source stream for the image's
+        /// lifetime, so it stays open until the image is no longer used.
         /// </summary>
         public static Image DecodeImage(byte[] image) {
-            using var ms = new MemoryStream(image);
+            var ms = new MemoryStream(image);
             return Image.FromStream(ms);
         }
 
