@@ -16,7 +16,8 @@ public class CertificateActionsTests(CrmServerFixture server)
 {
     /// <summary>
     /// A block logged as CertInfoControl logs it is listed by the filter of the subject's
-    /// "Історія дій ЦС" (EditPkiEndEntityForm.buttonHistory_Click), with its time of execution.
+    /// "Історія дій ЦС" (EditPkiEndEntityForm.buttonHistory_Click), with its time of execution, also
+    /// when the search adds the day of its request, made in the day's last minute.
     /// </summary>
     [Fact]
     public async Task LoggedActionIsListedInTheSubjectsCaHistory()
@@ -29,10 +30,11 @@ public class CertificateActionsTests(CrmServerFixture server)
         };
         var subject = new PkiEndEntity { PkiEndEntityId = DateTime.UtcNow.Ticks };
 
-        var logged = await PkiLogWriter.WriteLogEvent(subject, DateTime.Now, CertActionTypeConst.ctCertBlockLocal,
+        var logged = await PkiLogWriter.WriteLogEvent(subject, DateTime.Today.AddSeconds(86399), CertActionTypeConst.ctCertBlockLocal,
             CertActionReasonConst.UserPaperRequest, "Lost token", null, 4105, true);
 
-        var filter = new FilterCAActionsHistory { IsSearchByPkiEndEntityId = true, SearchByPkiEndEntityId = subject.PkiEndEntityId.Value };
+        var filter = new FilterCAActionsHistory { IsSearchByPkiEndEntityId = true, SearchByPkiEndEntityId = subject.PkiEndEntityId.Value,
+            IsSearchByRequestedWoTime = true, SearchByRequestedWoTime = DateTime.Today };
         var rows = (await Service.GetCAActionsHistoryViewPaged(new FilterPaged(filter.Filter, new Paged { PageSize = 10 }))).Result;
         var row = Assert.Single(rows);
         Assert.Equal((logged.CAActionsHistoryId!.Value, (byte)CertActionTypeConst.Block, (int?)4105), (row.Id, row.CertActionTypeId, row.ActionResult));

@@ -180,4 +180,15 @@ public class TabListTests
 
         Assert.Equal("vw.KeysDeviceModelName LIKE 'Токен PKCS#11%'", where);
     }
+
+    /// <summary>The persons' list heads the surname, first name and patronymic as such.</summary>
+    [Fact]
+    public void PersonsListHeadsTheNameColumnsByWhatTheyHold() =>
+        InSession(new OfficeServer(), () =>
+        {
+            using var view = new ViewPhysicalPerson();
+            var grid = Find<DataGridView>(view, "gridView");
+            Assert.Equal(new[] { "Фамилия", "Имя", "Отчество" },
+                new[] { "LastName", "FirstName", "MiddleName" }.Select(name => grid.Columns[name].HeaderText));
+        });
 }
