@@ -7,7 +7,7 @@ using System.Text.RegularExpressions;
 
 namespace CipherServices;
 
-// Serialized as numbers, as 006 reads them.
+// Serialized as numbers, as CipherRestClient reads them.
 public enum TokenSubjectType { USER, CLIENT, USER_IDENTITY }
 public enum TripleStatus { ACTIVE, BLOCKED, REVOKED, RESET_BY_SO }
 

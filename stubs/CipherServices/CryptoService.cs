@@ -12,7 +12,7 @@ using System.Text.Json.Nodes;
 
 namespace CipherServices;
 
-/// <summary>Session options as 006 sends them: enums travel as their names.</summary>
+/// <summary>Session options as CipherRestClient sends them: enums travel as their names.</summary>
 public class SessionOptions
 {
     public bool EmbedSignatureTs { get; set; }
@@ -436,7 +436,7 @@ public static class CryptoService
     }
 }
 
-/// <summary>Certificate info in the shape 006's CertificateInfo reads: each field a {value, description}.</summary>
+/// <summary>Certificate info in the shape CipherRestClient's CertificateInfo reads: each field a {value, description}.</summary>
 public static class CertificateDescription
 {
     private static readonly Dictionary<string, string> NameParts = new()

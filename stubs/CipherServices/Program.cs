@@ -1,4 +1,4 @@
-// Stand-in for the crypto vendor's REST services that 006_CipherRestClient calls: the auth service
+// Stand-in for the crypto vendor's REST services that CipherRestClient calls: the auth service
 // (users, tokens, configuration) under /auth, the crypto service (tickets, CMS signing and
 // verification, certificate info) under /crypto and the virtual-token management service under /vtms.
 // Everything is kept in memory; the address comes from "Urls" in appsettings.json or --urls.

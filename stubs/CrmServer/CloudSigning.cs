@@ -1,5 +1,5 @@
 // Stand-in for the product's server: its link to the crypto vendor's auth and virtual-token (VTMS)
-// REST services, reached with 006's clients (here the vendor services' stand-in, stubs/CipherServices).
+// REST services, reached with CipherRestClient's clients (here the vendor services' stand-in, stubs/CipherServices).
 // The addresses, the administrator's token and the HSM SO PIN are settings ("CloudSigning" in
 // appsettings.json).
 using System.Security.Cryptography;

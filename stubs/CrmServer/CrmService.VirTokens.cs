@@ -1,6 +1,6 @@
 // Stand-in for the product's server: the cloud signing user (owner) of a PKI end entity and its
 // virtual tokens, kept by the crypto vendor's auth and VTMS services, which the server reaches
-// through 006's clients (CloudSigning). The owner's password and the tokens' PINs and PUKs go to
+// through CipherRestClient's clients (CloudSigning). The owner's password and the tokens' PINs and PUKs go to
 // the client encrypted with the session's sensitive-data key.
 using CipherRestClient.DataTypes;
 using CipherRestClient.Requests;

@@ -1,6 +1,6 @@
 // Stand-in: RestSharp's Newtonsoft.Json serializer adapter for RestSharp 110+ is not served here
 // (only the 108 build, whose extension takes a RestClient). This is a small working replacement
-// of the one extension 006 calls, over Newtonsoft.Json.
+// of the one extension CipherRestClient calls, over Newtonsoft.Json.
 using Newtonsoft.Json;
 
 namespace RestSharp.Serializers.NewtonsoftJson;

@@ -1,6 +1,6 @@
-// Stand-in: the data-access helper class SqlHelper that 001's SQLHelper wraps is outside code (an
+// Stand-in: the data-access helper class SqlHelper that DataAccessLayer's SQLHelper wraps is outside code (an
 // old data-access application block) and is not served here. This is a small working replacement
-// over Microsoft.Data.SqlClient with only the calls 001 makes: ExecuteDataset, ExecuteReader,
+// over Microsoft.Data.SqlClient with only the calls DataAccessLayer makes: ExecuteDataset, ExecuteReader,
 // ExecuteNonQuery and ExecuteScalar with their async twins, either with a command type, a command
 // text and a SqlParameter[], or with a stored procedure name and plain values that are matched by
 // position to the procedure's own parameters (read from the server with DeriveParameters).

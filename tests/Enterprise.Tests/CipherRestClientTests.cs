@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Enterprise.Tests;
 
-/// <summary>006's clients against the REST stand-in started by CipherServicesFixture.</summary>
+/// <summary>CipherRestClient's clients against the REST stand-in started by CipherServicesFixture.</summary>
 public class CipherRestClientTests : IClassFixture<CipherServicesFixture>
 {
     private readonly CipherServicesFixture services;

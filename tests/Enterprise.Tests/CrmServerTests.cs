@@ -32,7 +32,7 @@ public sealed class CrmServerCollection : ICollectionFixture<CrmServerFixture>
     public const string Name = "CrmServer";
 }
 
-/// <summary>The client's own code (005) against the server stand-in.</summary>
+/// <summary>The client's own code (ProxyService) against the server stand-in.</summary>
 [Collection(CrmServerCollection.Name)]
 public class CrmServerTests(CrmServerFixture server)
 {

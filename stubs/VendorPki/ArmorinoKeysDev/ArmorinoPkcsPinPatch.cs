@@ -1,5 +1,5 @@
 // Stand-in for the key-device vendor's library (ArmorinoKeysDev), written from the project's
-// call in 002_CustLib (AsyncRequestStartCert). Devices are folders of the stand-in's token store.
+// call in CustLib (AsyncRequestStartCert). Devices are folders of the stand-in's token store.
 using VendorPkiStandIn;
 
 namespace ArmorinoKeysDev;

@@ -1,5 +1,5 @@
 // Stand-in for the crypto vendor's PKI SDK (its certificate request parameters), written from the
-// project's calls (002_CustLib ParamGenerator, AsyncRequestStartCert).
+// project's calls (CustLib ParamGenerator, AsyncRequestStartCert).
 namespace BelsaFen.PKI;
 
 /// <summary>

@@ -1,4 +1,4 @@
-// Stand-in for the crypto vendor's PKI SDK, written from the project's calls (002_CustLib).
+// Stand-in for the crypto vendor's PKI SDK, written from the project's calls (CustLib).
 // A context is one key container (Load) and, once opened, the CA database (OpenDatabase).
 // Containers are PKCS#12 files (VendorPkiStandIn.KeyContainer); the CA database is a folder
 // (VendorPkiStandIn.CaDatabase); key devices are folders of a token store (TokenStore).

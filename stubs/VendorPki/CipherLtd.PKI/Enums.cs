@@ -1,4 +1,4 @@
-// Stand-in for the crypto vendor's PKI SDK, written from the project's calls (002_CustLib).
+// Stand-in for the crypto vendor's PKI SDK, written from the project's calls (CustLib).
 // The enums hold the members the callers use. The callers name one value in several ways
 // (CiX/Cix, CIX_*/camelCase); such names are aliases of the member they mean, and the
 // static classes CixStatus, CiXSeverity and CiXError hold constants of the enum the same

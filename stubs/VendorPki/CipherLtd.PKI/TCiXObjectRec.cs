@@ -1,4 +1,4 @@
-// Stand-in for the crypto vendor's PKI SDK, written from the project's calls (002_CustLib).
+// Stand-in for the crypto vendor's PKI SDK, written from the project's calls (CustLib).
 namespace CipherLtd.PKI;
 
 /// <summary>

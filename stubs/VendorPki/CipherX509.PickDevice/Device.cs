@@ -1,5 +1,5 @@
 // Stand-in for the crypto vendor's device-picking UI (CipherX509.PickDevice), written from the
-// project's calls (002_CustLib AsyncRequestStartCert).
+// project's calls (CustLib AsyncRequestStartCert).
 using VendorPkiStandIn;
 
 namespace CipherX509.PickDevice.DeviceListController;
