@@ -52,9 +52,9 @@ namespace BaseLib.ViewControls
             // The array is rebuilt on every call and stored in the field, so the most recent
             // grid's columns replace earlier ones.
             _columns = new DataGridViewColumn[] {
-                ViewNavTable.CreateBindedColumn<OfficialPersonView, string>(x => x.LastName, ViewRes.ViewPhysicalPersonMiddleName),
+                ViewNavTable.CreateBindedColumn<OfficialPersonView, string>(x => x.LastName, ViewRes.ViewPhysicalPersonLastName),
                 ViewNavTable.CreateBindedColumn<OfficialPersonView, string>(x => x.FirstName, ViewRes.ViewPhysicalPersonFirstName),
-                ViewNavTable.CreateBindedColumn<OfficialPersonView, string>(x => x.MiddleName, ViewRes.ViewPhysicalPersonLastName),
+                ViewNavTable.CreateBindedColumn<OfficialPersonView, string>(x => x.MiddleName, ViewRes.ViewPhysicalPersonMiddleName),
                 ViewNavTable.CreateBindedColumn<OfficialPersonView, string>(x => x.PositionName, ViewRes.ViewOrgPosPositionName),
                 ViewNavTable.CreateBindedLinkColumn<OfficialPersonView, string>(x => x.OrganizationShortName, ViewRes.ViewOrganizationShortName, this.OrganizationOpen),
                 ViewNavTable.CreateBindedLinkColumn<OfficialPersonView, string>(x => x.OrgUnitShortName, ViewRes.ViewOrgUnitShortName, this.OrgUnitOpen),

@@ -29,9 +29,9 @@ namespace BaseLib.ViewControls
         /// </summary>
         private DataGridViewColumn[] _columns = new DataGridViewColumn[]
         {
-                ViewNavTable.CreateBindedColumn<PhysicalPersonView, string>(x => x.LastName, ViewRes.ViewPhysicalPersonMiddleName),
+                ViewNavTable.CreateBindedColumn<PhysicalPersonView, string>(x => x.LastName, ViewRes.ViewPhysicalPersonLastName),
                 ViewNavTable.CreateBindedColumn<PhysicalPersonView, string>(x => x.FirstName, ViewRes.ViewPhysicalPersonFirstName),
-                ViewNavTable.CreateBindedColumn<PhysicalPersonView, string>(x => x.MiddleName, ViewRes.ViewPhysicalPersonLastName),
+                ViewNavTable.CreateBindedColumn<PhysicalPersonView, string>(x => x.MiddleName, ViewRes.ViewPhysicalPersonMiddleName),
                 ViewNavTable.CreateBindedColumn<PhysicalPersonView, Gender>(x => x.GenderValue, ViewRes.ViewPhysicalPersonGender),
                 ViewNavTable.CreateBindedColumn<PhysicalPersonView, DateTime>(x => x.DateOfBirth, ViewRes.ViewPhysicalPersonDateOfBirth),
                 ViewNavTable.CreateBindedColumn<PhysicalPersonView, string>(x => x.PassportCountryCode, ViewRes.ViewPhysicalPersonCitizenship),

@@ -1020,7 +1020,7 @@ namespace BaseLib.ViewControls {
         }
         
         /// <summary>
-        ///   Ищет локализованную строку, похожую на Отчество.
+        ///   Ищет локализованную строку, похожую на Фамилия.
         /// </summary>
         public static string ViewPhysicalPersonLastName {
             get {
@@ -1029,7 +1029,7 @@ namespace BaseLib.ViewControls {
         }
         
         /// <summary>
-        ///   Ищет локализованную строку, похожую на Фамилия.
+        ///   Ищет локализованную строку, похожую на Отчество.
         /// </summary>
         public static string ViewPhysicalPersonMiddleName {
             get {
