@@ -81,8 +81,8 @@ namespace BaseLib.Navigators
                 {
                     // при работе с офисом регистрации Транзакция происходит асинхронно и пользователю не надо указывать выполняется запись в БД
                     var localEditContext = form.EditCtx;
-                    // The save runs in the background, so its failures are not raised here and the
-                    // catch blocks below see only exceptions thrown synchronously.
+                    // SimpleAsync runs the save to its end behind the wait window, so its failures
+                    // reach the catch blocks below.
                     SimpleAsync.Execute(localEditContext.UpdateDataBase);
                     if (form.EditCtx.EditMode == ContextMode.AddNew)
                         SetRecentlyCreated(editCtx.Entity.RAOfficeId);
