@@ -60,10 +60,9 @@ namespace BaseLib
             _viewSettings ??= SettingsStore.Load<ViewSettings>();
 
         /// <summary>
-        /// The stored column layouts of the grids. The name starts with a Cyrillic "С", as the
-        /// grids spell it.
+        /// The stored column layouts of the grids.
         /// </summary>
-        public ColumnSettings СolSettings =>
+        public ColumnSettings ColSettings =>
             _columnSettings ??= SettingsStore.Load<ColumnSettings>();
     }
 }

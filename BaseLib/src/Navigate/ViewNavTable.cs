@@ -164,7 +164,7 @@ namespace BaseLib.Navigate
                     this.editButtonVisible = false;
                 }
 
-                var colSettings = VolatileStorage.Instance.СolSettings.ColSettings;
+                var colSettings = VolatileStorage.Instance.ColSettings.ColSettings;
                 if (colSettings != null)
                 {
                     foreach (var colSetting in colSettings)
@@ -626,7 +626,7 @@ namespace BaseLib.Navigate
         private void SaveColumns()
         {
             // With no stored settings yet, a new collection is started.
-            var colSettings = VolatileStorage.Instance.СolSettings.ColSettings ?? new ColumnsDefinition();
+            var colSettings = VolatileStorage.Instance.ColSettings.ColSettings ?? new ColumnsDefinition();
             foreach (var col in colSettings)
             {
                 if (col.GridName == GetType().FullName)
@@ -646,8 +646,8 @@ namespace BaseLib.Navigate
                      col.Visible, col.DisplayIndex, col.Width);
             }
             colSettings.Add(colsSetting);
-            VolatileStorage.Instance.СolSettings.ColSettings = colSettings;
-            VolatileStorage.Instance.СolSettings.Save();
+            VolatileStorage.Instance.ColSettings.ColSettings = colSettings;
+            VolatileStorage.Instance.ColSettings.Save();
         }
 
 		public class LastCreatedClickEventArgs: EventArgs
