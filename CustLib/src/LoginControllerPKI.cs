@@ -427,7 +427,7 @@ namespace CustLib
                                 bool needCertSwitch = false;
                                 if (isLoginByCert)
                                 {
-                                    (certificateLinkId, needCertSwitch) = await ExecuteLogin2(loginContext, logonForm.LogonPassword, logonForm.AgentTokenPath, logonForm.NCTXPassword, _cipherPkiSettings, false, serverTimeCorrection, new TimeSpan(0, 0, (int)configOptions.TwoStepTransactTimeout));
+                                    (certificateLinkId, needCertSwitch) = await ExecuteLogin2(loginContext, logonForm.LogonPassword, logonForm.AgentTokenPath, logonForm.NCTXPassword, _cipherPkiSettings, false, serverTimeCorrection, new TimeSpan(0, 0, configOptions.TwoStepTransactTimeout));
                                 }
                                 else
                                 {
@@ -482,13 +482,12 @@ namespace CustLib
                                 }
                             }
 
-                            LoginContextPKI res = loginContext;
                             _loginSettings.LastLoginName = logonForm.LogonName;
                             // Container paths starting with '#' or '@' are not remembered for the
                             // next login.
                             _loginSettings.LastLoginContainer = (logonForm.NCTXPath[0] != '#' && logonForm.NCTXPath[0] != '@') ? logonForm.NCTXPath : string.Empty;
                             _loginSettings.Save();
-                            return res;
+                            return loginContext;
                         }
                     }
                     else

@@ -104,7 +104,7 @@ namespace DataAccessLayer
 			SqlParameter[] SqlParameters = new SqlParameter[]
 			{
 			new SqlParameter("SessionToken", SqlDbType.VarChar) { Value = SessionId },
-			new SqlParameter("@EntityTypeId", SqlDbType.TinyInt) { Value = (byte)(int)(EnityType) , Direction = ParameterDirection.Input},
+			new SqlParameter("@EntityTypeId", SqlDbType.TinyInt) { Value = (byte)EnityType , Direction = ParameterDirection.Input},
 			new SqlParameter("EntityId", SqlDbType.BigInt) { Value = EntityId, Direction = ParameterDirection.Input},
 			new SqlParameter("Signed", SqlDbType.DateTime) { Value = Signed },
 			};
@@ -165,8 +165,8 @@ namespace DataAccessLayer
 				.ConfigureAwait(false);
 			// PageSize is InputOutput, so the procedure may change it, and the caller gets back
 			// the size actually used. Positions 2 and 3 must stay PageSize and TotalRows.
-			PageSize = (int)((SqlParameter)SqlParameters[2]).Value;
-			int TotalRows = (int)((SqlParameter)SqlParameters[3]).Value;
+			PageSize = (int)SqlParameters[2].Value;
+			int TotalRows = (int)SqlParameters[3].Value;
 			// The rows come from the second result table. The first table is not read, so the
 			// procedure must keep returning at least two tables for any entries to come back.
 			if (ds.Tables.Count < 2 || ds.Tables[1].DefaultView == null)
@@ -205,11 +205,11 @@ namespace DataAccessLayer
 			// must always set AllUsed, NoConnect, RepeatAfter and PersonData. Otherwise the call
 			// throws InvalidCastException. The indices follow the array order above.
 			return (
-				AllUsed: (bool)((SqlParameter)SqlParameters[2]).Value,
-				NoConnect: (bool)((SqlParameter)SqlParameters[3]).Value,
-				FirstSucceeded: ((SqlParameter)SqlParameters[4]).Value == DBNull.Value ? null : (DateTime?)((SqlParameter)SqlParameters[4]).Value,
-				RepeatAfter: (byte)((SqlParameter)SqlParameters[5]).Value,
-				PersonData: (string)((SqlParameter)SqlParameters[6]).Value
+				AllUsed: (bool)SqlParameters[2].Value,
+				NoConnect: (bool)SqlParameters[3].Value,
+				FirstSucceeded: SqlParameters[4].Value == DBNull.Value ? null : (DateTime?)SqlParameters[4].Value,
+				RepeatAfter: (byte)SqlParameters[5].Value,
+				PersonData: (string)SqlParameters[6].Value
 			);
 		}
 		#endregion

@@ -438,8 +438,7 @@ namespace DataAccessLayer
                 Dispose(ds);
                 return new SysInfo();
             }
-            var sysinf = ModelViewFactory.Create<SysInfo>(dv)[0];
-            return sysinf;
+            return ModelViewFactory.Create<SysInfo>(dv)[0];
         }
 
         ///<summary>

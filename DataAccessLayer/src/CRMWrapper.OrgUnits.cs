@@ -406,7 +406,7 @@ namespace DataAccessLayer
 
             // The result is cast only when the output is neither null nor DBNull; otherwise null
             // is returned.
-            return (byte?)(res.Value != null && !(res.Value is DBNull) ? (byte?)res.Value : null);
+            return res.Value != null && !(res.Value is DBNull) ? (byte?)res.Value : null;
         }
 
         /// <summary>
@@ -492,7 +492,7 @@ namespace DataAccessLayer
             ).ConfigureAwait(false);
 
             // This is the same conversion as in GetOULevel, so the same DBNull behaviour applies.
-            return (byte?)(res.Value != null && !(res.Value is DBNull) ? (byte?)res.Value : null);
+            return res.Value != null && !(res.Value is DBNull) ? (byte?)res.Value : null;
         }
         #endregion
 

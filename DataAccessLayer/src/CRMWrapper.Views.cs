@@ -443,8 +443,7 @@ namespace DataAccessLayer
 			Int32 counter = 0;
 			foreach (DataRow row in ds.Tables[0].Rows)
 			{
-				var value = row[0];
-                OrganizationPositionCredentialIdArray[counter] = (Int32)value;
+                OrganizationPositionCredentialIdArray[counter] = (Int32)row[0];
 				counter++;
 			}
 
@@ -520,8 +519,7 @@ namespace DataAccessLayer
 			int counter = 0;
 			foreach (DataRow row in ds.Tables[0].Rows)
 			{
-				var value = row[0];
-                PrivilegedGroupCredentialIdArray[counter] = (Int32)value;
+                PrivilegedGroupCredentialIdArray[counter] = (Int32)row[0];
 				counter++;
 			}
 

@@ -123,9 +123,8 @@ public sealed partial class SQLHelper
               StoreProcedureName,Parameters).ConfigureAwait(false);
             break;
           case ResultType.NONQUERY:
-            var affected = await SqlHelper.ExecuteNonQueryAsync(ConnectionString, CommandType.StoredProcedure,
+            result = await SqlHelper.ExecuteNonQueryAsync(ConnectionString, CommandType.StoredProcedure,
               StoreProcedureName, Parameters?.Cast<SqlParameter>().ToArray()).ConfigureAwait(false);
-            result = affected;
             break;
           case ResultType.SCALAR:
             result = await SqlHelper.ExecuteScalarAsync(ConnectionString,

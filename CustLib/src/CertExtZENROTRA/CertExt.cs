@@ -66,8 +66,7 @@ namespace CustLib.CertExtZENROTRA
 		{
 			var territoryId = new TerritoryId() { districtOrCity = 0, localityOrDistrict = 0, province = 0};
 			var pathLocalities = await location.GetPath();
-			var orderedList = pathLocalities;
-			foreach (var item in orderedList)
+			foreach (var item in pathLocalities)
 			{
 				var type = (UkrLocalityTypeConst)item.UkrLocalityTypeId;
 				if(item.UkrLocalityTypeId == 0) continue; //skip abroad line;

@@ -63,8 +63,7 @@ namespace CustLib.PKI
 			ModelEntity entity = e.Argument as ModelEntity;
 			// The worker thread writes straight into the fields that GetStatus reads once
 			// ShowDialog returns.
-			PkiResult result = GetStatusInternal(entity, out _resultStatusDigitalSignature, out _resultstatusKeyAgreement);
-			e.Result = result;
+			e.Result = GetStatusInternal(entity, out _resultStatusDigitalSignature, out _resultstatusKeyAgreement);
 		}
 
 		/// <summary>

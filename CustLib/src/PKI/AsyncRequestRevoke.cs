@@ -56,8 +56,7 @@ namespace CustLib.PKI
 		private void _worker_DoWork(object sender, DoWorkEventArgs e)
 		{
 			TCiXObjectRec filterObj = PkiHelper.CreateFilterFromExternalId(e.Argument as PkiEndEntity);
-			PkiRequestResult result = RevokeCertificate(filterObj, _revokeReason, _revokationDate, _invalidityDate);
-			e.Result = result;
+			e.Result = RevokeCertificate(filterObj, _revokeReason, _revokationDate, _invalidityDate);
 		}
 
 		private PkiRequestResult RevokeCertificate(TCiXObjectRec filterObj, CixRevokeReason revokeReason, DateTime revokationDate, DateTime invalidityDate)

@@ -62,8 +62,7 @@ namespace CustLib.PKI
             var entity = e.Argument as PkiEndEntity;
             // The worker thread blocks on the async chain; _form is passed as the owner window for
             // the dialogs shown later.
-            var result = RequestStartCertInternal(entity, _form).GetResultSync();
-            e.Result = result;
+            e.Result = RequestStartCertInternal(entity, _form).GetResultSync();
         }
 
         private bool SelectUserContext(out string path, out string password, out string deviceSerialNumber, IWin32Window ownerWindow)
@@ -211,8 +210,7 @@ namespace CustLib.PKI
                                 // rather than null.
                                 string yubiPin = parameters.GetValueOrDefault(ReqParam.RqKey, "");
 
-                                var result = SignRequest(ciXCtx, yubiPin, entity, confirmMode);
-                                return result;
+                                return SignRequest(ciXCtx, yubiPin, entity, confirmMode);
                             }
 
                             return new PkiRequestResult(PkiResult.Cancelled);

@@ -17,7 +17,7 @@ public static partial class ParamGenerator
 	private static async ValueTask<(Dictionary<ReqParam, string> parameters, CertificateRequestPdfParams pdfParams)> FillPkiParameterOperator(PkiEndEntity pkiEndEntity)
 	{
 		Dictionary<ReqParam, string> dictionary = new Dictionary<ReqParam, string>();
-		Operator operatorRecord = (Operator)(ModelEntity)(await pkiEndEntity.GetBaseEntityIdValue());
+		Operator operatorRecord = (Operator)(await pkiEndEntity.GetBaseEntityIdValue());
 		PhysicalPerson physicalPerson = await operatorRecord.GetPhysicalPersonIdValue();
 		dictionary.Add(ReqParam.REG_PARAM_CERT_USER_NAME, physicalPerson.GetFormattedName());
 		dictionary.Add(ReqParam.REG_PARAM_CERT_COUNTRY, "UA");

@@ -96,7 +96,7 @@ public static partial class ParamGenerator
 	{
 		Dictionary<ReqParam, string> dictionary = new Dictionary<ReqParam, string>();
 		// The cast throws InvalidCastException if the base entity is not an OfficialPerson.
-		OfficialPerson officialPerson = (OfficialPerson)(ModelEntity)(await pkiEndEntity.GetBaseEntityIdValue().ConfigureAwait(continueOnCapturedContext: false));
+		OfficialPerson officialPerson = (OfficialPerson)(await pkiEndEntity.GetBaseEntityIdValue().ConfigureAwait(continueOnCapturedContext: false));
 		// All three lookups start before any is awaited so they can overlap. Each ValueTask is
 		// awaited exactly once below.
 		ValueTask<OrgPosition> orgPositionTask = officialPerson.GetOrgPositionIdValue();
@@ -148,7 +148,7 @@ public static partial class ParamGenerator
 		if (officialPerson.OrgUnitId.HasValue)
 		{
 			dictionary.Add(ReqParam.REG_PARAM_CERT_COMPANY, value);
-			if (!((ModelPostAddress)orgUnit).IsPostAddressFake)
+			if (!orgUnit.IsPostAddressFake)
 			{
 				flag = true;
 				FormatAddress(dictionary, orgUnit);
@@ -168,7 +168,7 @@ public static partial class ParamGenerator
 		// organization's full name is used only when no such unit is found.
 		string value2 = ((orgUnit2 != null) ? (orgUnit2.PutShortNameToCert ? orgUnit2.ShortName : orgUnit2.FullName) : organization.FullName);
 		dictionary.Add(ReqParam.REG_PARAM_CERT_COMPANY_ORGANIZATION, value2);
-		if (!flag && organization != null && !((ModelPostAddress)organization).IsPostAddressFake)
+		if (!flag && organization != null && !organization.IsPostAddressFake)
 		{
 			FormatAddress(dictionary, organization);
 		}
@@ -206,7 +206,7 @@ public static partial class ParamGenerator
 	private static async ValueTask<(Dictionary<ReqParam, string> parameters, CertificateRequestPdfParams pdfParams)> FillPkiParameterPhysical(PkiEndEntity pkiEndEntity)
 	{
 		Dictionary<ReqParam, string> dictionary = new Dictionary<ReqParam, string>();
-		PhysicalPerson physicalPerson = (PhysicalPerson)(ModelEntity)(await pkiEndEntity.GetBaseEntityIdValue());
+		PhysicalPerson physicalPerson = (PhysicalPerson)(await pkiEndEntity.GetBaseEntityIdValue());
 		dictionary.Add(ReqParam.REG_PARAM_CERT_USER_NAME, physicalPerson.GetFormattedName());
 		dictionary.Add(ReqParam.REG_PARAM_CERT_COUNTRY, "UA");
 		dictionary.Add(ReqParam.REG_PARAM_CERT_REGISTRY_NUM, FormatRegistryNum(pkiEndEntity.RegistryNum));

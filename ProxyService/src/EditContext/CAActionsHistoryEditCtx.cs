@@ -38,7 +38,7 @@ public class CAActionsHistoryEditCtx : EditContextBase<CAActionsHistory>
     public override long RecordId
     {
         get => Entity.CAActionsHistoryId!.Value;
-        set => Entity.CAActionsHistoryId = (long?)value;
+        set => Entity.CAActionsHistoryId = value;
     }
 
     /// <summary>

@@ -34,7 +34,7 @@ public class CertificateLinkEditCtx : EditContextBase<CertLink>
     public override long RecordId
     {
         get => Entity.CertLinkId!.Value;
-        set => Entity.CertLinkId = (long?)value;
+        set => Entity.CertLinkId = value;
     }
 
     public override bool IsSignSkipped => true;

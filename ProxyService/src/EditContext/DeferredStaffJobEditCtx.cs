@@ -99,7 +99,7 @@ public class DeferredStaffJobEditCtx : EditContextBase<DeferredStaffJob>
     public override long RecordId
     {
         get => Entity.AppointmentJobId!.Value;
-        set => Entity.AppointmentJobId = (long?)value;
+        set => Entity.AppointmentJobId = value;
     }
 
     private EntitySign? altEntitySign;

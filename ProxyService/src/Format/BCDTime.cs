@@ -12,9 +12,9 @@ namespace ProxyService.Format
     {
       if (date <= 0)
         return "Ніколи";
-      Int32 year = (Int32)(date / 10000);
-      Int32 month = (Int32)((date / 100) % 100);
-      Int32 day = (Int32)(date % 100);
+      Int32 year = date / 10000;
+      Int32 month = (date / 100) % 100;
+      Int32 day = date % 100;
       return $"{day:D2}.{month:D2}.{year}";
     }
     /// <summary>
@@ -22,9 +22,9 @@ namespace ProxyService.Format
     /// </summary>
     public static string GetTimeString(Int32 time)
     {
-      Int32 hour = (Int32)(time / 10000);
-      Int32 minute = (Int32)((time / 100) % 100);
-      Int32 second = (Int32)(time % 100);
+      Int32 hour = time / 10000;
+      Int32 minute = (time / 100) % 100;
+      Int32 second = time % 100;
       return $"{hour:D2}:{minute:D2}:{second:D2}";
     }
     /// <summary>
@@ -35,12 +35,12 @@ namespace ProxyService.Format
     {
       if (date <= 0)
         return "Ніколи";
-      Int32 year = (Int32)(date / 10000);
-      Int32 month = (Int32)((date / 100) % 100);
-      Int32 day = (Int32)(date % 100);
-      Int32 hour = (Int32)(time / 10000);
-      Int32 minute = (Int32)((time / 100) % 100);
-      Int32 second = (Int32)(time % 100);
+      Int32 year = date / 10000;
+      Int32 month = (date / 100) % 100;
+      Int32 day = date % 100;
+      Int32 hour = time / 10000;
+      Int32 minute = (time / 100) % 100;
+      Int32 second = time % 100;
       return $"{day:D2}.{month:D2}.{year} {hour:D2}:{minute:D2}:{second:D2}";
     }
   }
