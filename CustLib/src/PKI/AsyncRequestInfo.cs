@@ -253,11 +253,11 @@ namespace CustLib.PKI
 			{
 				if (request.UsedFields.HasFlag(UsedField.RevReason))
 				{
-					if (request.RevokeReason == 6)
+					if (request.RevokeReason == (int)CixRevokeReason.CertificateHold)
 					{
 						result.Blocking = true;
 					}
-					else if (request.RevokeReason == 8)
+					else if (request.RevokeReason == (int)CixRevokeReason.RemoveFromCRL)
 					{
 						result.Resuming = true;
 					}
@@ -273,7 +273,7 @@ namespace CustLib.PKI
 			}
 			// Only completed reason-6 requests count as blocks, and BlockDate takes the latest of
 			// their revocation dates.
-			TCiXObjectRec[] blockRecords = recs.Where((TCiXObjectRec req) => req.RevokeReason == 6 && req.Status == CiXStatus.stsReqCompleted).ToArray();
+			TCiXObjectRec[] blockRecords = recs.Where((TCiXObjectRec req) => req.RevokeReason == (int)CixRevokeReason.CertificateHold && req.Status == CiXStatus.stsReqCompleted).ToArray();
 			result.BlockCount = (uint)blockRecords.Length;
 			if (result.State == PkiObjState.BlockedCert && blockRecords.Length != 0)
 			{

@@ -251,7 +251,7 @@ namespace CustLib.PKI
             if (!cix.IsSuccessful)
                 throw new PkiOperationException(new CiXException(cix, "ConfirmUserRequest"));
 
-            return new PkiRequestResult(4100, true);
+            return new PkiRequestResult((int)CiXStatus.stsReqCompleted, true);
         }
     }
 }

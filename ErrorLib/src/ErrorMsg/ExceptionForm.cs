@@ -91,9 +91,9 @@ namespace ErrorLib.ErrorMsg {
 			// exception passed back to the caller.
 			for (Exception? t = exc; t != null; t = t.InnerException)
 			{
-				// The cast compares the extracted code as an int against this single code; any
+				// Compares the extracted code against this single code; any
 				// other RpcException is shown in the dialog.
-				if (t is RpcException re && (int)WSErrorDecoder.ExtractCode(re) == 501003)
+				if (t is RpcException re && WSErrorDecoder.ExtractCode(re) == WSErrorCode.SESSION_EXPIRED)
 				{
 					ExceptionDispatchInfo.Capture(t).Throw();
 				}

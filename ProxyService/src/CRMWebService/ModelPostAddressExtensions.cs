@@ -24,7 +24,7 @@ namespace ProxyService.CRMWebService
       entity.LocationId = null;
       entity.CountryId = 804 /* Украина */;
       entity.Province = "";
-      entity.LocalityTypeId = 1;
+      entity.LocalityTypeId = (byte)LocalityTypeConst.CITY;
       entity.Locality = "";
       entity.District = "";
       entity.IsDistrictOfCity = false;

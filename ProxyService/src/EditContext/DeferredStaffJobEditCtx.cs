@@ -37,7 +37,7 @@ public class DeferredStaffJobEditCtx : EditContextBase<DeferredStaffJob>
     {
         // This condition must match the one in ConfigureEntity. That method sets altEntitySign
         // only in this case, and the add request needs it.
-        if (EditMode == ContextMode.New && Entity.StaffActionTypeId == 1)
+        if (EditMode == ContextMode.New && Entity.StaffActionTypeId == (byte)StaffActionTypeConst.AppointPosition)
         {
             return DataSetPager.Service.AddDeferredStaffJob(
                 new IFlexiCRMService.AddDeferredStaffJobRequest(entitySign, altEntitySign, Entity));
@@ -53,7 +53,7 @@ public class DeferredStaffJobEditCtx : EditContextBase<DeferredStaffJob>
     /// </summary>
     protected override async ValueTask ConfigureEntity(SystemParams lockContext)
     {
-        if (EditMode == ContextMode.New && Entity.StaffActionTypeId == 1)
+        if (EditMode == ContextMode.New && Entity.StaffActionTypeId == (byte)StaffActionTypeConst.AppointPosition)
         {
             // A null record id asks the service for a new id and a signature slot.
             var recIdParams = new SystemParams()
