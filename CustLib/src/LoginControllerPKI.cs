@@ -101,14 +101,14 @@ namespace CustLib
             // The signed message is the bytes {1, 1}, then the server's one-time key, then the 20
             // random bytes. The server recomputes the HMAC over the same layout, so changing the
             // order or the prefix makes every OTT login fail.
-            var removemask = serveropts.Concat(otkey).Concat(randomPart).ToArray();
+            var hmacMessage = serveropts.Concat(otkey).Concat(randomPart).ToArray();
 
             byte[] otkeyresult;
             using (var hmacsha1 = new System.Security.Cryptography.HMACSHA1(keypwd, false))
             {
                 // HMAC-SHA1 keyed by the derived password hash yields a 20-byte response. The
                 // password itself never goes on the wire.
-                otkeyresult = hmacsha1.ComputeHash(removemask);
+                otkeyresult = hmacsha1.ComputeHash(hmacMessage);
             }
 
             var (pwdChangeOnly, pwdWasReset) = await Service.LoginByOneTimeToken(new FlexiCRMService.IFlexiCRMService.OTTLoginRequest(userid.Value, randomPart, otkeyresult));

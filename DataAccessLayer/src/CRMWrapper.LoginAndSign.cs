@@ -77,7 +77,7 @@ public partial class CRMWrapper
     {
       Direction = ParameterDirection.Output
     };
-    var paramIsCertChanged = new SqlParameter("@PwdChangeOnly",SqlDbType.Bit)
+    var paramPwdChangeOnly = new SqlParameter("@PwdChangeOnly",SqlDbType.Bit)
     {
       Direction = ParameterDirection.Output
     };
@@ -96,11 +96,11 @@ public partial class CRMWrapper
       Direction = ParameterDirection.Output
     };
     await SQLHelper.ExecuteDataSetAsync(_connectionString,"sp_LoginByCertInfo",paramSessionId,paramCert,paramEmail,
-      paramCryptedPassp,paramSalt,paramDigest,paramPrevlogin,paramIsCertChanged,paramIsPwdReset,paramIsCertSwitched).ConfigureAwait(false);
+      paramCryptedPassp,paramSalt,paramDigest,paramPrevlogin,paramPwdChangeOnly,paramIsPwdReset,paramIsCertSwitched).ConfigureAwait(false);
     // The bool casts throw if the procedure returns NULL for any of these flags.
     return (paramSessionId.Value as string,
       paramPrevlogin.Value is DateTime ? (DateTime)paramPrevlogin.Value:null,
-      (bool)paramIsCertChanged.Value,(bool)paramIsCertSwitched.Value,(bool)paramIsPwdReset.Value);
+      (bool)paramPwdChangeOnly.Value,(bool)paramIsCertSwitched.Value,(bool)paramIsPwdReset.Value);
   }
   /// <summary>
   /// Calls sp_ObtainRecordIdsForSign and writes the ids, lock time and ExId it returns into the

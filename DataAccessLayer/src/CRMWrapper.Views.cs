@@ -499,9 +499,9 @@ namespace DataAccessLayer
 		{
 			Int32[] PrivilegedGroupCredentialIdArray = null;
 
-			SqlParameter orgPositionId = new SqlParameter("OrgRoleId", OrgRoleId);
+			SqlParameter orgRoleId = new SqlParameter("OrgRoleId", OrgRoleId);
 
-			using var ds = SQLHelper.ExecuteDataSet(_connectionString, "sp_GetPrivilegedGroupCredentialIdList", new SqlParameter[] { orgPositionId });
+			using var ds = SQLHelper.ExecuteDataSet(_connectionString, "sp_GetPrivilegedGroupCredentialIdList", new SqlParameter[] { orgRoleId });
 
 			if (ds.Tables.Count < 1 || ds.Tables[0].DefaultView == null)
 			{

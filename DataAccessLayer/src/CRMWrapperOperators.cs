@@ -143,11 +143,11 @@ public partial class CRMWrapper
 		SqlParameter pwdUpdated = new SqlParameter("@PwdUpdateTS", PwdUpdateTS);
 		SqlParameter clientSeed = new SqlParameter("@ClientSeed", ClientSeed);
 		SqlParameter newPwdHash = new SqlParameter("@NewPwdHash", NewPwdHash);
-		SqlParameter programming = new SqlParameter("@CmdDigest", CmdDigest);
+		SqlParameter cmdDigest = new SqlParameter("@CmdDigest", CmdDigest);
 
 		// PwdUpdateTS must be the value issued by GenOperNewPasswordUID; CmdDigest carries the
 		// client's digest over the command.
-		await SQLHelper.ExecuteDataSetAsync(_connectionString, "sp_ResetOperatorPasswordEx", session, operId, pwdUpdated, clientSeed, newPwdHash, programming).ConfigureAwait(false);
+		await SQLHelper.ExecuteDataSetAsync(_connectionString, "sp_ResetOperatorPasswordEx", session, operId, pwdUpdated, clientSeed, newPwdHash, cmdDigest).ConfigureAwait(false);
 	}
 	#endregion
 
@@ -178,9 +178,9 @@ public partial class CRMWrapper
 		SqlParameter pwdUpdated = new SqlParameter("@PwdUpdateTS", PwdUpdateTS);
 		SqlParameter clientSeed = new SqlParameter("@ClientSeed", ClientSeed);
 		SqlParameter newPwdHash = new SqlParameter("@NewPwdHash", NewPwdHash);
-		SqlParameter programming = new SqlParameter("@CmdDigest", CmdDigest);
+		SqlParameter cmdDigest = new SqlParameter("@CmdDigest", CmdDigest);
 
-		await SQLHelper.ExecuteDataSetAsync(_connectionString, "sp_ChangeUserPasswordEx", session, pwdUpdated, clientSeed, newPwdHash, programming).ConfigureAwait(false);
+		await SQLHelper.ExecuteDataSetAsync(_connectionString, "sp_ChangeUserPasswordEx", session, pwdUpdated, clientSeed, newPwdHash, cmdDigest).ConfigureAwait(false);
 	}
 	#endregion
 

@@ -512,15 +512,15 @@ namespace DataAccessLayer
                 EntityTypeAttribute entityTypeAttribute = entity.GetType().GetCustomAttribute<EntityTypeAttribute>();
                 if(entityTypeAttribute?.IsSignSkipped != true)
                 {
-                    long? _currentOperatorId = default;
-                    (_, _currentOperatorId, _) = await Wrapper.GetCurrentOperatorId(SessionId).ConfigureAwait(false);
+                    long? currentCertLinkId = default;
+                    (_, currentCertLinkId, _) = await Wrapper.GetCurrentOperatorId(SessionId).ConfigureAwait(false);
 
-                    if (entitySign.CertLinkId != _currentOperatorId)
+                    if (entitySign.CertLinkId != currentCertLinkId)
                         throw new CRMException(CRMErrorCode.SignCertLinkNotMatched, "The signer's certificate link does not match the operator's certificate link");
 
                     CertLink certLink = null!;
-                    if (_currentOperatorId.HasValue)
-                        certLink = await Wrapper.GetCertLinkById(SessionId, _currentOperatorId.Value).ConfigureAwait(false);
+                    if (currentCertLinkId.HasValue)
+                        certLink = await Wrapper.GetCertLinkById(SessionId, currentCertLinkId.Value).ConfigureAwait(false);
 
                     if (certLink == null)
                         throw new CRMException(CRMErrorCode.OperatorCertNotAssigned, "The operator does not have an assigned certificate");

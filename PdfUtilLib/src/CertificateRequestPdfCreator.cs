@@ -174,16 +174,16 @@ public static class CertificateRequestPdfCreator
             {
                 bestSplit = (splitPositions, penalty);
 
-                var increasing = true;
+                var nonIncreasing = true;
                 for (int i = 1; i < lengths.Length; i++)
                 {
                     if (lengths[i] <= lengths[i - 1]) continue;
 
-                    increasing = false;
+                    nonIncreasing = false;
                     break;
                 }
 
-                if (increasing)
+                if (nonIncreasing)
                     break;
 
                 continue;

@@ -141,7 +141,7 @@ public static partial class ParamGenerator
 		}
 		// Set once the org unit's address has been written. The organization address is then
 		// skipped, so the org unit's address wins and the address keys are never added twice.
-		bool flag = false;
+		bool orgUnitAddressAdded = false;
 		// This value also becomes OrgName on the printed form, even when OrgUnitId has no value
 		// and no company entry is added.
 		string value = (orgUnit.PutShortNameToCert ? orgUnit.ShortName : orgUnit.FullName);
@@ -150,15 +150,15 @@ public static partial class ParamGenerator
 			dictionary.Add(ReqParam.REG_PARAM_CERT_COMPANY, value);
 			if (!orgUnit.IsPostAddressFake)
 			{
-				flag = true;
+				orgUnitAddressAdded = true;
 				FormatAddress(dictionary, orgUnit);
 			}
 		}
 		dictionary.Add(ReqParam.REG_PARAM_CERT_POSITION, orgPosition.PositionName);
-		OrgUnit orgUnit2 = await edrpouOrgUnitTask.ConfigureAwait(continueOnCapturedContext: false);
+		OrgUnit edrpouOrgUnit = await edrpouOrgUnitTask.ConfigureAwait(continueOnCapturedContext: false);
 		// Pads the code to 8 digits, so 1234 becomes "00001234". If there is no code-bearing org
 		// unit or its code is null, no EDRPOU entry is added.
-		string text = orgUnit2?.EDRPOUCode?.ToString("D8");
+		string text = edrpouOrgUnit?.EDRPOUCode?.ToString("D8");
 		if (!string.IsNullOrEmpty(text))
 		{
 			dictionary.Add(ReqParam.REG_PARAM_CERT_EDRPOU, text);
@@ -166,9 +166,9 @@ public static partial class ParamGenerator
 		Organization organization = await organizationTask.ConfigureAwait(continueOnCapturedContext: false);
 		// The company organization name comes from the org unit that carries the EDRPOU code. The
 		// organization's full name is used only when no such unit is found.
-		string value2 = ((orgUnit2 != null) ? (orgUnit2.PutShortNameToCert ? orgUnit2.ShortName : orgUnit2.FullName) : organization.FullName);
+		string value2 = ((edrpouOrgUnit != null) ? (edrpouOrgUnit.PutShortNameToCert ? edrpouOrgUnit.ShortName : edrpouOrgUnit.FullName) : organization.FullName);
 		dictionary.Add(ReqParam.REG_PARAM_CERT_COMPANY_ORGANIZATION, value2);
-		if (!flag && organization != null && !organization.IsPostAddressFake)
+		if (!orgUnitAddressAdded && organization != null && !organization.IsPostAddressFake)
 		{
 			FormatAddress(dictionary, organization);
 		}

@@ -56,8 +56,8 @@ namespace ProxyService.CRMWebService
         // Reads two adjacent bytes as 16 bits and shifts so the 5 bits starting at bit offset
         // index1 land at the bottom; the highest index2 is 12, so index2 + 1 stays inside the
         // 20-byte hash.
-        byte bitIndex = (byte)((((ushort)(hash[index2] << 8 | hash[index2 + 1])) >> (11 - (index1 % 8))) & 0b0001_1111);
-        sb.Append(regNumberChars[bitIndex]);
+        byte charIndex = (byte)((((ushort)(hash[index2] << 8 | hash[index2 + 1])) >> (11 - (index1 % 8))) & 0b0001_1111);
+        sb.Append(regNumberChars[charIndex]);
       }
 
       return sb.ToString();
