@@ -50,16 +50,13 @@ namespace BaseLib.DbMaintenance
             SimpleAsync.Execute(async () =>
                 {
                     var jobId = new JobId(Job.JobCode);
-                    var infoEnumerable =
-                        await DataSetPager.Service.srvGetMaintenanceJobInfo(jobId);
                     // First() throws if the service returns no info row for this job.
-                    info = infoEnumerable.First();
-                    var scheduleEnumerable =
+                    info =
+                        (await DataSetPager.Service.srvGetMaintenanceJobInfo(jobId)).First();
+                    schedule =
                         await DataSetPager.Service.srvGetMaintenanceJobSchedule(jobId);
-                    schedule = scheduleEnumerable;
-                    var logEnumerable =
+                    log =
                         await DataSetPager.Service.srvGetMaintenanceJobLog(jobId);
-                    log = logEnumerable;
                 });
         }
 
@@ -295,12 +292,10 @@ namespace BaseLib.DbMaintenance
                 
                 // Enabling or running the job changes info and log only, so the schedule fetched
                 // earlier is kept.
-                var infoEnumerable =
-                    await DataSetPager.Service.srvGetMaintenanceJobInfo(jobId);
-                info = infoEnumerable.First();
-                var logEnumerable =
+                info =
+                    (await DataSetPager.Service.srvGetMaintenanceJobInfo(jobId)).First();
+                log =
                     await DataSetPager.Service.srvGetMaintenanceJobLog(jobId);
-                log = logEnumerable;
             });
         }
 
@@ -330,12 +325,10 @@ namespace BaseLib.DbMaintenance
                 
                 await DataSetPager.Service.srvStartMaintenanceJob(jobId);
                 
-                var infoEnumerable =
-                    await DataSetPager.Service.srvGetMaintenanceJobInfo(jobId);
-                info = infoEnumerable.First();
-                var logEnumerable =
+                info =
+                    (await DataSetPager.Service.srvGetMaintenanceJobInfo(jobId)).First();
+                log =
                     await DataSetPager.Service.srvGetMaintenanceJobLog(jobId);
-                log = logEnumerable;
             });
         }
 
@@ -355,15 +348,12 @@ namespace BaseLib.DbMaintenance
             {
                 var jobId = new JobId(Job.JobCode);
             
-                var infoEnumerable =
-                    await DataSetPager.Service.srvGetMaintenanceJobInfo(jobId);
-                info = infoEnumerable.First();
-                var scheduleEnumerable =
+                info =
+                    (await DataSetPager.Service.srvGetMaintenanceJobInfo(jobId)).First();
+                schedule =
                     await DataSetPager.Service.srvGetMaintenanceJobSchedule(jobId);
-                schedule = scheduleEnumerable;
-                var logEnumerable =
+                log =
                     await DataSetPager.Service.srvGetMaintenanceJobLog(jobId);
-                log = logEnumerable;
             });
             
             // The display is redrawn again after the wrapped operation, which has already called

@@ -663,9 +663,8 @@ namespace BaseLib.EntityDialogs
                 }
                 else if (PkiEndEntityNavigator.IsAllowToWriteInternal(currentCredentials))
                 {
-                    var msgResult = MessageBox.Show(EntityDialogsRes.EntityAskCreatePkiEndEntity, EntityDialogsRes.EntityMsgTitle,
-                        MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-                    if (msgResult == DialogResult.Yes)
+                    if (MessageBox.Show(EntityDialogsRes.EntityAskCreatePkiEndEntity, EntityDialogsRes.EntityMsgTitle,
+                        MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                     {
                         Navigators.PkiEndEntityNavigator.AddRecordInternal(EditCtx.Entity.OfficialPersonId, PkiEndEntityTypeConst.OfficialPerson, this);
                     }

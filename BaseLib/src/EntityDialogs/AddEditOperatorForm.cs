@@ -197,9 +197,8 @@ namespace BaseLib.EntityDialogs
             // Robot control
             cbIsRobot.Checked = editCtx.Entity.Robot;
 
-            // Both certificate controls follow the form's view mode. bIsView keeps a copy of the
-            // same value.
-            bool bIsView = this.certInfoControl.IsReadOnly = this.nextCertInfoControl.IsReadOnly = IsView;
+            // Both certificate controls follow the form's view mode.
+            this.certInfoControl.IsReadOnly = this.nextCertInfoControl.IsReadOnly = IsView;
 
             // Кнопка сброса пароля оператора доступна только для операторов Оффиса.
             // Нельзя сбрасывать пароли на уровне Администратора, если он это запретил.
@@ -236,8 +235,7 @@ namespace BaseLib.EntityDialogs
             }
             else
             {
-                DateTime? deletions = EditCtx.EntityModel.Deleted;
-                if (deletions != null)
+                if (EditCtx.EntityModel.Deleted != null)
                 {
                     this.edtPasswordStatus.Text = EntityDialogsRes.OperatorAccountDeleted;
                 }
@@ -258,12 +256,10 @@ namespace BaseLib.EntityDialogs
                     var certStatus               = isCertSet ? EntityDialogsRes.CertSet : EntityDialogsRes.CertNotSet;
                     var lastLoginString          = lastLogin.HasValue ? lastLogin.Value.ToString("f") : EntityDialogsRes.Never;
 
-                    var passwordStatus           = string.Format(EntityDialogsRes.PasswordStatus,
+                    this.edtPasswordStatus.Text = string.Format(EntityDialogsRes.PasswordStatus,
                                                         passResetStatus, passResetDetails,
                                                         certStatus, certFailedAttempts,
                                                         lastLoginString);
-                
-                    this.edtPasswordStatus.Text = passwordStatus;
                 }
             }
 

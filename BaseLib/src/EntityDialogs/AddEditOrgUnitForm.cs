@@ -170,7 +170,7 @@ namespace BaseLib.EntityDialogs
             {
                 var or = await EditCtx.Entity.GetOrganizationIdValue();
                 pickOrganization.SelectedItem = or;
-                pickOrganization.FilterMinOULevel = (byte)1;
+                pickOrganization.FilterMinOULevel = 1;
                 SetOrganization(or);
 
                 pickParentOU.SelectedItem = await EditCtx.Entity.GetParentOUIdValue();

@@ -145,8 +145,7 @@ namespace BaseLib.EntityDialogs
 
 		private void pickKeysDevice_ItemSelectionChanged(object sender, EventArgs e)
 		{
-			var endEntity = EditCtx.Entity;
-			endEntity.KeysDeviceId = pickKeysDevice.SelectedItem?.KeysDeviceId;
+			EditCtx.Entity.KeysDeviceId = pickKeysDevice.SelectedItem?.KeysDeviceId;
 		}
 
 		protected override void Dispose(bool disposing)

@@ -150,7 +150,7 @@ namespace BaseLib.EntityDialogs
                     if (exceptions.Contains(iValidator) || iValidator.IsValid) continue;
 
                     //выйдем на первого родителя TabPagen если он есть
-                    for (var parent = ((Control)control).Parent; parent != null; parent = parent.Parent)
+                    for (var parent = control.Parent; parent != null; parent = parent.Parent)
                     {
                         if (parent is TabPage)
                         {

@@ -21,7 +21,7 @@ namespace BaseLib.FindFilters
             // once the matching IsSearchBy flag is set.
             SearchByExecutedWoTime = SearchByRequestedWoTime = DateTime.Now.Date;
             // Every field here is search-only, so this filter adds no sortable columns.
-            FindOrderField[] fields =
+            return new FindOrderField[]
             {
                 FindOrderField.New<CAActionsHistoryView, byte>(this, x => x.CertActionTypeId, FieldOpMode.Search),
                 FindOrderField.New<CAActionsHistoryView, byte>(this, x => x.CertActionReasonId, FieldOpMode.Search),
@@ -29,7 +29,6 @@ namespace BaseLib.FindFilters
                 FindOrderField.New<CAActionsHistoryView, int?>(this, x => x.ActionResult, FieldOpMode.Search),
                 FindOrderField.New<CAActionsHistoryView, long>(this, x => x.PkiEndEntityId, FieldOpMode.Search)
             };
-            return fields;
         }
 
         public override Filter Filter

@@ -16,10 +16,9 @@ namespace BaseLib.FindFilters
 
         protected override FindOrderField[] Initialize()
         {
-            FindOrderField[] fields =
+            return new FindOrderField[]
             {
             };
-            return fields;
         }
     }
 }

@@ -27,7 +27,7 @@ namespace BaseLib.FindFilters
         protected override FindOrderField[] Initialize()
         {
             // This is a template of initialisation of FindOrderField
-            FindOrderField[] fields =
+            return new FindOrderField[]
             {
                 FindOrderField.New<DeferredStaffJobView, string>(this, x => x.StaffActiontName),
                 FindOrderField.New<DeferredStaffJobView, string>(this, x => x.PhysicalPersonName, CmpMode.SMART_FULL_NAME, FieldOpMode.SearchAndOrder),
@@ -41,7 +41,6 @@ namespace BaseLib.FindFilters
                 FindOrderField.New<DeferredStaffJobView, System.DateTime>(this, x=> x.Created, FieldOpMode.Order),
                 FindOrderField.New<DeferredStaffJobView, long>(this, x=> x.Id)
             };
-            return fields;
         }
         /// <summary>
         /// Text form of the Id search; the setter parses to Int64 and sets IsSearchById from

@@ -19,7 +19,7 @@ namespace BaseLib.FindFilters
         protected override FindOrderField[] Initialize()
         {
             // This is a template of initialisation of FindOrderField
-            FindOrderField[] fields =
+            return new FindOrderField[]
             {
                 FindOrderField.New<KeysDeviceView, string>(this, x => x.KeysDeviceTypeName),
                 FindOrderField.New<KeysDeviceView, string>(this, x => x.KeysDeviceModelName),
@@ -35,7 +35,6 @@ namespace BaseLib.FindFilters
                 FindOrderField.New<KeysDeviceView, long>(this, x=> x.Id),
                 FindOrderField.New<KeysDeviceView, long?>(this, x=> x.PhysicHolderId, FieldOpMode.Search),
             };
-            return fields;
         }
 
         /// <summary>

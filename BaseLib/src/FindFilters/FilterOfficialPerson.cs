@@ -19,7 +19,7 @@ namespace BaseLib.FindFilters
         protected override FindOrderField[] Initialize()
         {
             // This is a template of initialisation of FindOrderField
-            FindOrderField[] fields =
+            return new FindOrderField[]
             {
                 FindOrderField.New<OfficialPersonView, string>(this, x => x.PhysicalPersonName, CmpMode.SMART_FULL_NAME, FieldOpMode.SearchAndOrder),
                 FindOrderField.New<OfficialPersonView, string>(this, x => x.OrganizationUnitName, CmpMode.WILDCARD, FieldOpMode.SearchAndOrder),
@@ -37,7 +37,6 @@ namespace BaseLib.FindFilters
                 FindOrderField.New<OfficialPersonView, long>(this, x => x.OrganizationId, FieldOpMode.Search),
                 FindOrderField.New<OfficialPersonView, long>(this, x => x.OrgUnitId, FieldOpMode.Search)
             };
-            return fields;
         }
         /// <summary>
         /// Text form of the Id search; unparsable input clears IsSearchById through the helper's

@@ -91,7 +91,7 @@ namespace BaseLib.FindOrderForms
         {
             // Only digits, spaces and control keys such as Backspace get through; any other key is
             // swallowed.
-            if (!char.IsDigit(e.KeyChar) && !char.IsControl(e.KeyChar) && e.KeyChar != (char)' ') { e.Handled = true; }
+            if (!char.IsDigit(e.KeyChar) && !char.IsControl(e.KeyChar) && e.KeyChar != ' ') { e.Handled = true; }
         }
 
         /// <summary>

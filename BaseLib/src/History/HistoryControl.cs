@@ -53,8 +53,8 @@ namespace BaseLib.History
             // ChangeEntityTime opens a version for editing only when its NavigatorIndex is positive:
             // that is the current version, so the older ones open read-only.
             foreach (var version in versions)
-                ((Model)version).NavigatorIndex = 0;
-            ((Model)current).NavigatorIndex = versions.Count;
+                version.NavigatorIndex = 0;
+            current.NavigatorIndex = versions.Count;
             return versions;
         }
 

@@ -296,12 +296,12 @@ namespace BaseLib.History
 						Outdated = historyEntry.Outdated?.AddSeconds(-1),
 					}).ConfigureAwait(false);
 
-					var modelEntity = await ProxyService.CRMWebService.ModelEntityExtensions.GetEntityById((Model)EditContext.EntityModel).ConfigureAwait(false);
+					var modelEntity = await ProxyService.CRMWebService.ModelEntityExtensions.GetEntityById(EditContext.EntityModel).ConfigureAwait(false);
 
 					// Если мы находимся в режиме редактирования, но попали в историю —>
 					// переходим в режим View. Однако, если мы подняли последнюю версию в историю,
 					// режим должен остаться Edit.
-					var contextMode = (RootEditContext.EditMode == ContextMode.Edit) && ((Model)historyEntry).NavigatorIndex > 0
+					var contextMode = (RootEditContext.EditMode == ContextMode.Edit) && historyEntry.NavigatorIndex > 0
 						? ContextMode.Edit
 						: ContextMode.View;
 

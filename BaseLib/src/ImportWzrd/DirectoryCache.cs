@@ -48,10 +48,8 @@ namespace BaseLib.ImportWzrd
 					// only stored values already in upper case.
 					var searchStr = value.ToUpper();
 
-					var filter = _cache
-						.Where(item => item.Passport.Contains(searchStr) || item.LastName.Contains(searchStr));
-
-					_filteredCache = filter.ToArray();
+					_filteredCache = _cache
+						.Where(item => item.Passport.Contains(searchStr) || item.LastName.Contains(searchStr)).ToArray();
 				}
 				else
 					_filteredCache = _cache;

@@ -246,7 +246,7 @@ namespace BaseLib.ImportWzrd
             _step = step;
             for (int i = 0; i < _pages.Length; i++)
                 _pages[i].Visible = i == step;
-            labelStepTitle.Text = string.Format("Крок {0} з {1}. {2}", step + 1, _pages.Length, (string)_pages[step].Tag);
+            labelStepTitle.Text = string.Format("Крок {0} з {1}. {2}", step + 1, _pages.Length, _pages[step].Tag);
             buttonBack.Enabled = step > 0;
             buttonNext.Enabled = step < _pages.Length - 1;
             buttonFinish.Enabled = step == _pages.Length - 1;

@@ -29,8 +29,7 @@ namespace BaseLib.ListItems
 			// Очищаем список элементов
 			comboBox.Items.Clear();
 
-			var mangledItems = list.Select(item => new KeysDeviceStateListItem(item));
-			comboBox.Items.AddRange(mangledItems.ToArray());
+			comboBox.Items.AddRange(list.Select(item => new KeysDeviceStateListItem(item)).ToArray());
 
 			// Если ранее был выбран какой либо элемент, выбираем его
 			if (selection != null)

@@ -29,8 +29,7 @@ namespace BaseLib.ListItems
 		{
 			// Items are appended without clearing, so a second call duplicates every type. No item
 			// is selected.
-			var mangledItems = list.Select(item => new KeysDeviceTypeListItem(item));
-			comboBox.Items.AddRange(mangledItems.ToArray());
+			comboBox.Items.AddRange(list.Select(item => new KeysDeviceTypeListItem(item)).ToArray());
 		}
 	}
 }

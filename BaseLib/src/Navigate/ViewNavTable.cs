@@ -552,8 +552,7 @@ namespace BaseLib.Navigate
         {
             // The dependency check runs before the confirmation; when it returns false nothing is
             // asked or removed.
-            bool check = ValueTaskUtil.GetResultSync(DependenciesChecker.CheckDependencies(this._navigator.GetSelectedViewModel()));
-            if (!check) return;
+            if (!ValueTaskUtil.GetResultSync(DependenciesChecker.CheckDependencies(this._navigator.GetSelectedViewModel()))) return;
             if (MessageBox.Show(this._navigator.FormatMessage(NavOperationType.Delete), 
                 NavigatorRes.WarningTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
             {

@@ -65,7 +65,7 @@ namespace BaseLib.Navigators
 		public static KeysDevice InitializeNewRecordInternal()
 		{
 			// A new device starts in the Active state; the state id is stored as a byte.
-			return new KeysDevice { KeysDeviceStateId = (byte)KeysDeviceState.Active };
+			return new KeysDevice { KeysDeviceStateId = KeysDeviceState.Active };
 		}
 
 		protected override KeysDevice InitializeNewRecord()

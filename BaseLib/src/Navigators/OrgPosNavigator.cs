@@ -54,12 +54,10 @@ namespace BaseLib.Navigators
 
         protected override OrgPosition InitializeNewRecord()
         {
-            OrgPosition newRec = new OrgPosition
+            return new OrgPosition
             {
                 OrgStampEmpowered = false,
             };
-
-            return newRec;
         }
 
         /// <summary>

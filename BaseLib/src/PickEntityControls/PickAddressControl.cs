@@ -278,7 +278,7 @@ public class PickAddressControl : UserControl, IValidator
                     //This is an ugly code, if values to setup mutually depend on others.
                     if (!isSettlement)
                     {
-                        AddressLocalityType = (byte)LocalityType.CITY;
+                        AddressLocalityType = LocalityType.CITY;
                         comboLocalityType.Enabled = false;
                         edtLocality.Text = node.LocalityName;
                         SetReadOnly(edtLocality, true);
@@ -298,7 +298,7 @@ public class PickAddressControl : UserControl, IValidator
                     WriteBindedProperty(edtProvince);
                     break;
                 case UkrLocalityTypeConst.SELO:
-                    AddressLocalityType = (byte)LocalityType.VILLAGE;
+                    AddressLocalityType = LocalityType.VILLAGE;
                     comboLocalityType.Enabled = false;
                     edtLocality.Text = node.LocalityName;
                     SetReadOnly(edtLocality, true);
@@ -326,7 +326,7 @@ public class PickAddressControl : UserControl, IValidator
                     WriteBindedProperty(edtDistrict);
                     break;
                 case UkrLocalityTypeConst.SELISCHE_PORADA:
-                    AddressLocalityType = (byte)LocalityType.VILLAGE;
+                    AddressLocalityType = LocalityType.VILLAGE;
                     comboLocalityType.Enabled = false;
                     edtLocality.Text = node.LocalityName;
                     SetReadOnly(edtLocality, true);
@@ -344,7 +344,7 @@ public class PickAddressControl : UserControl, IValidator
                     WriteBindedProperty(edtDistrict);
                     break;
                 case UkrLocalityTypeConst.MISTO:
-                    AddressLocalityType = (byte)LocalityType.CITY;
+                    AddressLocalityType = LocalityType.CITY;
                     comboLocalityType.Enabled = false;
                     edtLocality.Text = node.LocalityName;
                     SetReadOnly(edtLocality, true);
@@ -352,7 +352,7 @@ public class PickAddressControl : UserControl, IValidator
                     WriteBindedProperty(edtLocality);
                     break;
                 case UkrLocalityTypeConst.MISTO_RAYONNOGO_ZNACHENNYA:
-                    AddressLocalityType = (byte)LocalityType.TOWN;
+                    AddressLocalityType = LocalityType.TOWN;
                     comboLocalityType.Enabled = false;
                     edtLocality.Text = node.LocalityName;
                     SetReadOnly(edtLocality, true);
@@ -360,7 +360,7 @@ public class PickAddressControl : UserControl, IValidator
                     WriteBindedProperty(edtLocality);
                     break;
                 case UkrLocalityTypeConst.SELISHCHE:
-                    AddressLocalityType = (byte)LocalityType.SETTLEMENT;
+                    AddressLocalityType = LocalityType.SETTLEMENT;
                     comboLocalityType.Enabled = false;
                     edtLocality.Text = node.LocalityName;
                     SetReadOnly(edtLocality, true);
@@ -368,7 +368,7 @@ public class PickAddressControl : UserControl, IValidator
                     WriteBindedProperty(edtLocality);
                     break;
                 case UkrLocalityTypeConst.VILLAGE:
-                    AddressLocalityType = (byte)LocalityType.VILLAGE;
+                    AddressLocalityType = LocalityType.VILLAGE;
                     comboLocalityType.Enabled = false;
                     edtLocality.Text = node.LocalityName;
                     SetReadOnly(edtLocality, true);

@@ -22,8 +22,7 @@ namespace BaseLib.ViewControls
 			// the lambda first; otherwise the context is still null when it is checked.
 			SimpleAsync.Execute(async () => 
 			{    
-			    var physicalPerson = await DataSetPager.Service.GetPhysicalPersonById(physicalPersonId);
-				pp = physicalPerson;						
+				pp = await DataSetPager.Service.GetPhysicalPersonById(physicalPersonId);
 				// A lookup that finds nothing leaves the context null. The dialog below then does
 				// not open.
 				if (pp != null)
@@ -69,8 +68,7 @@ namespace BaseLib.ViewControls
 			OrgUnitEditCtx viewCtx = null;
 			SimpleAsync.Execute(async () => 
 			{			    
-                var orgUnit = await DataSetPager.Service.GetOrgUnitById(orgUnitId);
-				ou = orgUnit;								
+				ou = await DataSetPager.Service.GetOrgUnitById(orgUnitId);
 				if (ou != null)
 				{
 					viewCtx = new OrgUnitEditCtx(ou, ContextMode.ViewModel, VolatileStorage.Instance.LoginContext.SignProvider, null, null);
@@ -97,8 +95,7 @@ namespace BaseLib.ViewControls
 			OrganizationEditCtx viewCtx = null;
 			SimpleAsync.Execute(async () => 
 			{				
-				var organization = await DataSetPager.Service.GetOrganizationById(organizationId);
-			   org = organization;
+				org = await DataSetPager.Service.GetOrganizationById(organizationId);
 				if (org != null)
 				{
 					viewCtx = new OrganizationEditCtx(org, ContextMode.ViewModel, VolatileStorage.Instance.LoginContext.SignProvider, null, null);
@@ -117,8 +114,7 @@ namespace BaseLib.ViewControls
 			RAOfficeEditCtx viewCtx = null;
 			SimpleAsync.Execute(async () => 
 			{				
-				var raOffice = await DataSetPager.Service.GetRAOfficeById(raOfficeId);
-				office = raOffice;
+				office = await DataSetPager.Service.GetRAOfficeById(raOfficeId);
 				if (office != null)
 				{
 					viewCtx = new RAOfficeEditCtx(office, ContextMode.ViewModel, VolatileStorage.Instance.LoginContext.SignProvider, null, null);
@@ -172,8 +168,7 @@ namespace BaseLib.ViewControls
 
 			SimpleAsync.Execute(async () => 
 			{			
-				var offcialPerson = await DataSetPager.Service.GetOfficialPersonById(offcialPersonId);
-				op = offcialPerson;
+				op = await DataSetPager.Service.GetOfficialPersonById(offcialPersonId);
 				if (op != null)
 				{
 					viewCtx = new OfficialPersonEditCtx(op, ContextMode.ViewModel, VolatileStorage.Instance.LoginContext.SignProvider, null, null);
