@@ -310,7 +310,7 @@ namespace BaseLib.DbMaintenance
                 SimpleAsync.Execute(operation);
                 UpdateDisplay();
             }
-            catch (Exception x) when (!((x is RpcException rpcX && (int)WSErrorDecoder.ExtractCode(rpcX) == 501003)))
+            catch (Exception x) when (!((x is RpcException rpcX && WSErrorDecoder.ExtractCode(rpcX) == WSErrorCode.SESSION_EXPIRED)))
             {
                 ErrorMsg.ExceptionForm.Show(FlexiCRMSeverity.Error,
                     FlexiCRMFacilityCode.DbMaintenance, FlexiCRMErrorCode.MaintenanceExecFailed, x);

@@ -113,9 +113,9 @@ namespace BaseLib.DbUtils
                     async () =>
                     {
                         var endEntityTypes = await Service.GetEndEntityTypes().ConfigureAwait(false);
-                        // Only end entity types whose id equals 2 are kept; items with a null id
-                        // are dropped as well.
-                        EndEntityType = endEntityTypes.Where(item => item.EndEntityTypeId.HasValue && item.EndEntityTypeId.Value == 2).ToArray();
+                        // Only end entity types whose id is OfficialPerson are kept; items with a null
+                        // id are dropped as well.
+                        EndEntityType = endEntityTypes.Where(item => item.EndEntityTypeId.HasValue && item.EndEntityTypeId.Value == (byte)PkiEndEntityTypeId.OfficialPerson).ToArray();
                     },
                     async () => { PkiEndEntityState = await Service.GetPkiEndEntityStateList().ConfigureAwait(false); },
                     async () => { KeysDeviceState = await Service.GetKeysDeviceStateList().ConfigureAwait(false); },

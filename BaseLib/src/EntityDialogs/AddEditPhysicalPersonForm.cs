@@ -80,10 +80,10 @@ namespace BaseLib.EntityDialogs
     /// The constructor may raise them in Edit mode, but the warnings in CheckAttachmentSize always
     /// quote the original figures.
     /// </summary>
-    int _maxAttachmentSizePassport = 2097152;
-    int _maxAttachmentSizeSignScan = 4194304;
-    int _maxAttachmentSizePhoto = 4194304;
-    int _maxAttachmentSizeINN = 1048576;
+    int _maxAttachmentSizePassport = EntityDialogHelper.MaxAttachmentSizePassport;
+    int _maxAttachmentSizeSignScan = EntityDialogHelper.MaxAttachmentSizeSignScan;
+    int _maxAttachmentSizePhoto = EntityDialogHelper.MaxAttachmentSizePhoto;
+    int _maxAttachmentSizeINN = EntityDialogHelper.MaxAttachmentSizeINN;
     Size _maxPhotoSize = EntityDialogHelper.MaxPhotoSize;
     Size _maxSignSize = EntityDialogHelper.MaxSignSize;
     public AddEditPhysicalPersonForm(PhysicalPersonEditCtx editCtx, bool isAllowToChangeOffice, bool isGenderSetForce)
@@ -314,7 +314,7 @@ namespace BaseLib.EntityDialogs
         Entity.PassportLocationId = null;
         Entity.PassportCountryId = 804 /*"UKRAINE"*/;
         Entity.PassportProvince = "";
-        Entity.PassportLocalityTypeId = 1 /*"Місто"*/;
+        Entity.PassportLocalityTypeId = ModelLayer.LocalityType.CITY;
         Entity.PassportLocality = "";
         Entity.PassportDistrict = "";
         Entity.IsPassportDistrictOfCity = false;
@@ -334,7 +334,7 @@ namespace BaseLib.EntityDialogs
         Entity.RealLocationId = null;
         Entity.RealCountryId = 804 /*"UKRAINE"*/;
         Entity.RealProvince = "";
-        Entity.RealLocalityTypeId = 1 /*"Місто"*/;
+        Entity.RealLocalityTypeId = ModelLayer.LocalityType.CITY;
         Entity.RealLocality = "";
         Entity.RealDistrict = "";
         Entity.IsRealDistrictOfCity = false;
@@ -395,25 +395,25 @@ namespace BaseLib.EntityDialogs
     {
       if (EntityDialogHelper.IsAttachmentSizeTooBig(Entity.ScanPassport, _maxAttachmentSizePassport))
       {
-        ErrorMsg.ExceptionForm.Show(FlexiCRMSeverity.Warning, FlexiCRMFacilityCode.UICtrl, FlexiCRMErrorCode.AttachmentFileSizeIsTooBig, EntityDialogHelper.FormatAttachmentSizeMegabytes(2097152));
+        ErrorMsg.ExceptionForm.Show(FlexiCRMSeverity.Warning, FlexiCRMFacilityCode.UICtrl, FlexiCRMErrorCode.AttachmentFileSizeIsTooBig, EntityDialogHelper.FormatAttachmentSizeMegabytes(EntityDialogHelper.MaxAttachmentSizePassport));
         return false;
       }
 
       if (EntityDialogHelper.IsAttachmentSizeTooBig(Entity.ScanSign, _maxAttachmentSizeSignScan))
       {
-        ErrorMsg.ExceptionForm.Show(FlexiCRMSeverity.Warning, FlexiCRMFacilityCode.UICtrl, FlexiCRMErrorCode.SignFileSizeIsTooBig, EntityDialogHelper.FormatAttachmentSizeMegabytes(4194304));
+        ErrorMsg.ExceptionForm.Show(FlexiCRMSeverity.Warning, FlexiCRMFacilityCode.UICtrl, FlexiCRMErrorCode.SignFileSizeIsTooBig, EntityDialogHelper.FormatAttachmentSizeMegabytes(EntityDialogHelper.MaxAttachmentSizeSignScan));
         return false;
       }
 
       if (EntityDialogHelper.IsAttachmentSizeTooBig(Entity.ScanPhoto, _maxAttachmentSizePhoto))
       {
-        ErrorMsg.ExceptionForm.Show(FlexiCRMSeverity.Warning, FlexiCRMFacilityCode.UICtrl, FlexiCRMErrorCode.AttachmentPhotoSizeIsTooBig, EntityDialogHelper.FormatAttachmentSizeMegabytes(4194304));
+        ErrorMsg.ExceptionForm.Show(FlexiCRMSeverity.Warning, FlexiCRMFacilityCode.UICtrl, FlexiCRMErrorCode.AttachmentPhotoSizeIsTooBig, EntityDialogHelper.FormatAttachmentSizeMegabytes(EntityDialogHelper.MaxAttachmentSizePhoto));
         return false;
       }
 
       if (EntityDialogHelper.IsAttachmentSizeTooBig(Entity.ScanDRFO, _maxAttachmentSizeINN))
       {
-        ErrorMsg.ExceptionForm.Show(FlexiCRMSeverity.Warning, FlexiCRMFacilityCode.UICtrl, FlexiCRMErrorCode.AttachmentFileSizeDRFOTooBig, EntityDialogHelper.FormatAttachmentSizeMegabytes(1048576));
+        ErrorMsg.ExceptionForm.Show(FlexiCRMSeverity.Warning, FlexiCRMFacilityCode.UICtrl, FlexiCRMErrorCode.AttachmentFileSizeDRFOTooBig, EntityDialogHelper.FormatAttachmentSizeMegabytes(EntityDialogHelper.MaxAttachmentSizeINN));
         return false;
       }
 

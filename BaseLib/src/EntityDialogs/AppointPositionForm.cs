@@ -16,7 +16,7 @@ namespace BaseLib.EntityDialogs
             InitializeComponent();
             // Every appointment made through this dialog is created with action type 1 and in Add
             // mode.
-            var entity = new DeferredStaffJob { StaffActionTypeId = 1 };
+            var entity = new DeferredStaffJob { StaffActionTypeId = (byte)StaffActionTypeConst.AppointPosition };
             EditCtx = new DeferredStaffJobEditCtx(entity, ContextMode.Add, signProvider);
             
             pickOrgPositionCtrl.ReadOnly = true;

@@ -21,7 +21,7 @@ namespace BaseLib.EntityDialogs
         /// <summary>
         /// StaffActionTypeId of a dismissal; 1 is an appointment (AppointPositionForm).
         /// </summary>
-        private const byte DismissActionTypeId = 2;
+        private const byte DismissActionTypeId = (byte)StaffActionTypeConst.DismissPosition;
 
         public DeferredStaffJobEditCtx EditCtx { get; private set; }
 

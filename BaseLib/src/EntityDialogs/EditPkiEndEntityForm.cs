@@ -47,7 +47,7 @@ namespace BaseLib.EntityDialogs
         /// Server error code matched against WSErrorDecoder.ExtractCode in every cloud handler. An
         /// RpcException carrying this code is rethrown instead of being shown in ExceptionForm.
         /// </summary>
-        const int AuthErrorCode = 501003;
+        const WSErrorCode AuthErrorCode = WSErrorCode.SESSION_EXPIRED;
 
         /// <summary>
         /// Контекст редактирования параметров сертификата
@@ -425,7 +425,7 @@ namespace BaseLib.EntityDialogs
                 // An RpcException with error code AuthErrorCode is rethrown rather than shown, so
                 // it reaches the caller's handler instead of this form's error dialog. Every cloud
                 // handler in this form repeats this check.
-                if (e is RpcException rpcEx && (int)WSErrorDecoder.ExtractCode(rpcEx) == AuthErrorCode)
+                if (e is RpcException rpcEx && WSErrorDecoder.ExtractCode(rpcEx) == AuthErrorCode)
                 {
                     throw;
                 }
@@ -573,7 +573,7 @@ namespace BaseLib.EntityDialogs
             }
             catch (Exception ee)
             {
-                if (ee is RpcException rpcEx && (int)WSErrorDecoder.ExtractCode(rpcEx) == AuthErrorCode)
+                if (ee is RpcException rpcEx && WSErrorDecoder.ExtractCode(rpcEx) == AuthErrorCode)
                 {
                     throw;
                 }
@@ -610,7 +610,7 @@ namespace BaseLib.EntityDialogs
             }
             catch (Exception ee)
             {
-                if (ee is RpcException rpcEx && (int)WSErrorDecoder.ExtractCode(rpcEx) == AuthErrorCode)
+                if (ee is RpcException rpcEx && WSErrorDecoder.ExtractCode(rpcEx) == AuthErrorCode)
                 {
                     throw;
                 }
@@ -639,7 +639,7 @@ namespace BaseLib.EntityDialogs
             }
             catch (Exception ee)
             {
-                if (ee is RpcException rpcEx && (int)WSErrorDecoder.ExtractCode(rpcEx) == AuthErrorCode)
+                if (ee is RpcException rpcEx && WSErrorDecoder.ExtractCode(rpcEx) == AuthErrorCode)
                 {
                     throw;
                 }
@@ -671,7 +671,7 @@ namespace BaseLib.EntityDialogs
             }
             catch (Exception ee)
             {
-                if (ee is RpcException rpcEx && (int)WSErrorDecoder.ExtractCode(rpcEx) == AuthErrorCode)
+                if (ee is RpcException rpcEx && WSErrorDecoder.ExtractCode(rpcEx) == AuthErrorCode)
                 {
                     throw;
                 }
@@ -763,7 +763,7 @@ namespace BaseLib.EntityDialogs
             }
             catch (Exception ee)
             {
-                if (ee is RpcException rpcEx && (int)WSErrorDecoder.ExtractCode(rpcEx) == AuthErrorCode)
+                if (ee is RpcException rpcEx && WSErrorDecoder.ExtractCode(rpcEx) == AuthErrorCode)
                 {
                     throw;
                 }
@@ -808,7 +808,7 @@ namespace BaseLib.EntityDialogs
                 }
                 catch (Exception ee)
                 {
-                    if (ee is RpcException rpcEx && (int)WSErrorDecoder.ExtractCode(rpcEx) == AuthErrorCode)
+                    if (ee is RpcException rpcEx && WSErrorDecoder.ExtractCode(rpcEx) == AuthErrorCode)
                     {
                         throw;
                     }
@@ -848,7 +848,7 @@ namespace BaseLib.EntityDialogs
                 }
                 catch (Exception ee)
                 {
-                    if (ee is RpcException rpcEx && (int)WSErrorDecoder.ExtractCode(rpcEx) == AuthErrorCode)
+                    if (ee is RpcException rpcEx && WSErrorDecoder.ExtractCode(rpcEx) == AuthErrorCode)
                     {
                         throw;
                     }
@@ -888,7 +888,7 @@ namespace BaseLib.EntityDialogs
             }
             catch (Exception ee)
             {
-                if (ee is RpcException rpcEx && (int)WSErrorDecoder.ExtractCode(rpcEx) == AuthErrorCode)
+                if (ee is RpcException rpcEx && WSErrorDecoder.ExtractCode(rpcEx) == AuthErrorCode)
                 {
                     throw;
                 }
@@ -917,7 +917,7 @@ namespace BaseLib.EntityDialogs
             }
             catch (Exception ee)
             {
-                if (ee is RpcException rpcEx && (int)WSErrorDecoder.ExtractCode(rpcEx) == AuthErrorCode)
+                if (ee is RpcException rpcEx && WSErrorDecoder.ExtractCode(rpcEx) == AuthErrorCode)
                 {
                     throw;
                 }

@@ -93,9 +93,9 @@ namespace BaseLib.EntityDialogs
                 EntityDialogHelper.MsgInvalidData();
                 return false;
             }
-            else if(EntityDialogHelper.IsAttachmentSizeTooBig(EditCtx.Entity.DecreeBody, 2097152))
+            else if(EntityDialogHelper.IsAttachmentSizeTooBig(EditCtx.Entity.DecreeBody, EntityDialogHelper.MaxAttachmentSizeDecree))
             {
-                ErrorMsg.ExceptionForm.Show(ErrorLib.FlexiCRMSeverity.Error, ErrorLib.FlexiCRMFacilityCode.Org, ErrorLib.FlexiCRMErrorCode.AttachmentSizeIsTooBig,EntityDialogHelper.FormatAttachmentSizeMegabytes(2097152));
+                ErrorMsg.ExceptionForm.Show(ErrorLib.FlexiCRMSeverity.Error, ErrorLib.FlexiCRMFacilityCode.Org, ErrorLib.FlexiCRMErrorCode.AttachmentSizeIsTooBig,EntityDialogHelper.FormatAttachmentSizeMegabytes(EntityDialogHelper.MaxAttachmentSizeDecree));
             }
             else if (!EntityDialogHelper.IsDecreeNumberValid(edtDecreeNumber.Text))
             {

@@ -107,7 +107,7 @@ namespace BaseLib.FindOrderForms
         /// </summary>
         internal static bool IsRegionTypeId(byte localityTypeId)
         {
-            return localityTypeId == 3 || localityTypeId == 2;
+            return localityTypeId == (byte)UkrLocalityTypeConst.REGION || localityTypeId == (byte)UkrLocalityTypeConst.REPUBLIC;
         }
 
         /// <summary>
@@ -116,8 +116,10 @@ namespace BaseLib.FindOrderForms
         /// </summary>
         internal static bool IsSettlementTypeId(byte localityTypeId)
         {
-            return localityTypeId == 5 || localityTypeId == 6 || localityTypeId == 1 || localityTypeId == 7
-                || localityTypeId == 8 || localityTypeId == 9 || localityTypeId == 15;
+            return localityTypeId == (byte)UkrLocalityTypeConst.REG_CITY || localityTypeId == (byte)UkrLocalityTypeConst.DISTRICT_CITY
+                || localityTypeId == (byte)UkrLocalityTypeConst.SPEC_CITY || localityTypeId == (byte)UkrLocalityTypeConst.URBAN_VILLAGE
+                || localityTypeId == (byte)UkrLocalityTypeConst.SETTLEMENT || localityTypeId == (byte)UkrLocalityTypeConst.VILLAGE
+                || localityTypeId == (byte)UkrLocalityTypeConst.CITY;
         }
 
         protected override void Dispose(bool disposing)

@@ -26,7 +26,7 @@ namespace BaseLib.ImportWzrd
     public class FormImportWizard : Form
     {
         /// <summary>StaffActionTypeId of an appointment, as AppointPositionForm makes it.</summary>
-        private const byte AppointActionTypeId = 1;
+        private const byte AppointActionTypeId = (byte)StaffActionTypeConst.AppointPosition;
 
         private readonly ImportWizardBase _wizard;
         private readonly OrgDecree _foundOrgDecree;

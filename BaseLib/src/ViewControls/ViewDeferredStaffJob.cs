@@ -151,11 +151,11 @@ namespace BaseLib.ViewControls
 		protected override void ProcessCustomButtonOnSelectChange()
 		{
 			var dsj = CurrentNavigator.SelectedItem;
-			// Cancel is enabled only when a row is selected, its status id is exactly 1 and the
+			// Cancel is enabled only when a row is selected, its status is Open and the
 			// operator has write rights. Every other case disables it.
 			_buttonCancel.Enabled = dsj != null &&
 			                        dsj.StaffJobStatusId ==
-			                        1 && CanWrite;
+			                        (byte)CRMWebService.StaffJobStatusConst.Open && CanWrite;
 
 			// The base call runs after the Cancel state is set, so any base handling of custom
 			// buttons sees the current value.
