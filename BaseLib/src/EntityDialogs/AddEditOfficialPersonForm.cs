@@ -451,10 +451,10 @@ namespace BaseLib.EntityDialogs
         private void UpdateTempRoleBoostEnabled()
         {
             var boostedRoleCodes = ProxyService.CRMWebService.OfficialRoleExtensions.BoostedRoleCodes;
-            var oldRoleCode = GetSelectedRole()?.Code;
-            var changeEnabled = oldRoleCode is not null &&
+            var selectedRoleCode = GetSelectedRole()?.Code;
+            var changeEnabled = selectedRoleCode is not null &&
                 !chkTempRoleBoost.Checked &&
-                boostedRoleCodes.ContainsKey(oldRoleCode);
+                boostedRoleCodes.ContainsKey(selectedRoleCode);
             var keepEnabled = chkTempRoleBoost.Checked;
             chkTempRoleBoost.Enabled = EditCtx.EditMode is ContextMode.Edit &&
                 _isSpecialEditEnable &&

@@ -162,19 +162,19 @@ namespace BaseLib.EntityDialogs
 
             bool curOperIsSupervisor = VolatileStorage.Instance.LoginContext.CurrentOperator.Supervisor;
 
-            List<OpRole> avilableRoles = [];
+            List<OpRole> readOnlyRoles = [];
             // For a robot, every OpRole value is offered. Otherwise Reporter is always offered,
             // and the restricted roles are added only when the current operator is not a
             // supervisor.
             if (EditCtx.Entity.Robot) // Main Admin is a robot: has all roles
             {
-                avilableRoles.AddRange(Enum.GetValues(typeof(OpRole)) as OpRole[]);
+                readOnlyRoles.AddRange(Enum.GetValues(typeof(OpRole)) as OpRole[]);
             }
             else // Main Admin is a human or foreign supervisor: has all roles except Reporter and (optionally) Registrator & Approver
             {
-                avilableRoles.Add(OpRole.Reporter);
+                readOnlyRoles.Add(OpRole.Reporter);
                 if (!curOperIsSupervisor)
-                    avilableRoles.AddRange(_restrictedRoles); // OfficeAdmin and NPerson may not be granted to ReportOperator
+                    readOnlyRoles.AddRange(_restrictedRoles); // OfficeAdmin and NPerson may not be granted to ReportOperator
             }
 
             // Local admin can't check any global roles except ReportOperator (because of global roles miss RAOfficeId property)
@@ -182,7 +182,7 @@ namespace BaseLib.EntityDialogs
 
             // Role control
             this._roleController = new OpRoleController(this.listRoles,
-                EditCtx.Entity.GrantedRoles, EditCtx.Entity.LocalOnlyRoles, IsView, [.. avilableRoles]);
+                EditCtx.Entity.GrantedRoles, EditCtx.Entity.LocalOnlyRoles, IsView, [.. readOnlyRoles]);
             // SelectedItem is dereferenced without a null check, so this line assumes the entity
             // has a resolvable RA office. When the office owns its clients only, or the current
             // operator is a local admin, every granted role is forced to be local.
@@ -217,12 +217,12 @@ namespace BaseLib.EntityDialogs
             {
                 // Non-zero when any granted role is not marked local-only, that is, when the
                 // operator holds at least one global role.
-                bool granOrLocaOnlyRoleExists = (EditCtx.Entity.GrantedRoles & ~EditCtx.Entity.LocalOnlyRoles) != 0;
+                bool globalRoleExists = (EditCtx.Entity.GrantedRoles & ~EditCtx.Entity.LocalOnlyRoles) != 0;
                 bool operRAOfficeIdIsLocalSupervisorRAOfficeId = VolatileStorage.Instance.LoginContext.CurrentOperator.RAOfficeId == EditCtx.Entity.RAOfficeId;
                 
                 resetPasswordButtonVisible = !(
                     EditCtx.Entity.OperatorId == VolatileStorage.Instance.LoginContext.CurrentOperator.OperatorId
-                    || granOrLocaOnlyRoleExists || !operRAOfficeIdIsLocalSupervisorRAOfficeId);
+                    || globalRoleExists || !operRAOfficeIdIsLocalSupervisorRAOfficeId);
             }
             this.buttonResetPassword.Visible = resetPasswordButtonVisible;
 

@@ -180,11 +180,11 @@ namespace BaseLib.EntityDialogs
                 pickParentOU.IsRequired = EditCtx.EditMode == ContextMode.Create || pickParentOU.SelectedItem != null;
                 if (EditCtx.EditMode == ContextMode.Modify)
                 {
-                    // Despite its name, this flag is true when there is no parent. A root unit
+                    // This flag is true when there is no parent. A root unit
                     // keeps its parent picker locked and cannot become a subdivision.
-                    bool parentOUSelected = pickParentOU.SelectedItem == null;
-                    checkIsSubDivision.Enabled = !parentOUSelected;
-                    pickParentOU.ReadOnly = parentOUSelected;
+                    bool isRootUnit = pickParentOU.SelectedItem == null;
+                    checkIsSubDivision.Enabled = !isRootUnit;
+                    pickParentOU.ReadOnly = isRootUnit;
                 }
 
                 byte? ouLevel = null;
@@ -851,9 +851,9 @@ namespace BaseLib.EntityDialogs
         /// </summary>
         private void UpdateSubDivision()
         {
-            var selectedOrgSubTypeId = CachedStorage.Instance.OrgSubTypeList.FirstOrDefault(x => x.OrgSubTypeId == EditCtx.Entity.OrgSubTypeId);
+            var selectedOrgSubType = CachedStorage.Instance.OrgSubTypeList.FirstOrDefault(x => x.OrgSubTypeId == EditCtx.Entity.OrgSubTypeId);
             comboOrgSubType.Enabled = !IsView && !checkIsSubDivision.Checked &&
-                (!IsObsoleteOrgSubType(selectedOrgSubTypeId, EditCtx.Entity.OrganizationId)
+                (!IsObsoleteOrgSubType(selectedOrgSubType, EditCtx.Entity.OrganizationId)
                 || VolatileStorage.Instance.LoginContext.CurrentOperator.Supervisor);
             edtZenrotraDistrict.ReadOnly = edtZenrotraProvince.ReadOnly = !comboOrgSubType.Enabled;
             if (checkIsSubDivision.Checked)

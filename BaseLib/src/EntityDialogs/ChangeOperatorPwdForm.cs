@@ -67,22 +67,22 @@ namespace BaseLib.EntityDialogs
 
         public static int GetPasswordComplexity(string password)
         {
-            byte numOfLowerCharacters = 0;
-            byte numOfUpperCharacters = 0;
-            byte numOfDigits = 0;
-            byte numOfSpecialCharacters = 0;
+            byte hasLower = 0;
+            byte hasUpper = 0;
+            byte hasDigit = 0;
+            byte hasSpecial = 0;
             foreach (char ch in password)
             {
                 if (Char.IsDigit(ch))
-                    numOfDigits = 1;
+                    hasDigit = 1;
                 else if (Char.IsUpper(ch))
-                    numOfUpperCharacters = 1;
+                    hasUpper = 1;
                 else if (Char.IsLower(ch))
-                    numOfLowerCharacters = 1;
+                    hasLower = 1;
                 else
-                    numOfSpecialCharacters = 1;
+                    hasSpecial = 1;
             }
-            return numOfLowerCharacters + numOfUpperCharacters + numOfDigits + numOfSpecialCharacters;
+            return hasLower + hasUpper + hasDigit + hasSpecial;
         }
 
         private static string GenerateRandomPassword()

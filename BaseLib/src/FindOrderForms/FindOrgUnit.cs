@@ -82,11 +82,11 @@ namespace BaseLib.FindOrderForms
                 validatorEdrpou))
             {
                 //Получить Head для нового фильтра
-                var isSearchByCompilerSelected = pickHead.SelectedItem?.OfficialPersonId;
+                var headId = pickHead.SelectedItem?.OfficialPersonId;
                 // A cleared head picker turns head search off and stores 0, so a stale head ID
                 // never survives confirmation.
-                CurrentFilter.IsSearchByHeadId = isSearchByCompilerSelected != null;
-                CurrentFilter.SearchByHeadId = isSearchByCompilerSelected ?? 0;
+                CurrentFilter.IsSearchByHeadId = headId != null;
+                CurrentFilter.SearchByHeadId = headId ?? 0;
 
                 DialogResult = DialogResult.OK;
             }

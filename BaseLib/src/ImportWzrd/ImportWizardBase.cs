@@ -37,10 +37,10 @@ namespace BaseLib.ImportWzrd
         /// </summary>
         async protected ValueTask<LocalityCatalogView[]> ProcessLocalityCode(string localityCode)
         {
-            LocalityCatalogView foundStreet = await DataSetPager.Service.GetLocalityCatalogByCode(new FlexiCRMService.AlphaNumCode(localityCode));
+            LocalityCatalogView foundLocality = await DataSetPager.Service.GetLocalityCatalogByCode(new FlexiCRMService.AlphaNumCode(localityCode));
 
-            if (foundStreet?.Id > 0)
-                return await foundStreet.GetPath();
+            if (foundLocality?.Id > 0)
+                return await foundLocality.GetPath();
             else
                 return null;
         }

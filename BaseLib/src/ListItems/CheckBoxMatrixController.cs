@@ -42,8 +42,7 @@ namespace BaseLib.ListItems
 		/// <returns>Настроенный чекбокс</returns>
 		private static CheckBox InitCheckBox(bool initValue)
 		{
-			CheckBox cb = new CheckBox();
-			CheckBox _cbChecked = new CheckBox()
+			CheckBox cb = new CheckBox()
 			{
 				AutoSize = true,
 				Text = string.Empty,
@@ -51,13 +50,13 @@ namespace BaseLib.ListItems
 				Padding = new Padding(0),
 				CheckAlign = ContentAlignment.TopLeft
 			};
-			Size sz = _cbChecked.GetPreferredSize(new Size(0, 0));
+			Size sz = cb.GetPreferredSize(new Size(0, 0));
 			// The height is one pixel taller than the preferred size. The cell image is cut to
 			// this size when painting.
 			sz.Height += 1;
-			_cbChecked.Size = sz;
-			_cbChecked.Checked = initValue;
-			return _cbChecked;
+			cb.Size = sz;
+			cb.Checked = initValue;
+			return cb;
 		}
 		protected void RegisterColumn(string name, object tag)
 		{

@@ -39,7 +39,7 @@ namespace BaseLib.ListItems
 		public void AddRAOffice(RAOffice office)
 		{
 			// Offices are matched by RAOfficeId, so picking one already listed adds nothing.
-			if (_enabledOffices.Where(item => item.AssignedItem.RAOfficeId == office.RAOfficeId).Count() == 0)
+			if (_officeList.Where(item => item.AssignedItem.RAOfficeId == office.RAOfficeId).Count() == 0)
 			{
 				// A picked office starts with initial value false and is then enabled, so it
 				// reports as changed.
@@ -57,11 +57,11 @@ namespace BaseLib.ListItems
 		{
 			get
 			{
-				return _enabledOffices.ToArray();
+				return _officeList.ToArray();
 			}
 		}
 
-		List<OrgUnitRAOfficeListItem> _enabledOffices = new List<OrgUnitRAOfficeListItem>();
+		List<OrgUnitRAOfficeListItem> _officeList = new List<OrgUnitRAOfficeListItem>();
 
 		/// <param name="listBox"></param>
 		/// <param name="officeList"></param>
@@ -88,7 +88,7 @@ namespace BaseLib.ListItems
 			// aligned. The tick is set after the row is added: Mono paints a row added by
 			// Items.Add(item, true) before it stores the tick.
 			_listBox.SetItemChecked(_listBox.Items.Add(item), item.IsEnabled);
-			_enabledOffices.Add(item);
+			_officeList.Add(item);
 		}
 	}
 }

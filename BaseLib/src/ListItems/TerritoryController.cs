@@ -29,7 +29,7 @@ namespace BaseLib.ListItems
 				// Если существует, то наблюдается нежелательное поведение, когда 
 				// произвольный пдразделенише - родительский случайному элементу
 				// по какой-то причине удаляется из списка
-				if (_enabledTerritoryList.Where(existItems => existItems.AssignedItem.Id == item.AssignedItem.Id).Count() == 0)
+				if (_territoryList.Where(existItems => existItems.AssignedItem.Id == item.AssignedItem.Id).Count() == 0)
 				{
 					AddItem(item);
 				}
@@ -40,7 +40,7 @@ namespace BaseLib.ListItems
 		{
 			get
 			{
-				return _enabledTerritoryList.ToArray();
+				return _territoryList.ToArray();
 			}
 		}
 
@@ -59,10 +59,10 @@ namespace BaseLib.ListItems
 			// The tick is set after the row is added: Mono paints a row added by
 			// Items.Add(item, true) before it stores the tick.
 			_listBox.SetItemChecked(_listBox.Items.Add(item), item.IsEnabled);
-			_enabledTerritoryList.Add(item);
+			_territoryList.Add(item);
 		}
 
-		private List<LocalitySupervisorOUListItem> _enabledTerritoryList = new List<LocalitySupervisorOUListItem>();
+		private List<LocalitySupervisorOUListItem> _territoryList = new List<LocalitySupervisorOUListItem>();
 
 		/// <param name="listBox"></param>
 		/// <param name="enabledTerritoryList"></param>
@@ -83,7 +83,7 @@ namespace BaseLib.ListItems
 		/// <param name="territory"></param>
 		public void AddOrEnableTerritory(LocalityCatalogView territory)
 		{
-			var item = _enabledTerritoryList.Find(t => t.AssignedItem.Id == territory.Id);
+			var item = _territoryList.Find(t => t.AssignedItem.Id == territory.Id);
 
 			if (item == null)
 			{

@@ -54,7 +54,7 @@ namespace BaseLib.Navigators
         /// </summary>
         protected override async ValueTask OpenRecord(OrgUnitEditCtx editCtx)
         {
-            bool isUseDefaultRAOffice = !VolatileStorage.Instance.LoginContext.CurrentOperatorOffice.OwnClientsOnly;
+            bool isAllowToChangeOffice = !VolatileStorage.Instance.LoginContext.CurrentOperatorOffice.OwnClientsOnly;
             AddEditOrgUnitForm entityForm;
 
             if (editCtx.EditMode == ContextMode.Insert)
@@ -62,13 +62,13 @@ namespace BaseLib.Navigators
                 entityForm = new AddEditOrgUnitForm
                 (
                     editCtx,
-                    isUseDefaultRAOffice,
+                    isAllowToChangeOffice,
                     VolatileStorage.Instance.LoginContext.CurrentOperatorOffice
                 );
             }
             else
             {
-                entityForm = new AddEditOrgUnitForm(editCtx, isUseDefaultRAOffice);
+                entityForm = new AddEditOrgUnitForm(editCtx, isAllowToChangeOffice);
             }
 
             while (true)

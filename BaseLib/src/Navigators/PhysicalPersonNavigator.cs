@@ -70,7 +70,7 @@ namespace BaseLib.Navigators
         /// </summary>
         protected override async ValueTask OpenRecord(PhysicalPersonEditCtx editCtx)
         {
-            bool isUseDefaultRAOffice =
+            bool isAllowToChangeOffice =
                 !VolatileStorage.Instance.LoginContext.CurrentOperatorOffice.OwnClientsOnly;
 
             if (editCtx.EditMode == ContextMode.Insert)
@@ -88,7 +88,7 @@ namespace BaseLib.Navigators
             }
 
             AddEditPhysicalPersonForm entityForm
-                = new AddEditPhysicalPersonForm(editCtx, isUseDefaultRAOffice);
+                = new AddEditPhysicalPersonForm(editCtx, isAllowToChangeOffice);
 
             bool isNeedRetry = true;
             // The flag is cleared at the start of each pass and only set again by a signing

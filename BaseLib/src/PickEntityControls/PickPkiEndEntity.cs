@@ -30,13 +30,13 @@ public class PickPkiEndEntity : PickModelControl<PkiEndEntity>
     public override async ValueTask<string> EntityToDisplay(PkiEndEntity entity)
     {
         string result;
-        string typeName;
-        string baseEntityName;
+        string personName;
+        string typeShortName;
         // The cast keeps ids outside the known kinds, and those fall to the default branch.
         var entityType = (PkiEndEntityTypeConst)entity.EndEntityTypeId;
         var typesArr = DbUtils.CachedStorage.Instance.EndEntityType;
-        typeName = string.Empty;
-        baseEntityName = string.Empty;
+        personName = string.Empty;
+        typeShortName = string.Empty;
         var typesShort = typesArr
             .Where(typeItem => typeItem.EndEntityTypeId == entity.EndEntityTypeId)
             .Select(typeItem => typeItem.ShortName);
@@ -45,13 +45,13 @@ public class PickPkiEndEntity : PickModelControl<PkiEndEntity>
         // resolved.
         if (typesShort.Any())
         {
-            baseEntityName = typesShort.First();
+            typeShortName = typesShort.First();
         }
 
         switch (entityType)
         {
             case PkiEndEntityTypeConst.AuthorizationCenter:
-                // A missing or differently typed base entity leaves typeName empty, so the whole
+                // A missing or differently typed base entity leaves personName empty, so the whole
                 // result is empty.
                 ModelEntity? operatorModel = await entity.GetBaseEntityIdValue().ConfigureAwait(false);
                 if (operatorModel is not Operator oper)
@@ -60,7 +60,7 @@ public class PickPkiEndEntity : PickModelControl<PkiEndEntity>
                 }
 
                 PhysicalPerson person = await oper.GetPhysicalPersonIdValue().ConfigureAwait(false);
-                typeName = person.GetFormattedName();
+                personName = person.GetFormattedName();
                 break;
             case PkiEndEntityTypeConst.PhysicalPerson:
                 ModelEntity physicalPersonModel = await entity.GetBaseEntityIdValue().ConfigureAwait(false);
@@ -69,7 +69,7 @@ public class PickPkiEndEntity : PickModelControl<PkiEndEntity>
                     break;
                 }
 
-                typeName = physicalPerson.GetFormattedName();
+                personName = physicalPerson.GetFormattedName();
                 break;
             case PkiEndEntityTypeConst.OfficialPerson:
                 ModelEntity? officialModel = await entity.GetBaseEntityIdValue().ConfigureAwait(false);
@@ -79,21 +79,21 @@ public class PickPkiEndEntity : PickModelControl<PkiEndEntity>
                 }
 
                 PhysicalPerson officialPerson = await official.GetPhysicalPersonValue().ConfigureAwait(false);
-                typeName = officialPerson.GetFormattedName();
+                personName = officialPerson.GetFormattedName();
                 break;
             default:
                 return string.Empty;
         }
 
         // An empty name gives an empty result rather than a bare "ShortName: " prefix.
-        if (string.IsNullOrEmpty(typeName))
+        if (string.IsNullOrEmpty(personName))
         {
             result = string.Empty;
         }
         else
         {
             // For example, short name "OP" and person "Smith J." give "OP: Smith J.".
-            result = $"{baseEntityName}: {typeName}";
+            result = $"{typeShortName}: {personName}";
         }
 
         return result;
