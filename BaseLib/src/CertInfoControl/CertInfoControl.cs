@@ -631,8 +631,7 @@ namespace BaseLib.CertInfoControl
 
 			// Only when the end entity is not deleted (or when no end entity is set, as for a
 			// plain cert link), the stored cert link for this serial number is brought in line
-			// with the status just shown. This runs in the background, so the panel does not wait
-			// for it.
+			// with the status just shown. Execute waits for this to end before the panel goes on.
 			if (status != null && _pkiEndEntity?.Deleted == null)
 			{
 				SimpleAsync.Execute(async () =>
@@ -909,9 +908,8 @@ namespace BaseLib.CertInfoControl
 			// state even before the database write completes.
 			stateOfClient.ActualStateId = state;
 
-			// The database write happens in the background. newState is set inside that work, so
-			// the value returned here is taken before the check has finished and is normally
-			// false.
+			// Execute waits for the database check and write to end. newState is set inside that
+			// work, so the value returned here is the check's result.
 			SimpleAsync.Execute(async () =>
 			{
 				// Check if ID is the same as in DB and update if not.

@@ -455,8 +455,8 @@ namespace BaseLib.EntityDialogs
                             return ChangeOperatorPwdForm.ResetOperatorPassword(this.EditCtx.Entity.OperatorId!.Value, formChangePassword.PasswordOld, formChangePassword.PasswordNew);
                         });
 
-                        // false keeps the dialog from clearing both fields the way the
-                        // wrong-password path does with true.
+                        // false clears the old password and both new ones; the wrong-password
+                        // path below passes true and clears only the old one.
                         formChangePassword.CleanPasswords(false);
 
                         ExceptionForm.Show(FlexiCRMSeverity.Info, FlexiCRMFacilityCode.LoginDlg, FlexiCRMErrorCode.LoginDlgPassChange);

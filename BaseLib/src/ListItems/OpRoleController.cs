@@ -64,8 +64,8 @@ namespace BaseLib.ListItems
 				foreach (OpRole value in Enum.GetValues(typeof(OpRole)))
 				{
 					// Each role is one bit, shifted by the enum value; a role with value 3 tests
-					// bit 8. The shift is done on an int, so values of 32 and above wrap instead
-					// of reaching the upper half of the long mask.
+					// bit 3 (mask 8). The shift is done on an int, so values of 32 and above wrap
+					// instead of reaching the upper half of the long mask.
 					var sh = 1 << (Int16)value;
 					var enabledRole = (grantedRoles & sh) != 0;
 					var localRole = (localOnlyRoles & sh) != 0;

@@ -198,7 +198,8 @@ public class OperatorNavigator : NavigatorEx<OperatorView, Operator, OperatorEdi
 				{
 					if (WSErrorDecoder.ExtractCode(ex) == WSErrorCode.PasswordVerificationFails)
 					{
-						// The entered passwords are cleared before the error message is shown.
+						// Only the old password is cleared before the error message is shown; the new
+						// ones are kept.
 						form.CleanPasswords(true);
 						ErrorMsg.ExceptionForm.Show(FlexiCRMSeverity.Fatal, FlexiCRMFacilityCode.Operator, FlexiCRMErrorCode.E_OperPasswordChanged);
 					}

@@ -135,8 +135,8 @@ namespace BaseLib.Navigators
                 {
                     //  Обновление никак не отражается на GUI, поэтому асинхронный режим выполнения
                     var localEditContext = editForm.EditCtx;
-                    // The save is fired in the background; the method returns before it finishes,
-                    // so callers must not assume the database already holds the change.
+                    // Execute waits for the save to end, so the database holds the change once
+                    // the method returns.
                     SimpleAsync.Execute(() => localEditContext.UpdateDataBase());
                 }
             }
@@ -242,8 +242,8 @@ namespace BaseLib.Navigators
                         {
                             SimpleAsync.Execute(() => ctx.UpdateDataBase());
                         }
-                        // True is returned as soon as the saves are started, not when they
-                        // complete.
+                        // True is returned only after the saves have completed; Execute waits for
+                        // them.
                         return true;
                     }
                 }
