@@ -206,7 +206,7 @@ namespace BaseLib.EntityDialogs
 
                 // The steps above may unlock controls that the constructor locked, so the locks
                 // are applied again once the pickers are filled.
-                ReapplyModifyLocks();
+                ApplyModifyLocks();
             });
 
             // IsNotEntered must be set before the binding, so a fake stored address shows as "not
@@ -233,6 +233,15 @@ namespace BaseLib.EntityDialogs
             valFullName.LanguageFilter = CachedStorage.Instance.ConfigurationOptions.FilterLanguages;
             valShortName.LanguageFilter = CachedStorage.Instance.ConfigurationOptions.FilterLanguages;
 
+            ApplyModifyLocks();
+        }
+
+        /// <summary>
+        /// The rights and reorganisation locks. They run at the end of the constructor and again
+        /// once the pickers are filled, so they override earlier enable and read-only settings.
+        /// </summary>
+        private void ApplyModifyLocks()
+        {
             // Non-supervisors editing a unit of an obsolete organization cannot change its
             // ZENROTRA-related fields. They can never toggle reorganisation, and they cannot change
             // the head while the unit is reorganising.
@@ -283,35 +292,6 @@ namespace BaseLib.EntityDialogs
                     checkIsReorganizing.Enabled = true;
                     pickHead.ReadOnly = false;
                 }                
-            }
-        }
-
-        /// <summary>
-        /// Restores the Modify-mode locks for obsolete organizations and reorganising units after
-        /// the pickers have been filled.
-        /// </summary>
-        private void ReapplyModifyLocks()
-        {
-            if (EditCtx.EditMode != ContextMode.Modify)
-                return;
-            bool supervisor = VolatileStorage.Instance.LoginContext.CurrentOperator.Supervisor;
-            if (!supervisor && IsObsoleteOrgnanization(EditCtx.Entity.OrganizationId))
-            {
-                comboOrgSubType.Enabled = false;
-                edtZenrotraProvince.Enabled = false;
-                edtZenrotraDistrict.Enabled = false;
-                checkIsSubDivision.Enabled = false;
-            }
-            if (EditCtx.Entity.IsReorganizing)
-            {
-                pickParentOU.ReadOnly = true;
-                pickHead.ReadOnly = !supervisor;
-                pickCreateDecreeId.ReadOnly = true;
-                edtZenrotraDistrict.ReadOnly = true;
-                edtZenrotraProvince.ReadOnly = true;
-                checkIsSubDivision.Enabled = false;
-                comboOrgSubType.Enabled = false;
-                checkEgrpou.Enabled = false;
             }
         }
 
