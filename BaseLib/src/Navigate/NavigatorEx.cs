@@ -345,6 +345,8 @@ namespace BaseLib.Navigate
 
             while (true)
             {
+                // A reload finds nothing when another operator has deleted the record.
+                if (editCtx == null) { RecordNotFound(); break; }
                 try
                 {
                     var initialTime = editCtx.EntityModel.Updated;
@@ -360,7 +362,6 @@ namespace BaseLib.Navigate
                         {
                             editCtx = QueryItemEditContext(editCtx.EntityModel, ContextMode.Edit,
                                 VolatileStorage.Instance.LoginContext.SignProvider);
-                            if (editCtx == null) { RecordNotFound(); break; }
                         }
                         else
                         {
@@ -385,7 +386,6 @@ namespace BaseLib.Navigate
                         // other operator's changes.
                         editCtx = QueryItemEditContext(editCtx.EntityModel, ContextMode.Edit,
                             VolatileStorage.Instance.LoginContext.SignProvider);
-                        if (editCtx == null) { RecordNotFound(); break; }
                         bRetryDialogShown = true;
                         warningForm.OwnButtonEnabled = true;
                     }
