@@ -163,6 +163,8 @@ public sealed partial class CrmService(Db db, Records records, IHttpContextAcces
     public async ValueTask<CertActionType[]> GetCertActionTypes() => await records.List<CertActionType>();
     public async ValueTask<OrgSubType[]> GetOrgSubTypeList() => await records.List<OrgSubType>();
     public async ValueTask<StaffJobStatus[]> GetStaffJobStatusList() => await records.List<StaffJobStatus>();
+    public async ValueTask<FlatType[]> GetFlatTypes() => await records.List<FlatType>();
+    public async ValueTask<JuridicalPersonType[]> GetJuridicalPersonTypeList() => await records.List<JuridicalPersonType>();
 
     /// <summary>Children of the catalog entry; a null parent gives the top level.</summary>
     public async ValueTask<LocalityCatalogView[]> GetLocalityCatalogByParent(Ref<int?> parentId)

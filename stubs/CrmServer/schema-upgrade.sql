@@ -583,3 +583,10 @@ UPDATE LocalityCatalog SET ParentId = ELT(Id - 25, 33, 34), InsideParentNum = 1 
 -- The stand-in's own: the signature slot of the official person an appointment makes, which is
 -- stored when the job is carried out (CrmService.CarryOutDueStaffJobs).
 ALTER TABLE DeferredStaffJob ADD COLUMN IF NOT EXISTS OfficialPersonSignId BIGINT NULL;
+
+-- Lookup lists the client loads at start: types of premises and of legal entities.
+CREATE TABLE IF NOT EXISTS FlatType (FlatTypeId TINYINT UNSIGNED PRIMARY KEY, ShortName VARCHAR(16) NOT NULL);
+INSERT IGNORE INTO FlatType VALUES (1,'кв.'),(2,'оф.'),(3,'кімн.');
+CREATE TABLE IF NOT EXISTS JuridicalPersonType (JuridicalPersonTypeId TINYINT UNSIGNED PRIMARY KEY, Name VARCHAR(128) NOT NULL);
+INSERT IGNORE INTO JuridicalPersonType VALUES (1,'Державне підприємство'),(2,'Приватне підприємство'),
+  (3,'Товариство з обмеженою відповідальністю');

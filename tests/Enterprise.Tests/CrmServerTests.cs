@@ -1,5 +1,6 @@
 using System.Security.Cryptography;
 using System.Text;
+using BaseLib.DbUtils;
 using FlexiCRMService;
 using Grpc.Core;
 using ModelLayer;
@@ -83,6 +84,17 @@ public class CrmServerTests(CrmServerFixture server)
         var op = (Operator)await Service.GetOperatorById(current.Id!.Value);
         Assert.Equal(CrmServerFixture.Login, op.Login);
         Assert.True(op.Supervisor);
+    }
+
+    /// <summary>Every lookup list that the main window caches at its start is read from the server.</summary>
+    [Fact]
+    public async Task CachedStorageLoadsEveryLookupList()
+    {
+        await LogIn(CrmServerFixture.Password);
+
+        var storage = await Task.Run(() => Activator.CreateInstance(typeof(CachedStorage), nonPublic: true)!);
+
+        Assert.All(typeof(CachedStorage).GetProperties().Where(p => p.PropertyType.IsArray), p => Assert.NotNull(p.GetValue(storage)));
     }
 
     [Fact]

@@ -110,6 +110,8 @@ namespace BaseLib.DbUtils
                     async () => { Countries = await Service.GetCountries().ConfigureAwait(false); },
                     async () => { LocalityType = await Service.GetLocalityTypes().ConfigureAwait(false); },
                     async () => { StreetType = await Service.GetStreetTypes().ConfigureAwait(false); },
+                    async () => { FlatType = await Service.GetFlatTypes().ConfigureAwait(false); },
+                    async () => { JuridicalPersonTypes = await Service.GetJuridicalPersonTypeList().ConfigureAwait(false); },
                     async () =>
                     {
                         var endEntityTypes = await Service.GetEndEntityTypes().ConfigureAwait(false);

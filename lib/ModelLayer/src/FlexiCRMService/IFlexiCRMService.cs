@@ -93,6 +93,8 @@ public partial interface IFlexiCRMService
     ValueTask<CertActionType[]> GetCertActionTypes();
     ValueTask<OrgSubType[]> GetOrgSubTypeList();
     ValueTask<StaffJobStatus[]> GetStaffJobStatusList();
+    ValueTask<FlatType[]> GetFlatTypes();
+    ValueTask<JuridicalPersonType[]> GetJuridicalPersonTypeList();
 
     #endregion
 
