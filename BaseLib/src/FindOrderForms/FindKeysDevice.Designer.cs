@@ -120,7 +120,8 @@ namespace BaseLib.FindOrderForms
 
         private void pickConnectedDeviceControl_SelectedItemChanged(object sender, System.EventArgs e)
         {
-            groupSearch.Enabled = pickConnectedDeviceControl.SelectedItem == null;
+            foreach (Control control in groupSearch.Controls)
+                control.Enabled = pickConnectedDeviceControl.SelectedItem == null;
             pickConnectedDeviceControl.Enabled = true;
 
             if (pickConnectedDeviceControl.SelectedItem != null)
