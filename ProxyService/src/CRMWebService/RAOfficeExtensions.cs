@@ -28,7 +28,7 @@ public static class RAOfficeExtensions
         {
             var r = await DataSetPager.Service.GetRAOfficeById(entity.RAOfficeId.Value).
                 ConfigureAwait(false);
-            return r;
+            return r.WrapGetEntityById();
         }
 
         return null;
