@@ -198,6 +198,9 @@ namespace DataAccessLayer
             }
             var dt = ds.Tables[1];
             var dv = dt.DefaultView;
+            Paged.CurentPage = (int)prms[2].Value;//текущая страница
+            Paged.PageSize = (int)prms[3].Value;//размер страницы
+            Paged.TotalRow = (int)prms[4].Value;//количество найденных записей
             if (dv is not { Count: > 0 })
             {
                 Dispose(ds);
@@ -205,9 +208,6 @@ namespace DataAccessLayer
             }
             var icps = ModelViewFactory.Create<ImportToCardPrint>(dv);
             //выделение памяти под результат
-            Paged.CurentPage = (int)prms[2].Value;//текущая страница
-            Paged.PageSize = (int)prms[3].Value;//размер страницы
-            Paged.TotalRow = (int)prms[4].Value;//количество найденных записей
             Dispose(ds);
             return icps;
         }
@@ -280,6 +280,9 @@ namespace DataAccessLayer
             }
             var dt = ds.Tables[1];
             var dv = dt.DefaultView;
+            Paged.CurentPage = (int)prms[2].Value;//текущая страница
+            Paged.PageSize = (int)prms[3].Value;//размер страницы
+            Paged.TotalRow = (int)prms[4].Value;//количество найденных записей
             if (dv is not { Count: > 0 })
             {
                 Dispose(ds);
@@ -287,9 +290,6 @@ namespace DataAccessLayer
             }
             var events = ModelViewFactory.Create<LogEvent>(dv);
             //выделение памяти под результат
-            Paged.CurentPage = (int)prms[2].Value;//текущая страница
-            Paged.PageSize = (int)prms[3].Value;//размер страницы
-            Paged.TotalRow = (int)prms[4].Value;//количество найденных записей
             Dispose(ds);
             return events;
         }
