@@ -198,6 +198,7 @@ namespace DataAccessLayer
             }
             var dt = ds.Tables[1];
             var dv = dt.DefaultView;
+            //выделение памяти под результат
             Paged.CurentPage = (int)prms[2].Value;//текущая страница
             Paged.PageSize = (int)prms[3].Value;//размер страницы
             Paged.TotalRow = (int)prms[4].Value;//количество найденных записей
@@ -207,7 +208,6 @@ namespace DataAccessLayer
                 return Array.Empty<ImportToCardPrint>();
             }
             var icps = ModelViewFactory.Create<ImportToCardPrint>(dv);
-            //выделение памяти под результат
             Dispose(ds);
             return icps;
         }
@@ -280,6 +280,7 @@ namespace DataAccessLayer
             }
             var dt = ds.Tables[1];
             var dv = dt.DefaultView;
+            //выделение памяти под результат
             Paged.CurentPage = (int)prms[2].Value;//текущая страница
             Paged.PageSize = (int)prms[3].Value;//размер страницы
             Paged.TotalRow = (int)prms[4].Value;//количество найденных записей
@@ -289,7 +290,6 @@ namespace DataAccessLayer
                 return Array.Empty<LogEvent>();
             }
             var events = ModelViewFactory.Create<LogEvent>(dv);
-            //выделение памяти под результат
             Dispose(ds);
             return events;
         }
